@@ -5,7 +5,7 @@ using UnityEngine;
 using Boo.Lang.Runtime;
 
 [Serializable]
-public class GameControl : GameControlBase
+public partial class GameControl : GameControlBase
 {
 	public UISprite[] gui_gameModeTexture2;
 	public UILabel[] gui_gameModeText2;

@@ -24,7 +24,7 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 
-        /// <summary>Setting the parent keeps the world position, as Unity does.</summary>
+        /// <summary>Setting the parent keeps the world position, as Unity does; a child of a prefab is part of the prefab.</summary>
         public Transform parent
         {
             get { return parentTransform; }
@@ -36,10 +36,17 @@ namespace UnityEngine
                 parentTransform?.children.Remove(this);
                 parentTransform = value;
                 value?.children.Add(this);
+                if (value != null && value.gameObject.isAsset && !gameObject.isAsset)
+                {
+                    gameObject.isAsset = true;
+                    StandIn.scene.Remove(gameObject);
+                }
                 position = world;
                 if (!gameObject.destroyed && wasActive != gameObject.activeInHierarchy) StandIn.ActiveChanged(gameObject, !wasActive);
             }
         }
+
+        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }

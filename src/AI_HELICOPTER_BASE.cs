@@ -1,0 +1,100 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Base of the helicopters: the status machine (movement carries on from FORWARD upward except in
+/// DIE), the flight paths, the crash and the escape.
+/// </summary>
+[Serializable]
+public class AI_HELICOPTER_BASE : AI_Base
+{
+	public enum PathType { MOVE_IN, MOVE_AROUND, MOVE_OUT, RUN, RUNNING_ATTACK, DIE }
+
+	public static int STATUS_INIT = 0;
+	public static int STATUS_FORWARD = 1;
+	public static int STATUS_IDLE = 2;
+	public static int STATUS_WAIT_ATTACK = 3;
+	public static int STATUS_ATTACK = 4;
+	public static int STATUS_WITHDRAW = 5;
+	public static int STATUS_RUNAWAY = 6;
+	public static int STATUS_DIE = 7;
+
+	public int ai_status;
+	public Vector3 randomRange;
+	public Transform thisTransform;
+	public AnimationClip[][][] AnimationClipArray = FlightPath.Clips();
+	public PathType pathTypeIndex;
+	public int flyPathAreaIndex;
+	/// <summary>x beyond Die_X.x crashes to the right, below Die_X.y to the left, between at random.</summary>
+	public Vector2 Die_X = new Vector2(3f, -3f);
+	public bool isAttackableRight;
+	public bool isAttackableLeft;
+	public FlightPath path;
+
+	public override void Start()
+	{
+		thisTransform = transform;
+		path = new FlightPath();
+		base.Start();
+		if (curWayPoint) resetPosition();
+	}
+
+	public override void Update()
+	{
+		base.Update();
+		if (ai_status == STATUS_INIT) do_INIT();
+		else if (ai_status == STATUS_FORWARD) do_FORWARD();
+		else if (ai_status == STATUS_WAIT_ATTACK) do_WAIT_ATTACK();
+		else if (ai_status == STATUS_ATTACK) do_ATTACK();
+		else if (ai_status == STATUS_WITHDRAW) do_WITHDRAW();
+		else if (ai_status == STATUS_RUNAWAY) do_RUNAWAY();
+		else if (ai_status == STATUS_DIE && doMove()) do_Destroy();
+	}
+
+	public virtual void resetPosition()
+	{
+		thisTransform.position = curWayPoint.transform.position + randomRange;
+	}
+
+	public virtual bool checkHP() { return false; }
+	public virtual void resetAIMode() { }
+	public virtual void resetAttackMode() { }
+
+	public virtual void setPathData(PathType type, AnimationClip clip, float speed)
+	{
+		pathTypeIndex = type;
+		path.Set(thisTransform, type.ToString(), clip, speed, curWayPoint ? curWayPoint.transform.position + randomRange : thisTransform.position);
+	}
+
+	public virtual bool doMove()
+	{
+		return path.Move(thisTransform);
+	}
+
+	public virtual void SmoothLookAt(Vector3 position)
+	{
+		RotateTowards(position);
+	}
+
+	/// <summary>Fires only while on screen; the flags tell which half it is in.</summary>
+	public virtual bool checkAttackable()
+	{
+		float x = thisTransform.position.x;
+		isAttackableLeft = x < 0 && x > -FlightPath.ScreenEdge / 2;
+		isAttackableRight = x >= 0 && x < FlightPath.ScreenEdge / 2;
+		return isAttackableLeft || isAttackableRight;
+	}
+
+	/// <summary>The screen area (0 left, 1 middle, 2 right) whose move-around paths fit.</summary>
+	public virtual void checkPathArea()
+	{
+		float x = thisTransform.position.x;
+		flyPathAreaIndex = x < Die_X.y ? 0 : x > Die_X.x ? 2 : 1;
+	}
+
+	public virtual void do_Destroy()
+	{
+		if (hpScript && hpScript.deadObject) Destroy(hpScript.deadObject);
+		Destroy(gameObject);
+	}
+}

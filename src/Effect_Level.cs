@@ -1,0 +1,5 @@
+public enum Effect_Level
+{
+	Low,
+	High
+}

@@ -1,0 +1,5 @@
+public enum GAME_RESULT
+{
+	LEVEL_CLEAR,
+	LEVEL_FAIL
+}

@@ -1,0 +1,65 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The result screen: the stage's values, the money paid into the wallet, the stars of a cleared
+/// level, and the unlock, rating and trial pop-ups.
+/// </summary>
+[Serializable]
+public class GameResultHandler : MonoBehaviour
+{
+	public GameObject resultPanel;
+	public UILabel[] resultLabels = new UILabel[0];
+	public GameObject unlockPopUp;
+	public GameObject ratingPopUp;
+	public GameObject trialPopUp;
+	public int[] results = new int[0];
+	public bool isFail;
+	[NonSerialized]
+	public static bool isRatingAsked;
+	bool isFirstClear;
+
+	/// <summary>Shows the values and pays the money earned (score money and casualty money) as coins.</summary>
+	public virtual void updateResults(int[] _results, bool _isFail)
+	{
+		results = _results;
+		isFail = _isFail;
+		for (int i = 0; i < resultLabels.Length && i < results.Length; i++)
+			if (resultLabels[i]) resultLabels[i].text = string.Empty + results[i];
+		ConstInstance.updatePlayerCoin(results[4] + results[6]);
+		if (!isFail)
+		{
+			int[] stars = ConstInstance.CampaignLevelData[ConstInstance.mainLevelSelectIndex];
+			isFirstClear = stars[ConstInstance.subLevelSelectIndex] == 0;
+			float hp = ConstInstance.gameControl ? ConstInstance.gameControl.playerInfo.hp : 0f;
+			int star = hp * 3 > PlayerInfo.MAX_HP * 2 ? 3 : hp * 3 > PlayerInfo.MAX_HP ? 2 : 1;
+			stars[ConstInstance.subLevelSelectIndex] = Mathf.Max(stars[ConstInstance.subLevelSelectIndex], star);
+		}
+		ConstInstance.writeFile();
+	}
+
+	public virtual void showGameResult(bool show)
+	{
+		if (resultPanel) NGUITools.SetActive(resultPanel, show);
+	}
+
+	/// <summary>The first clear of a level unlocks the next one.</summary>
+	public virtual void checkUnlockPopUp()
+	{
+		if (unlockPopUp) unlockPopUp.SetActive(!isFail && isFirstClear);
+	}
+
+	/// <summary>The player is asked once, after a cleared level, to rate the game.</summary>
+	public virtual void checkRatingPopUp()
+	{
+		if (isFail || isRatingAsked) return;
+		isRatingAsked = true;
+		if (ratingPopUp) ratingPopUp.SetActive(true);
+	}
+
+	/// <summary>A trial build shows the purchase pop-up after the levels of the trial.</summary>
+	public virtual void checkTrialPopUp()
+	{
+		if (trialPopUp) trialPopUp.SetActive(ConstInstance.isTrialVersion && ConstInstance.mainLevelSelectIndex >= ConstInstance.trialLastLevel);
+	}
+}

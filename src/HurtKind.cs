@@ -1,0 +1,6 @@
+public enum HurtKind
+{
+	Gun,
+	Grenade,
+	Stage
+}

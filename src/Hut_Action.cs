@@ -1,0 +1,5 @@
+public enum Hut_Action
+{
+	Drunk = 0,
+	Gavin = 1
+}

@@ -1,0 +1,27 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The missions page: one line per mission event of ConstInstance.missionEventData with its
+/// counter, target and state.
+/// </summary>
+[Serializable]
+public class MissionEventHandler : MonoBehaviour
+{
+	public UILabel[] missionLabels = new UILabel[0];
+
+	public virtual void showPage()
+	{
+		transform.parent.gameObject.SetActive(true);
+		gameObject.SetActive(true);
+		MissionEvent[] events = ConstInstance.missionEventData;
+		for (int i = 0; i < missionLabels.Length; i++)
+		{
+			if (!missionLabels[i]) continue;
+			bool has = i < events.Length && events[i].getHasMissionEvent() && !events[i].getIsHide();
+			missionLabels[i].gameObject.SetActive(has);
+			if (has)
+				missionLabels[i].text = "Mission " + events[i].eventID + ": " + ConstInstance.missionEventAct[events[i].eventID] + "/" + MissionData.getTarget(events[i]) + (events[i].checkAward() ? " (reward)" : string.Empty);
+		}
+	}
+}

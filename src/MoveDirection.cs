@@ -1,0 +1,5 @@
+public enum MoveDirection
+{
+	Right = 0,
+	Left = 1
+}

@@ -1,0 +1,6 @@
+public enum OptionMode
+{
+	MainPage,
+	GamePage1,
+	SmallGamePage1
+}

@@ -1,0 +1,5 @@
+public enum WAVE_PRESSURE_TYPE
+{
+	NORMAL,
+	INFINITY
+}
