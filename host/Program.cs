@@ -24,8 +24,8 @@ public static class Program
 		return Play(gc, 30 * 60 * 10) ? 0 : 1;
 	}
 
-	/// <summary>Plays up to maxFrames frames; true when the result screen was reached.</summary>
-	public static bool Play(GameControl gc, int maxFrames)
+	/// <summary>Plays up to maxFrames frames (calling afterFrame after each); true when the result screen was reached.</summary>
+	public static bool Play(GameControl gc, int maxFrames, Action afterFrame = null)
 	{
 		var seen = new Dictionary<AI_Base, float>();
 		var picked = new HashSet<ItemHandler>();
@@ -35,6 +35,7 @@ public static class Program
 		{
 			if (gc.helpHandler && gc.helpHandler.isShow) StandIn.Touch();
 			StandIn.PlayFrame();
+			afterFrame?.Invoke();
 			if (gc.gui_waveCount.text != wave)
 			{
 				wave = gc.gui_waveCount.text;

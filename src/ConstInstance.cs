@@ -28,6 +28,7 @@ public class ConstInstance : MonoBehaviour
 	[NonSerialized] public static MissionEvent[] missionEventData = { new MissionEvent(0, 0, 0, 0, 0), new MissionEvent(1, 9, 0, 1, 0), new MissionEvent(2, 12, 0, 0, 0) };
 
 	[NonSerialized] public static int hasTeaching = 1;
+	[NonSerialized] public static int helpShowCount = 1;
 	[NonSerialized] public static int teachingSubLevel;
 	[NonSerialized] public static bool useSecondaryWeapon;
 	[NonSerialized] public static bool openStorefromGame;

@@ -8,9 +8,6 @@ using System;
 public class PlayerInfo
 {
 	public static int MAX_HP = 100;
-	/// <summary>How many more times the level 1-0 help shows.</summary>
-	static int helpShowsLeft = 1;
-
 	public float hp = MAX_HP;
 	public int killCount;
 	public int headShotCount;
@@ -26,11 +23,12 @@ public class PlayerInfo
 	public int[] supply = { 30, 10, 3 };
 	public int[] maxSupply = { 30, 10, 3 };
 
-	public int showHelpCnt { get { return helpShowsLeft; } }
+	/// <summary>How many more times the level 1-0 help shows.</summary>
+	public int showHelpCnt { get { return ConstInstance.helpShowCount; } }
 
 	public void updateShowHelpCnt()
 	{
-		helpShowsLeft--;
+		ConstInstance.helpShowCount--;
 	}
 
 	public void updateKill()
