@@ -39,7 +39,7 @@ public static class Stage
 		tips.tipsPanel = Child(ui, "MissionTips");
 		handlers.AddComponent(typeof(PlayerScript));
 		handlers.AddComponent(typeof(MusicObject));
-		handlers.AddComponent(typeof(GameTeachHandler));
+		((GameTeachHandler)handlers.AddComponent(typeof(GameTeachHandler))).teachText = Label(ui, "TeachText");
 		var result = (GameResultHandler)handlers.AddComponent(typeof(GameResultHandler));
 		result.resultPanel = Child(ui, "Result");
 		result.resultPanel.SetActive(false);

@@ -1,0 +1,198 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StageFlowTests : EngineTest
+{
+	static GameControl Running(int main, int sub)
+	{
+		GameControl gc = StartStage(main, sub);
+		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_RUN);
+		return gc;
+	}
+
+	[Fact]
+	public void A_stage_goes_from_loading_through_tips_help_and_stage_word_to_the_result()
+	{
+		GameControl gc = StartStage(1, 0);
+		GameHelpHandler help = gc.helpHandler;
+
+		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_SHOW_MISSION_TIPS, touchHelp: false);
+		Assert.True(gc.missionTipsHandler.tipsPanel.activeSelf);
+		PlayUntil(() => help.isShow, touchHelp: false);
+		Assert.Equal(0, ConstInstance.helpShowCount);
+		Frames(30);
+		Assert.True(help.gameHelpPanel.activeSelf);
+		Assert.False(gc.missionTipsHandler.isShow);
+		StandIn.Touch();
+		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_INIT, touchHelp: false);
+		Assert.False(help);
+		Assert.True(gc.myShowStageLevelObject);
+		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_RUN);
+		Assert.False(gc.myShowStageLevelObject);
+		Assert.True(Time.frameCount > 50);
+
+		Assert.True(Program.Play(gc, 20000));
+		Assert.True(gc.gameResultHandler.resultPanel.activeSelf);
+		Assert.Equal(gc.playerInfo.killMoney, ConstInstance.playerCoin);
+		Assert.Equal(gc.playerInfo.killCount, gc.gameResultHandler.results[0]);
+		Assert.True(ConstInstance.CampaignLevelData[1][0] > 0);
+		Assert.True(gc.isPaused());
+	}
+
+	[Fact]
+	public void Hostage_stage_fails_on_the_kill_limit_and_clears_on_the_save_target()
+	{
+		GameControl gc = Running(2, 2);
+		int[] row = LevelData.getLevelData();
+		gc.hostageKillCount = row[3];
+		StandIn.PlayFrame();
+		Assert.Equal(GAME_RESULT.LEVEL_FAIL, gc.gameResult);
+		Assert.Equal(GameControlBase.GAME_STATUS_SLOWMOTION, gc.gameStatus);
+
+		StandIn.Reset();
+		gc = Running(2, 2);
+		gc.hostageSaveCount = row[2];
+		gc.hostageKillCount = row[3];
+		StandIn.PlayFrame();
+		Assert.Equal(GAME_RESULT.LEVEL_CLEAR, gc.gameResult);
+		Assert.Equal(GameControlBase.GAME_STATUS_GAMEOVER, gc.gameStatus);
+	}
+
+	[Fact]
+	public void Assault_clears_when_its_time_runs_out()
+	{
+		GameControl gc = Running(1, 5);
+		Assert.Equal(LevelData.getLevelData()[1], gc.timeLeft, 0);
+		gc.timeLeft = 0.01f;
+		StandIn.PlayFrame();
+		Assert.Equal(GAME_RESULT.LEVEL_CLEAR, gc.gameResult);
+		Assert.Equal(GameControlBase.GAME_STATUS_GAMEOVER, gc.gameStatus);
+	}
+
+	[Fact]
+	public void Boss_stage_clears_when_the_boss_dies_and_fails_on_time_out()
+	{
+		GameControl gc = Running(4, 7);
+		AI_HELICOPTER_BOSS boss = null;
+		PlayUntil(() => (boss = UnityEngine.Object.FindObjectOfType(typeof(AI_HELICOPTER_BOSS)) as AI_HELICOPTER_BOSS) && boss.hpScript);
+		Shoot(boss);
+		StandIn.PlayFrame();
+		Assert.Equal(GAME_RESULT.LEVEL_CLEAR, gc.gameResult);
+
+		StandIn.Reset();
+		gc = Running(4, 7);
+		gc.timeLeft = 0f;
+		StandIn.PlayFrame();
+		Assert.Equal(GAME_RESULT.LEVEL_FAIL, gc.gameResult);
+	}
+
+	[Fact]
+	public void VIP_stage_starts_with_the_VIP_and_fails_when_its_HP_is_gone()
+	{
+		GameControl gc = Running(3, 7);
+		Assert.True(gc.ai_VIP);
+		gc.ai_VIP.hpScript.hp = 0;
+		StandIn.PlayFrame();
+		Assert.Equal(GAME_RESULT.LEVEL_FAIL, gc.gameResult);
+	}
+
+	[Fact]
+	public void A_hunt_ends_when_the_missed_prey_reach_the_limit()
+	{
+		GameControl gc = Running(0, 1);
+		PlayUntil(() => gc.gameStatus != GameControlBase.GAME_STATUS_RUN, 20000);
+		Assert.Equal(GAME_RESULT.LEVEL_FAIL, gc.gameResult);
+		Assert.Equal(0, gc.playerInfo.killCount);
+	}
+
+	[Fact]
+	public void The_result_follows_the_game_over_after_its_real_time_delay()
+	{
+		GameControl gc = Running(1, 5);
+		gc.timeLeft = 0f;
+		StandIn.PlayFrame();
+		float over = Time.realtimeSinceStartup;
+		Time.timeScale = 0.25f;
+
+		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_RESULT);
+
+		Assert.InRange(Time.realtimeSinceStartup - over, gc.gameOverTimePeriod, gc.gameOverTimePeriod + 0.1f);
+	}
+
+	[Fact]
+	public void An_unanswered_revive_ask_times_out_into_the_failed_result()
+	{
+		GameControl gc = Running(1, 0);
+		gc.playerInfo.updateHP(-PlayerInfo.MAX_HP + 1);
+		AI_Base enemy = null;
+		PlayUntil(() => enemy = UnityEngine.Object.FindObjectOfType(typeof(AI_Base)) as AI_Base);
+		enemy.applyDamage(5f);
+		Assert.Equal(REVIVE_STATE.REVIVE_ASK, gc.reviveState);
+		PlayUntil(() => gc.isPaused());
+
+		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_RESULT);
+
+		Assert.Equal(REVIVE_STATE.REVIVE_FAIL, gc.reviveState);
+		Assert.Equal(GAME_RESULT.LEVEL_FAIL, gc.gameResult);
+		Assert.True(Time.realtimeSinceStartup >= gc.askReviveTimeCnt);
+		Assert.Equal(0, ConstInstance.CampaignLevelData[1][0]);
+	}
+
+	[Fact]
+	public void A_skipped_revive_goes_to_the_gun_shop_upgrade_tab()
+	{
+		GameControl gc = Running(1, 0);
+		gc.reviveState = REVIVE_STATE.REVIVE_SKIP;
+		gc.gameResult = GAME_RESULT.LEVEL_FAIL;
+		gc.doGameOver();
+
+		PlayUntil(() => Application.loadedLevelName == "GunShop");
+
+		Assert.True(ConstInstance.openUpgradingPage);
+		Assert.Equal(0, ConstInstance.GunShopUpgradeTabIndex);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void The_back_key_pauses_the_stage_and_resuming_waits_one_frame()
+	{
+		GameControl gc = Running(1, 0);
+		StandIn.PressKey(KeyCode.Escape);
+		StandIn.PlayFrame();
+		Assert.True(gc.pauseMenu.activeSelf);
+		Assert.True(gc.isPaused());
+		Assert.True(gc.inputControl.isPause);
+		Assert.Equal(0f, Time.timeScale);
+
+		gc.showPauseMenu(false);
+		Assert.True(gc.isPaused());
+		StandIn.PlayFrame();
+		Assert.False(gc.isPaused());
+		Assert.False(gc.pauseMenu.activeSelf);
+		Assert.Equal(GameControlBase.GAME_STATUS_RUN, gc.gameStatus);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void Teaching_shows_its_steps_in_wave_one_each_until_a_touch()
+	{
+		ConstInstance.hasTeaching = 0;
+		GameControl gc = Running(1, 0);
+		PlayUntil(() => gc.gameTeachHandler.isShow);
+		Assert.Equal(0, gc.gameTeachHandler.getTeachStep());
+		Assert.True(gc.isPaused());
+
+		StandIn.Touch();
+		StandIn.PlayFrame();
+
+		Assert.Equal(1, gc.gameTeachHandler.getTeachStep());
+		Assert.Equal("Teach 0-1", gc.gameTeachHandler.teachText.text);
+	}
+
+	[Fact]
+	public void The_start_program_plays_a_stage_to_its_result()
+	{
+		Assert.Equal(0, Program.Main(new[] { "2", "2" }));
+	}
+}
