@@ -16,35 +16,35 @@ public class AI_Base : MonoBehaviour
 	[NonSerialized]
 	public static GameControlBase gameControl;
 
-	public Array AI_Data;
-	public float[] temp_data = new float[0];
-	public Array AI_Attack_Action = new Array();
-	public Array tempArray;
-	public float[] temp_attack_action;
-	public float action_time;
-	public float action_totaltime;
-	public int action_index;
-	public int action_status;
-	public bool attackHandler;
-	public int attackCount;
-	public int attack_loop_count;
-	public bool isContinuedLook;
+	[NonSerialized] public Array AI_Data;
+	[NonSerialized] public float[] temp_data = new float[0];
+	[NonSerialized] public Array AI_Attack_Action = new Array();
+	[NonSerialized] public Array tempArray;
+	[NonSerialized] public float[] temp_attack_action;
+	[NonSerialized] public float action_time;
+	[NonSerialized] public float action_totaltime;
+	[NonSerialized] public int action_index;
+	[NonSerialized] public int action_status;
+	[NonSerialized] public bool attackHandler;
+	[NonSerialized] public int attackCount;
+	[NonSerialized] public int attack_loop_count;
+	[NonSerialized] public bool isContinuedLook;
 
-	public EnemyWayPoint curWayPoint;
+	[NonSerialized] public EnemyWayPoint curWayPoint;
 	public ModelHP hpScript;
-	public Transform target;
+	[NonSerialized] public Transform target;
 	public AIAnimation aiAnimation;
-	public int enemyWayPointID;
-	public Vector3 target_waypointPosition;
+	[NonSerialized] public int enemyWayPointID;
+	[NonSerialized] public Vector3 target_waypointPosition;
 	public bool isflashable;
 	public float flashedTimeMin;
 	public float flashedTimeReduction;
 	public int NpcID;
-	public int[] Npc_Profile_Data;
+	[NonSerialized] public int[] Npc_Profile_Data;
 	public bool isDynamic;
 	public float waveAttackHostageWeight;
 	/// <summary>Hit points that shots which missed the player left on the stage.</summary>
-	public int stageHitPoints;
+	[NonSerialized] public int stageHitPoints;
 
 	protected int wayPointIdx = -1;
 	protected bool isReverseRoute;

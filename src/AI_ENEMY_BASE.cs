@@ -14,7 +14,7 @@ public class AI_ENEMY_BASE : AI_Base
 	public static int STATUS_WAIT_ATTACK = 3;
 	public static int STATUS_ATTACK = 4;
 
-	public int ai_status;
+	[NonSerialized] public int ai_status;
 	public bool isLookTarget;
 	public Array AI_Attack_Wait_Action = new Array();
 	public float[] temp_wait_action;

@@ -19,17 +19,17 @@ public class AI_HELICOPTER_BASE : AI_Base
 	public static int STATUS_RUNAWAY = 6;
 	public static int STATUS_DIE = 7;
 
-	public int ai_status;
+	[NonSerialized] public int ai_status;
 	public Vector3 randomRange;
 	public Transform thisTransform;
 	public AnimationClip[][][] AnimationClipArray = FlightPath.Clips();
-	public PathType pathTypeIndex;
+	[NonSerialized] public PathType pathTypeIndex;
 	public int flyPathAreaIndex;
 	/// <summary>x beyond Die_X.x crashes to the right, below Die_X.y to the left, between at random.</summary>
 	public Vector2 Die_X = new Vector2(3f, -3f);
 	public bool isAttackableRight;
 	public bool isAttackableLeft;
-	public FlightPath path;
+	[NonSerialized] public FlightPath path;
 
 	public override void Start()
 	{

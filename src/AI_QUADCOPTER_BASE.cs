@@ -20,18 +20,18 @@ public class AI_QUADCOPTER_BASE : AI_Base
 	public static int STATUS_RUNAWAY = 7;
 	public static int STATUS_DIE = 8;
 
-	public int ai_status;
+	[NonSerialized] public int ai_status;
 	public Transform thisTransform;
 	public Transform pathDummyTransform;
 	public AnimationClip[][][] AnimationClipArray = FlightPath.Clips();
-	public PathType pathTypeIndex;
+	[NonSerialized] public PathType pathTypeIndex;
 	public int flyPathAreaIndex;
 	public Vector2 Die_X = new Vector2(3f, -3f);
 	public bool isAttackableRight;
 	public bool isAttackableLeft;
-	public bool attackHostage;
+	[NonSerialized] public bool attackHostage;
 	public bool faceForward = true;
-	public FlightPath path;
+	[NonSerialized] public FlightPath path;
 	protected AI_HOSTAGE_BASE targetHostage;
 
 	public override void Start()

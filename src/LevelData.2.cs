@@ -78,7 +78,8 @@ public partial class LevelData
 			new[] { 0, 14, 600, 0, 0, 0, 1, 0 }   // 6 boss helicopter
 		};
 
-		// [group][entry][variant] = temp_data numbers, then the attack rows {animation or side,
+		// [group][entry][variant] = temp_data numbers (a quadcopter's clones read variant 0 with the
+		// duplicate slots 7..9), then the attack rows {animation or side,
 		// fire time, stage hit points, chance of hitting the player, row end}, then the wait rows.
 		object[] shots = { new object[] { 3, 0.5f, 1, 0.3f, 1f } };
 		object[] volley = { new object[] { 0, 0.5f, 1, 0.3f, 1f }, new object[] { 1, 0.5f, 1, 0.3f, 1f } };
@@ -86,7 +87,7 @@ public partial class LevelData
 		{
 			new[] { new[] { new object[] { 1f, 1f, 2f, 2, 2, shots, new object[] { new object[] { -1, 0, 0, 0, 0 } } } } },
 			new[] { new[] { new object[] { 1f, 1f, 2f, 2, 2, 1f, volley }, new object[] { 1f, 0.5f, 2f, 1, 1, 1f, volley } } },
-			new[] { new[] { new object[] { 1f, 1f, 2f, 2, 2, 1f, 30, shots }, new object[] { 1f, 0.5f, 2f, 1, 1, 1f, 30, shots }, new object[] { 1f, 1f, 2f, 2, 3, 1f, 30, 1, 2, 0.4f, shots } } },
+			new[] { new[] { new object[] { 1f, 1f, 2f, 2, 2, 1f, 30, 1, 2, 0.4f, shots }, new object[] { 1f, 0.5f, 2f, 1, 1, 1f, 30, 1, 2, 0.4f, shots }, new object[] { 1f, 1f, 2f, 2, 3, 1f, 30, 1, 2, 0.4f, shots } } },
 			new[] { new[] { new object[] { 1.5f } } },
 			new[] { new[] { new object[] { 10f, shots } } },
 			new[] { new[] { new object[] { 1f } } },

@@ -100,8 +100,6 @@ namespace UnityEngine
         public Renderer renderer { get { return gameObject.renderer; } }
         public Animation animation { get { return gameObject.animation; } }
         public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
-
-        internal Component CloneRaw() { return (Component)MemberwiseClone(); }
     }
 
     public class Behaviour : Component

@@ -174,7 +174,7 @@ namespace UnityEngine
 
         internal static GameObject Clone(GameObject original) { return Clone(original, new Dictionary<object, object>()); }
 
-        /// <summary>Copies the hierarchy with its components' fields; references into the copied hierarchy point at the copies.</summary>
+        /// <summary>Copies the hierarchy with its components' serialized fields; references into the copied hierarchy point at the copies.</summary>
         internal static GameObject Clone(GameObject original, Dictionary<object, object> map)
         {
             GameObject copy = CopyTree(original, map, null);
@@ -198,9 +198,10 @@ namespace UnityEngine
             foreach (Component c in src.components)
             {
                 if (c is Transform || !c) continue;
-                Component clone = c.CloneRaw();
+                var clone = (Component)Activator.CreateInstance(c.GetType());
                 clone.gameObject = go;
-                if (clone is MonoBehaviour mb) { mb.awoken = false; mb.started = false; }
+                foreach (FieldInfo f in SerializedFields(c.GetType())) f.SetValue(clone, f.GetValue(c));
+                if (c is Behaviour b) ((Behaviour)clone).enabled = b.enabled;
                 go.components.Add(clone);
                 map[c] = clone;
             }
@@ -212,21 +213,28 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>What Unity copies into a clone: the public fields not marked NonSerialized, of the scripts and components below Component.</summary>
+        static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                    if (!f.IsNotSerialized && !f.IsInitOnly) yield return f;
+        }
+
         static void Remap(Component c, Dictionary<object, object> map)
         {
-            for (Type t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            foreach (FieldInfo f in SerializedFields(c.GetType()))
+            {
+                object v = f.GetValue(c);
+                if (v is Object o && map.TryGetValue(o, out object mapped)) f.SetValue(c, mapped);
+                else if (v is System.Array a && a.Rank == 1)
                 {
-                    object v = f.GetValue(c);
-                    if (v is Object o && map.TryGetValue(o, out object mapped)) f.SetValue(c, mapped);
-                    else if (v is System.Array a && !(v is string))
-                    {
-                        var copy = (System.Array)a.Clone();
-                        for (int i = 0; i < copy.Length && copy.Rank == 1; i++)
-                            if (copy.GetValue(i) is Object e && map.TryGetValue(e, out object me)) copy.SetValue(me, i);
-                        f.SetValue(c, copy);
-                    }
+                    var copy = (System.Array)a.Clone();
+                    for (int i = 0; i < copy.Length; i++)
+                        if (copy.GetValue(i) is Object e && map.TryGetValue(e, out object me)) copy.SetValue(me, i);
+                    f.SetValue(c, copy);
                 }
+            }
         }
     }
 }
