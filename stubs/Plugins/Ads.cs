@@ -2,9 +2,13 @@
 // whether it is shown. Ads are a service; nothing is fetched.
 public class AdBanner
 {
+    /// <summary>The banner created last.</summary>
+    public static AdBanner last;
     public bool shown;
     public int position;
     public bool debug;
+
+    public AdBanner() { last = this; }
 
     public void setupAds(bool isShow, int adPosition, bool isDebug) { shown = isShow; position = adPosition; debug = isDebug; }
 }
