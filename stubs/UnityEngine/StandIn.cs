@@ -87,17 +87,18 @@ namespace UnityEngine
             return types[name] = t;
         }
 
-        /// <summary>Calls the named message on the behaviour, as the engine does, with or without its one argument.</summary>
+        /// <summary>Calls the named message on the behaviour, as the engine does: with its argument when one is given and the method takes one, else without.</summary>
         internal static void Send(MonoBehaviour mb, string message, object arg = null)
         {
             Type type = mb.GetType();
-            if (!methods.TryGetValue((type, message), out MethodInfo m))
+            string key = message + (arg == null ? "/0" : "/1");
+            if (!methods.TryGetValue((type, key), out MethodInfo m))
             {
                 for (Type t = type; t != null && m == null; t = t.BaseType)
                     m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                          .Where(x => x.Name == message && x.GetParameters().Length <= 1)
-                         .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
-                methods[(type, message)] = m;
+                         .OrderBy(x => x.GetParameters().Length == (arg == null ? 0 : 1) ? 0 : 1).FirstOrDefault();
+                methods[(type, key)] = m;
             }
             if (m == null) return;
             try { m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg }); }
