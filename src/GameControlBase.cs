@@ -334,10 +334,16 @@ public class GameControlBase : MonoBehaviour
 	public virtual int generateNpc(bool setHostage, int pointIdx, Array npcData) { return -1; }
 	public virtual int generateNpc(bool setHostage, int pointIdx, Array npcData, bool getHPScript) { return -1; }
 	public virtual int setNpcAI(GameObject model, Array npcData, int pointIdx, int waveIndex) { return -1; }
-	public virtual void killNpc(GameObject go, bool updateKill, bool isGunShot) { }
-	public virtual void killNpc(GameObject go, bool updateKill, bool isGunShot, bool isHeadShot) { }
-	public virtual void killNpc(GameObject go, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed) { }
-	public virtual void killNpc(GameObject go, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL) { }
+	public virtual void killNpc(GameObject go, bool updateKill, bool isGunShot) { killNpc(go, updateKill, isGunShot, false, false, false); }
+	public virtual void killNpc(GameObject go, bool updateKill, bool isGunShot, bool isHeadShot) { killNpc(go, updateKill, isGunShot, isHeadShot, false, false); }
+	public virtual void killNpc(GameObject go, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed) { killNpc(go, updateKill, isGunShot, isHeadShot, isFlashed, false); }
+
+	/// <summary>A target down on the training range (no waves there): one more hit counted.</summary>
+	public virtual void killNpc(GameObject go, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL)
+	{
+		playerInfo.updateKill();
+		updateGUI();
+	}
 	public virtual void eraseNpc(GameObject go) { }
 	public virtual void updateKill(GameObject go, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL) { }
 	public virtual void generateItem(GameObject go) { }

@@ -1,0 +1,145 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TrainingTests : EngineTest
+{
+	static Transform[] Dummies(int count)
+	{
+		return Enumerable.Range(0, count).Select(i =>
+		{
+			var t = new GameObject("Dummy" + i).transform;
+			t.position = new Vector3(i * 2, 1, 5);
+			t.localRotation = Quaternion.Euler(0, 90, 0);
+			return t;
+		}).ToArray();
+	}
+
+	[Fact]
+	public void A_range_takes_a_target_on_each_free_dummy_and_refuses_one_more()
+	{
+		var range = Add<RangeTarget>("Range");
+		range.allDummy = Dummies(4);
+		StandIn.PlayFrame();
+		range.setRangeData();
+		Assert.False(range.canAddObjet());
+		range.gameStart();
+		Assert.True(range.canAddObjet());
+
+		var targets = Enumerable.Range(0, 4).Select(i => new GameObject("Target")).ToList();
+		Assert.All(targets, t => Assert.True(range.setDummyObj(t)));
+		Assert.False(range.setDummyObj(new GameObject("Fifth")));
+
+		Assert.Equal(Enumerable.Range(0, 4).Select(i => "RangeTarget" + i), targets.Select(t => t.name));
+		Assert.Equal(range.allDummy.Select(d => d.position.x).OrderBy(x => x), targets.Select(t => t.transform.position.x).OrderBy(x => x));
+		Assert.All(targets, t => Assert.Null(t.transform.parent));
+		Assert.All(targets, t => Assert.Equal(Vector3.zero, t.transform.localEulerAngles));
+		range.subObjNumber();
+		Assert.Equal(3, range.getObjNumber());
+	}
+
+	[Fact]
+	public void Moving_targets_leave_a_cooled_slot_at_its_side_and_travel_that_way()
+	{
+		var range = Add<MoveRangeTarget>("MoveRange");
+		range.allDummy = Dummies(12);
+		StandIn.PlayFrame();
+		var movers = Enumerable.Range(0, 6).Select(i => Add<MoveTargetAI>("Mover")).ToList();
+
+		Assert.All(movers, m => Assert.True(range.setDummyObj(m.gameObject)));
+		Assert.False(range.setDummyObj(Add<MoveTargetAI>("Kept").gameObject));
+		var dummies = movers.Select(m => System.Array.FindIndex(range.allDummy, d => d.position == m.transform.position)).ToList();
+		var start = movers.Select(m => m.transform.position.x).ToList();
+		StandIn.PlayFrame();
+
+		Assert.Equal(Enumerable.Range(0, 6), dummies.Select(d => d / 2).OrderBy(d => d));
+		Assert.Equal(3, movers.Count(m => m.moveDirection == MoveDirection.Right));
+		for (int i = 0; i < movers.Count; i++)
+		{
+			bool right = movers[i].moveDirection == MoveDirection.Right;
+			Assert.Equal(right ? 0 : 1, dummies[i] % 2);
+			Assert.Equal(right ? -10f / 30 : 10f / 30, movers[i].transform.position.x - start[i], 3);
+		}
+		Frames(30);
+		Assert.True(range.setDummyObj(Add<MoveTargetAI>("Again").gameObject));
+	}
+
+	[Fact]
+	public void A_knocked_jar_is_scored_once_after_its_time_and_removed()
+	{
+		Stage.CreateConstInstance();
+		ConstInstance.mainLevelSelectIndex = 0;
+		var gc = Add<GameControlBase>("TrainingControl");
+		var jar = Add<JarTargetAI>("Jar");
+		jar.transform.localRotation = Quaternion.Euler(270, 0, 0);
+		StandIn.PlayFrame();
+
+		jar.transform.localRotation = Quaternion.Euler(300, 0, 0);
+		Frames(2 + 58);
+		Assert.True(jar);
+		jar.transform.position = new Vector3(0, jar.outPosY - 1, 0);
+		Frames(2);
+
+		Assert.False(jar);
+		Assert.Equal(1, gc.playerInfo.killCount);
+	}
+
+	static TrainingGamePauseHandler PauseMenu(GameControlBase gc)
+	{
+		var pause = Add<TrainingGamePauseHandler>("Pause");
+		pause.gameControl = gc;
+		pause.optionHandler = Add<OptionHandler>("Options");
+		return pause;
+	}
+
+	[Fact]
+	public void The_training_pause_menu_opens_the_small_options_page_and_exits_to_where_training_came_from()
+	{
+		GameControl gc = StartStage(1, 0);
+		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_RUN);
+		TrainingGamePauseHandler pause = PauseMenu(gc);
+		gc.showPauseMenu(true);
+
+		pause.OnButtonOption(null);
+		Assert.Equal(0, ConstInstance.lastSound);
+		Assert.True(gc.isDelayPause);
+		Assert.Equal(OptionMode.SmallGamePage1, pause.optionHandler.displayMode);
+		Assert.True(pause.optionHandler.isShow);
+
+		ConstInstance.openTrainingfromStore = true;
+		gc.showPauseMenu(true);
+		pause.OnButtonExit(null);
+		Assert.True(pause.isQuit);
+		Assert.False(gc.pauseMenu.activeSelf);
+		Assert.Equal(1, ConstInstance.lastSound);
+		PlayUntil(() => Application.loadedLevelName == "GunShop");
+		ConstInstance.openTrainingfromStore = false;
+	}
+
+	[Fact]
+	public void The_exit_is_ignored_while_a_level_loads()
+	{
+		Stage.CreateConstInstance();
+		GameControlBase gc = Add<GameControlBase>("TrainingControl");
+		TrainingGamePauseHandler pause = PauseMenu(gc);
+		ConstInstance.instance.levelLoadFade.FadeAndLoadLevel("MainMenu", true);
+
+		pause.OnButtonExit(null);
+
+		Assert.False(pause.isQuit);
+		Assert.Equal("MainMenu", ConstInstance.instance.levelLoadFade.levelName);
+		Assert.Equal(1, ConstInstance.lastSound);
+	}
+
+	[Fact]
+	public void The_training_loader_instantiates_the_training_camera()
+	{
+		GameObject camera = StandIn.Prefab("CameraPrefabs_Trainning");
+		camera.AddComponent(typeof(Camera));
+		StandIn.RegisterResource("Prefab/Scenes/GameLevel/CameraPrefabs_Trainning", camera);
+
+		Add<TrainingLevelResourceLoader>();
+
+		Assert.Single(Object.FindObjectsOfType(typeof(Camera)));
+	}
+}
