@@ -1,15 +1,36 @@
 // Stand-ins for the offer-wall SDKs (Tapjoy, TNK, Yijifen, PaladinJin) and their Android event
 // listeners and managers. Each wall keeps a points balance (0 unless a test sets it) and answers a
-// call through the live listener objects the way the SDK's callbacks would: a balance query reports
-// the balance, a spend reports the amount spent.
+// call on the next frame through the live listener objects the way the SDK's callbacks would: a
+// balance query reports the balance, a spend reports the amount spent.
+using System.Collections.Generic;
 using UnityEngine;
 
-public static class OfferWall
+/// <summary>
+/// Delivers an SDK callback to every live listener of the type on the next frame, as the
+/// phone's SDK answers through the engine's message queue.
+/// </summary>
+public class OfferWall : MonoBehaviour
 {
-    /// <summary>Delivers an SDK callback to every live listener of the type.</summary>
+    static readonly List<System.Action> pending = new List<System.Action>();
+    static OfferWall dispatcher;
+
     public static void Callback<T>(System.Action<T> call) where T : MonoBehaviour
     {
-        foreach (T listener in Object.FindObjectsOfType(typeof(T))) call(listener);
+        if (!dispatcher)
+        {
+            pending.Clear();
+            var go = new GameObject("OfferWallCallbacks");
+            DontDestroyOnLoad(go);
+            dispatcher = (OfferWall)go.AddComponent(typeof(OfferWall));
+        }
+        pending.Add(() => { foreach (T listener in FindObjectsOfType(typeof(T))) call(listener); });
+    }
+
+    public void Update()
+    {
+        System.Action[] due = pending.ToArray();
+        pending.Clear();
+        foreach (System.Action call in due) call();
     }
 }
 

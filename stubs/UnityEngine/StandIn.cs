@@ -29,6 +29,13 @@ namespace UnityEngine
         /// <summary>A key pressed during the next frame (KeyCode.Escape is the phone's back key).</summary>
         public static void PressKey(KeyCode key) { Input.keys.Add(key); }
 
+        /// <summary>The app going to the background (true) or coming back (false): OnApplicationPause to every live behaviour.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (MonoBehaviour mb in Behaviours().ToList())
+                if (Runs(mb)) Send(mb, "OnApplicationPause", paused);
+        }
+
         /// <summary>Plays one frame of <paramref name="step"/> real seconds.</summary>
         public static void PlayFrame(float step = 1f / 30f)
         {
