@@ -182,7 +182,7 @@ public class EnemyAITests : EngineTest
 		var end = EnemyWayPoint.Find(1002).transform.position;
 
 		PlayUntil(() => !hostage);
-		Assert.Equal(end, hostage.transform.position);
+		Near(end, hostage.transform.position);
 		Assert.Equal(1, gc.hostageSaveCount);
 
 		var shot = Spawn<AI_HOSTAGE>(MODEL.hostage_01, 3, 0, 1100, "AIAnimation_Hostage");

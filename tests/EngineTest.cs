@@ -65,6 +65,12 @@ public abstract class EngineTest : IDisposable
 		return (T)new GameObject(name).AddComponent(typeof(T));
 	}
 
+	/// <summary>Positions equal as Unity compares them (within 1e-5).</summary>
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(expected == actual, "expected " + expected + ", got " + actual);
+	}
+
 	protected static void Shoot(AI_Base ai)
 	{
 		ai.hpScript.applyDamage(ai.hpScript.getHP(), false, HurtKind.Gun, 100f, 0f, ai.transform.position, true);

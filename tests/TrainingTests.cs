@@ -33,7 +33,7 @@ public class TrainingTests : EngineTest
 		Assert.Equal(Enumerable.Range(0, 4).Select(i => "RangeTarget" + i), targets.Select(t => t.name));
 		Assert.Equal(range.allDummy.Select(d => d.position.x).OrderBy(x => x), targets.Select(t => t.transform.position.x).OrderBy(x => x));
 		Assert.All(targets, t => Assert.Null(t.transform.parent));
-		Assert.All(targets, t => Assert.Equal(Vector3.zero, t.transform.localEulerAngles));
+		Assert.All(targets, t => Near(Vector3.zero, t.transform.localEulerAngles));
 		range.subObjNumber();
 		Assert.Equal(3, range.getObjNumber());
 	}

@@ -106,7 +106,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
+        public Shader shader = Shader.Find("Diffuse");
         public Color color = Color.white;
     }
 
