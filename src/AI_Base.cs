@@ -237,6 +237,11 @@ public class AI_Base : MonoBehaviour
 	public virtual void do_RUNAWAY()
 	{
 		gameControl.eraseNpc(gameObject);
+		destroyWithDeadObject();
+	}
+
+	protected void destroyWithDeadObject()
+	{
 		if (hpScript && hpScript.deadObject) Destroy(hpScript.deadObject);
 		Destroy(gameObject);
 	}

@@ -76,25 +76,19 @@ public class AI_HELICOPTER_BASE : AI_Base
 		RotateTowards(position);
 	}
 
-	/// <summary>Fires only while on screen; the flags tell which half it is in.</summary>
 	public virtual bool checkAttackable()
 	{
-		float x = thisTransform.position.x;
-		isAttackableLeft = x < 0 && x > -FlightPath.ScreenEdge / 2;
-		isAttackableRight = x >= 0 && x < FlightPath.ScreenEdge / 2;
+		FlightPath.Attackable(thisTransform.position.x, out isAttackableLeft, out isAttackableRight);
 		return isAttackableLeft || isAttackableRight;
 	}
 
-	/// <summary>The screen area (0 left, 1 middle, 2 right) whose move-around paths fit.</summary>
 	public virtual void checkPathArea()
 	{
-		float x = thisTransform.position.x;
-		flyPathAreaIndex = x < Die_X.y ? 0 : x > Die_X.x ? 2 : 1;
+		flyPathAreaIndex = FlightPath.Area(thisTransform.position.x, Die_X);
 	}
 
 	public virtual void do_Destroy()
 	{
-		if (hpScript && hpScript.deadObject) Destroy(hpScript.deadObject);
-		Destroy(gameObject);
+		destroyWithDeadObject();
 	}
 }

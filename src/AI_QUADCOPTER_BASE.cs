@@ -114,22 +114,18 @@ public class AI_QUADCOPTER_BASE : AI_Base
 
 	public virtual bool checkAttackable()
 	{
-		float x = thisTransform.position.x;
-		isAttackableLeft = x < 0 && x > -FlightPath.ScreenEdge / 2;
-		isAttackableRight = x >= 0 && x < FlightPath.ScreenEdge / 2;
+		FlightPath.Attackable(thisTransform.position.x, out isAttackableLeft, out isAttackableRight);
 		return isAttackableLeft || isAttackableRight;
 	}
 
 	public virtual void checkPathArea()
 	{
-		float x = thisTransform.position.x;
-		flyPathAreaIndex = x < Die_X.y ? 0 : x > Die_X.x ? 2 : 1;
+		flyPathAreaIndex = FlightPath.Area(thisTransform.position.x, Die_X);
 	}
 
 	public virtual void do_Destroy()
 	{
-		if (hpScript && hpScript.deadObject) Destroy(hpScript.deadObject);
-		Destroy(gameObject);
+		destroyWithDeadObject();
 	}
 
 	public virtual void do_CreateMultiple(int count) { }

@@ -53,6 +53,19 @@ public class FlightPath
 		progress = 0f;
 	}
 
+	/// <summary>Whether x is on the screen's left or right half, where a flying NPC may fire.</summary>
+	public static void Attackable(float x, out bool left, out bool right)
+	{
+		left = x < 0 && x > -ScreenEdge / 2;
+		right = x >= 0 && x < ScreenEdge / 2;
+	}
+
+	/// <summary>The screen area (0 left, 1 middle, 2 right) whose move-around paths fit, split at the Die_X limits.</summary>
+	public static int Area(float x, Vector2 dieX)
+	{
+		return x < dieX.y ? 0 : x > dieX.x ? 2 : 1;
+	}
+
 	/// <summary>Moves along the path; true once it has been played to its end.</summary>
 	public bool Move(Transform t)
 	{
