@@ -4,7 +4,6 @@
 /// </summary>
 public enum AI
 {
-	NORMAL = 0,
 	MOTORCYCLE = 1,
 	KILLER = 2,
 	KILLER_ELITE = 3,

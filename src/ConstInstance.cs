@@ -13,7 +13,7 @@ using UnityEngine;
 [Serializable]
 public class ConstInstance : MonoBehaviour
 {
-	public enum Sound { ButtonClick = 0, ButtonBack = 1, ItemGet = 2, HelpButtonClick = 3 }
+	public enum Sound { ButtonClick = 0, ItemGet = 2, HelpButtonClick = 3 }
 
 	[NonSerialized] public static ConstInstance instance;
 	public LevelLoadFade levelLoadFade;

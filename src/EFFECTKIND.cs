@@ -4,6 +4,5 @@
 public enum EFFECTKIND
 {
 	Blood,
-	Explosion,
 	Max
 }

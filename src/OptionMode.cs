@@ -1,6 +1,5 @@
 public enum OptionMode
 {
-	MainPage,
 	GamePage1,
 	SmallGamePage1
 }

@@ -12,18 +12,17 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
 
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { deltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; timeScale = 1f; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Escape = 27, Menu = 319 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public struct Touch
     {
@@ -38,7 +37,6 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
     }
 
     public static class Resources
@@ -134,7 +132,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
         public string currentState;
         public void Play(string stateName) { currentState = stateName; }
     }
@@ -150,15 +147,10 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool useGravity = true;
-        public bool isKinematic;
         public void AddForce(Vector3 force) { velocity += force; }
     }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-    }
+    public class Collider : Component { }
 
     public class CharacterController : Collider { }
 

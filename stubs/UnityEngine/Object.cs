@@ -125,8 +125,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class GameObject : Object
@@ -183,8 +181,6 @@ namespace UnityEngine
         }
 
         public Component AddComponent(string className) { return AddComponent(StandIn.FindType(className)); }
-
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component GetComponent(Type type)
         {

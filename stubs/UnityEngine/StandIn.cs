@@ -40,7 +40,6 @@ namespace UnityEngine
         public static void PlayFrame(float step = 1f / 30f)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = step;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += step;
@@ -161,8 +160,8 @@ namespace UnityEngine
                     if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy");
                     c.destroyed = true;
                 }
-                go.transform.parent = null;
                 go.destroyed = true;
+                go.transform.parent = null;
                 scene.Remove(go);
             }
             else if (o is Component c)
