@@ -100,10 +100,8 @@ public partial class LevelData
 		int[][] templates = new int[8][];
 		templates[(int)GameMode.Campaign] = row(GameMode.Campaign, 0, 0, 0, 3, 3, 6, 0, shield, helicopter, quadcopter);
 		templates[(int)GameMode.Snipe] = row(GameMode.Snipe, 0, 0, 0, 3, 3, 6, 0, shield, helicopter, quadcopter);
-		// Survival and Assault end when their time runs out, before their waves do.
-		int[] shieldMany = npc(MODEL.enemy_shield_01, 0, 0, 0, 5, 100, 20, 2, 1, 100, 10);
-		templates[(int)GameMode.Survival] = row(GameMode.Survival, 30, 0, 0, 10, 3, 6, 0, shieldMany, quadcopter);
-		templates[(int)GameMode.Assault] = row(GameMode.Assault, 30, 0, 0, 10, 3, 6, 0, shieldMany, quadcopter);
+		// Assault ends when its time runs out, before its waves do.
+		templates[(int)GameMode.Assault] = row(GameMode.Assault, 30, 0, 0, 10, 3, 6, 0, npc(MODEL.enemy_shield_01, 0, 0, 0, 5, 100, 20, 2, 1, 100, 10), quadcopter);
 		templates[(int)GameMode.VIP] = row(GameMode.VIP, 0, 0, 0, 3, 3, 6, 0, shield, quadcopter);
 		templates[(int)GameMode.Hostage] = row(GameMode.Hostage, 0, 2, 2, 3, 3, 6, 1,
 			npc(MODEL.kidnapper_01, 4, 3, 1, 5, 100, 1, 1, 2, 200, 20, 0, 2),

@@ -140,6 +140,22 @@ public class StageFlowTests : EngineTest
 	}
 
 	[Fact]
+	public void With_the_purchase_path_on_the_revive_ask_waits()
+	{
+		ConstInstance.useVELNENO_IAP = true;
+		try
+		{
+			GameControl gc = Running(1, 0);
+			gc.gameResult = GAME_RESULT.LEVEL_FAIL;
+			gc.doGameOver();
+			Frames(30 * ((int)gc.askReviveTime + 1));
+			Assert.Equal(REVIVE_STATE.REVIVE_ASK, gc.reviveState);
+			Assert.Equal(GameControlBase.GAME_STATUS_SLOWMOTION, gc.gameStatus);
+		}
+		finally { ConstInstance.useVELNENO_IAP = false; }
+	}
+
+	[Fact]
 	public void A_skipped_revive_goes_to_the_gun_shop_upgrade_tab()
 	{
 		GameControl gc = Running(1, 0);
