@@ -50,6 +50,7 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = string.Empty;
+        /// <summary>Where saves go; a field here, so that a test can give itself its own folder.</summary>
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "Program-persistent");
 
         /// <summary>Unloads the scene's objects (not those kept on load) and names the new level.</summary>
@@ -62,7 +63,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get; set; }
+        /// <summary>A release build: the scripts' debug logging stays off.</summary>
+        public static bool isDebugBuild { get { return false; } }
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
