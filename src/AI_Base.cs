@@ -136,8 +136,8 @@ public class AI_Base : MonoBehaviour
 
 	public virtual EnemyWayPoint FindEnd(int routeID)
 	{
-		EnemyWayPoint end = null;
-		for (int i = 0; Find(routeID, i); i++) end = Find(routeID, i);
+		EnemyWayPoint end = null, next;
+		for (int i = 0; (next = Find(routeID, i)); i++) end = next;
 		return end;
 	}
 
