@@ -14,8 +14,13 @@ public class AI_VIP : AI_Base
 
 	public virtual void doStart()
 	{
+		enemyWayPointID = vipRouteID;
 		curWayPoint = Find(vipRouteID, 0);
-		if (curWayPoint) setWaypoint(false, false);
+		if (curWayPoint)
+		{
+			transform.position = curWayPoint.transform.position;
+			setWaypoint(false, false);
+		}
 		else target_waypointPosition = transform.position;
 		isWalking = true;
 		gameControl.doGameStart();

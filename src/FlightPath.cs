@@ -3,13 +3,14 @@ using UnityEngine;
 /// <summary>
 /// A flying NPC's path: a path clip played at a speed, carrying the NPC in a line from where the
 /// path starts to where its kind leads (in from the nearer side, around its point, out, across the
-/// screen, or down when it crashes). Clips are the blank path placeholders of FlightPath.Clips.
+/// screen, or down when it crashes), at the depth the NPC has. Clips are the blank path placeholders of FlightPath.Clips.
 /// </summary>
 public class FlightPath
 {
 	public const float ScreenEdge = 14f;
 	public Vector3 start, end;
 	public float progress = 1f;
+	string kind;
 	float duration = 1f;
 
 	/// <summary>Path clips by group (0 in, 1 around per area, 2 out, 3 run, 4 crash) and side or area.</summary>
@@ -27,17 +28,18 @@ public class FlightPath
 
 	public void Set(Transform t, string kind, AnimationClip clip, float speed, Vector3 home)
 	{
+		this.kind = kind;
 		start = t.position;
 		float side = start.x <= 0 ? -1f : 1f;
 		switch (kind)
 		{
 		case "MOVE_IN":
-			start = new Vector3(side * ScreenEdge, home.y, home.z);
+			start = new Vector3(side * ScreenEdge, home.y, start.z);
 			t.position = start;
-			end = home;
+			end = new Vector3(home.x, home.y, start.z);
 			break;
 		case "MOVE_AROUND":
-			end = home + new Vector3(Random.Range(-4f, 4f), Random.Range(-1f, 1f), 0);
+			end = new Vector3(home.x + Random.Range(-4f, 4f), home.y + Random.Range(-1f, 1f), start.z);
 			break;
 		case "MOVE_OUT":
 			end = new Vector3(side * ScreenEdge, start.y + 3f, start.z);
@@ -69,6 +71,8 @@ public class FlightPath
 	/// <summary>Moves along the path; true once it has been played to its end.</summary>
 	public bool Move(Transform t)
 	{
+		// The pass clip's event: a boss's pass opens fire as it sets off.
+		if (progress == 0f && kind == "RUNNING_ATTACK") t.SendMessage("start_Attack");
 		progress = Mathf.Min(1f, progress + Time.deltaTime / duration);
 		t.position = Vector3.Lerp(start, end, progress);
 		return progress >= 1f;

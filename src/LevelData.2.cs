@@ -19,7 +19,7 @@ public partial class LevelData
 	/// <summary>By main level: {type0, type1, threshold0, threshold1}, -1 = none.</summary>
 	[NonSerialized] public static int[][] SafeHouseLevelDrop =
 	{
-		new[] { -1, -1, 0, 0 }, new[] { 0, 1, 20, 40 }, new[] { 1, 2, 20, 40 }, new[] { 2, 3, 20, 40 }, new[] { 3, 4, 20, 40 },
+		new[] { 2, 5, 20, 40 }, new[] { 0, 1, 20, 40 }, new[] { 1, 2, 20, 40 }, new[] { 2, 3, 20, 40 }, new[] { 3, 4, 20, 40 },
 		new[] { 4, 5, 20, 40 }, new[] { 5, 6, 20, 40 }, new[] { 6, 0, 20, 40 }, new[] { 0, 6, 20, 40 }
 	};
 	[NonSerialized] public static string BigBomb_Prefab = "Prefab/items/big_bomb";
@@ -91,7 +91,7 @@ public partial class LevelData
 			new[] { new[] { new object[] { 1.5f } } },
 			new[] { new[] { new object[] { 10f, shots } } },
 			new[] { new[] { new object[] { 1f } } },
-			new[] { new[] { new object[] { 1f, 1f, 2f, 3, 2, 1f, volley }, new object[] { 2f, 0.5f, 2f, 1, 2, 1f, volley } } }
+			new[] { new[] { new object[] { 1f, 1f, 2f, 3, 2, 1f, volley }, new object[] { 0.5f, 0.5f, 2f, 1, 2, 1f, volley } } }
 		};
 
 		int[] shield = npc(MODEL.enemy_shield_01, 0, 0, 0, 5, 100, 4, 2, 1, 100, 10);

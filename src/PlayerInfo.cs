@@ -20,8 +20,14 @@ public class PlayerInfo
 	public int casualtyCount;
 	public int hitItemCount;
 	public int[] safeHouseItem = new int[7];
-	public int[] supply = { 30, 10, 3 };
-	public int[] maxSupply = { 30, 10, 3 };
+	/// <summary>Slot 2 holds as many grenades as the equipped grenade's supply in the item table.</summary>
+	public int[] maxSupply = { 30, 10, int.Parse(LevelData.ItemFullData[2][ConstInstance.getLevelDataEquipmentID(2)][LevelData.ITEM_SUBITEM_SUPPLY]) };
+	public int[] supply;
+
+	public PlayerInfo()
+	{
+		supply = (int[])maxSupply.Clone();
+	}
 
 	/// <summary>How many more times the level 1-0 help shows.</summary>
 	public int showHelpCnt { get { return ConstInstance.helpShowCount; } }

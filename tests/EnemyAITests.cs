@@ -53,7 +53,8 @@ public class EnemyAITests : EngineTest
 
 		Assert.Equal(new[] { AI_HELICOPTER_BASE.PathType.MOVE_IN, AI_HELICOPTER_BASE.PathType.MOVE_AROUND, AI_HELICOPTER_BASE.PathType.MOVE_OUT, AI_HELICOPTER_BASE.PathType.DIE }, paths);
 		Assert.Equal(2 * 2 * 2, animation.readyCount);
-		Assert.True(animation.fireLeftCount + animation.fireRightCount > 0);
+		Assert.True(gc.playerInfo.hp < PlayerInfo.MAX_HP);
+		Assert.Equal(animation.fireLeftCount + animation.fireRightCount, (PlayerInfo.MAX_HP - (int)gc.playerInfo.hp) / heli.hpScript.attackPower + heli.stageHitPoints);
 		Assert.Equal(left - 1, gc.LeftNpcCount);
 		Assert.Equal(0, gc.playerInfo.killCount);
 	}
@@ -101,9 +102,9 @@ public class EnemyAITests : EngineTest
 	}
 
 	[Fact]
-	public void Boss_turns_to_fast_passes_once_its_HP_drops_below_35_percent()
+	public void Boss_turns_to_fast_passes_once_its_HP_drops_below_35_percent_and_fires_on_them()
 	{
-		QuietStage();
+		GameControl gc = QuietStage();
 		var boss = Spawn<AI_HELICOPTER_BOSS>(MODEL.boss_helicopter_01, 6, 0, 500, "AIAnimation_Helicopter");
 		PlayUntil(() => boss.ai_status == AI_HELICOPTER_BASE.STATUS_ATTACK);
 		Assert.Equal(AI_HELICOPTER_BASE.PathType.MOVE_IN, boss.pathTypeIndex);
@@ -114,7 +115,11 @@ public class EnemyAITests : EngineTest
 
 		PlayUntil(() => boss.pathTypeIndex == AI_HELICOPTER_BASE.PathType.RUNNING_ATTACK);
 		Assert.False(boss.checkHP());
+		var animation = boss.GetComponent<AIAnimation>();
+		int fired = animation.fireLeftCount + animation.fireRightCount, hits = boss.stageHitPoints;
 		PlayUntil(() => boss.path.progress >= 1f);
+		Assert.True(animation.fireLeftCount + animation.fireRightCount > fired);
+		Assert.Equal(animation.fireLeftCount + animation.fireRightCount - fired, (PlayerInfo.MAX_HP - (int)gc.playerInfo.hp) / boss.hpScript.attackPower + boss.stageHitPoints - hits);
 		StandIn.PlayFrame();
 		Assert.Equal(AI_HELICOPTER_BASE.STATUS_INIT, boss.ai_status);
 	}
@@ -155,6 +160,7 @@ public class EnemyAITests : EngineTest
 		Assert.All(clones, c => Assert.Equal((int)(attack / 2), c.hpScript.attackPower));
 		PlayUntil(() => leader.ai_status == AI_QUADCOPTER_BASE.STATUS_WITHDRAW);
 		Assert.Equal(3, Object.FindObjectsOfType(typeof(AI_QUADCOPTER_MULTIPLE)).Length);
+		Assert.Equal(3, clones.Append(leader).Select(c => c.transform.position.z).Distinct().Count());
 
 		Shoot(leader);
 		Assert.All(clones, c => Assert.Equal(0f, c.hpScript.hp));

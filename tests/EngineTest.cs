@@ -25,6 +25,7 @@ public abstract class EngineTest : IDisposable
 		ConstInstance.helpShowCount = 1;
 		ConstInstance.isFadeLoadingLevel = false;
 		ConstInstance.useSecondaryWeapon = false;
+		ConstInstance.levelEquipment = new int[4];
 		ConstInstance.lastSound = -1;
 		ConstInstance.CampaignLevelData = Array.ConvertAll(LevelResourceLoader.level_name, m => new int[m.Length]);
 		ConstInstance.SafeHouseItems = Array.ConvertAll(LevelData.SafeHouseItemData, t => new int[t.Length * 2]);

@@ -102,6 +102,17 @@ public class StageCombatTests : EngineTest
 	}
 
 	[Fact]
+	public void Hunted_prey_can_drop_booty()
+	{
+		StartStage(0, 1);
+		PlayUntil(() =>
+		{
+			foreach (AI_Base prey in UnityEngine.Object.FindObjectsOfType(typeof(AI_Base))) if (prey.hpScript && prey.hpScript.getHP() > 0) Shoot(prey);
+			return UnityEngine.Object.FindObjectsOfType(typeof(ItemHandler)).Cast<ItemHandler>().Any(i => i.itemType >= DropItem.SafeHouse1);
+		});
+	}
+
+	[Fact]
 	public void Pickups_apply_their_effect()
 	{
 		GameControl gc = RunningStage(out AI_Base enemy);
@@ -130,6 +141,19 @@ public class StageCombatTests : EngineTest
 		Assert.Equal(money + 80, player.killMoney);
 		Assert.Equal(1, player.safeHouseItem[2]);
 		Assert.Equal(0, ConstInstance.missionEventAct[9]);
+	}
+
+	[Fact]
+	public void A_grenade_pickup_gives_the_equipped_grenades_supply_that_its_label_shows()
+	{
+		ConstInstance.levelEquipment[2] = 1;
+		GameControl gc = RunningStage(out AI_Base enemy);
+		gc.playerInfo.supply[2] = 0;
+
+		gc.hitItem(DropItem.Grenade, enemy.gameObject, 0);
+
+		Assert.Equal(2, gc.playerInfo.supply[2]);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>(), l => l.text == "+2 Grenades");
 	}
 
 	[Fact]

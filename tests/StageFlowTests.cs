@@ -98,6 +98,16 @@ public class StageFlowTests : EngineTest
 	}
 
 	[Fact]
+	public void The_VIP_starts_at_its_route_and_the_stage_clears_at_its_end()
+	{
+		GameControl gc = Running(3, 7);
+		Near(new Vector3(-6, 0, 10), gc.ai_VIP.transform.position);
+		PlayUntil(() => gc.gameStatus != GameControlBase.GAME_STATUS_RUN, 20000);
+		Assert.Equal(GAME_RESULT.LEVEL_CLEAR, gc.gameResult);
+		Near(new Vector3(6, 0, 10), gc.ai_VIP.transform.position);
+	}
+
+	[Fact]
 	public void A_hunt_ends_when_the_missed_prey_reach_the_limit()
 	{
 		GameControl gc = Running(0, 1);
