@@ -5,9 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// The start: plays stage (MAIN, SUB) from the level select as a player would — dismisses the
-/// help, shoots each spawned enemy (not hostages) once it has been on screen for a second and a
-/// half, picks up every drop — and prints the waves, kills, score, money and the result. In a
-/// hunt every other prey is let go, so that the misses end the hunt.
+/// help and the teaching pages, shoots each spawned enemy (not hostages) once it has been on
+/// screen for a second and a half, picks up every drop — and prints the waves, kills, score,
+/// money and the result. In a hunt every other prey is let go, so that the misses end the hunt.
 /// </summary>
 public static class Program
 {
@@ -33,7 +33,7 @@ public static class Program
 		int preyCount = 0;
 		for (int frame = 0; frame < maxFrames; frame++)
 		{
-			if (gc.helpHandler && gc.helpHandler.isShow) StandIn.Touch();
+			if ((gc.helpHandler && gc.helpHandler.isShow) || gc.gameTeachHandler.isShow) StandIn.Touch();
 			StandIn.PlayFrame();
 			afterFrame?.Invoke();
 			if (gc.gui_waveCount.text != wave)

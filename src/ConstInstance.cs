@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// The game's state across scenes: the level selected, the wallet, the equipment, the stars, the
 /// safe house, the missions, the gifts and the build's flavour flags. Its object lives through
-/// scene loads and holds the LevelLoadFade; the wallet, stars, safe house and missions are saved
+/// scene loads and holds the LevelLoadFade; the wallet, teaching, stars, safe house and missions are saved
 /// by writeFile to save.txt under Application.persistentDataPath and read back when it wakes.
 /// </summary>
 [Serializable]
@@ -27,7 +27,8 @@ public class ConstInstance : MonoBehaviour
 	[NonSerialized] public static int[] missionEventAct = new int[16];
 	[NonSerialized] public static MissionEvent[] missionEventData = { new MissionEvent(0, 0, 0, 0, 0), new MissionEvent(1, 9, 0, 1, 0), new MissionEvent(2, 12, 0, 0, 0) };
 
-	[NonSerialized] public static int hasTeaching = 1;
+	/// <summary>0 until the teaching stages (1-0, 1-1, 1-2) are cleared, then 1; teachingSubLevel is the next to teach.</summary>
+	[NonSerialized] public static int hasTeaching;
 	[NonSerialized] public static int helpShowCount = 1;
 	[NonSerialized] public static int teachingSubLevel;
 	[NonSerialized] public static bool useSecondaryWeapon;
@@ -150,7 +151,7 @@ public class ConstInstance : MonoBehaviour
 	public static void writeFile()
 	{
 		Directory.CreateDirectory(Application.persistentDataPath);
-		var lines = new List<string> { "cash=" + playerCash, "coin=" + playerCoin, "missionAct=" + string.Join(",", missionEventAct), "dailyGift=" + hasDailyGift + "," + lastDailyGiftDay };
+		var lines = new List<string> { "cash=" + playerCash, "coin=" + playerCoin, "missionAct=" + string.Join(",", missionEventAct), "dailyGift=" + hasDailyGift + "," + lastDailyGiftDay, "teaching=" + hasTeaching + "," + teachingSubLevel };
 		lines.AddRange(CampaignLevelData.Select(m => "stars=" + string.Join(",", m)));
 		lines.AddRange(SafeHouseItems.Select(t => "safeHouse=" + string.Join(",", t)));
 		lines.AddRange(missionEventData.Select(e => "mission=" + string.Join(",", e.ToIntAry())));
@@ -173,6 +174,7 @@ public class ConstInstance : MonoBehaviour
 			case "coin": playerCoin = v[0]; break;
 			case "missionAct": missionEventAct = v; break;
 			case "dailyGift": hasDailyGift = v[0]; lastDailyGiftDay = v[1]; break;
+			case "teaching": hasTeaching = v[0]; teachingSubLevel = v[1]; break;
 			case "stars": stars.Add(v); break;
 			case "safeHouse": safeHouse.Add(v); break;
 			case "mission": missions.Add(new MissionEvent(v[0], v[1], v[2], v[3], v[4])); break;

@@ -211,6 +211,12 @@ public class GameControlBase : MonoBehaviour
 		foreach (AI_Base ai in FindObjectsOfType(typeof(AI_Base))) ai.stop_Attack();
 	}
 
+	/// <summary>The revive ask's skip answer.</summary>
+	public virtual void OnButtonReviveSkip(GameObject button)
+	{
+		reviveState = REVIVE_STATE.REVIVE_SKIP;
+	}
+
 	public virtual void doReviveCancel()
 	{
 		reviveState = REVIVE_STATE.REVIVE_FAIL;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The result screen: the stage's values, the money paid into the wallet, the stars of a cleared
-/// level, and the unlock, rating and trial pop-ups.
+/// level, the teaching's progress, the unlock, rating and trial pop-ups, and the way back.
 /// </summary>
 [Serializable]
 public class GameResultHandler : MonoBehaviour
@@ -19,7 +19,7 @@ public class GameResultHandler : MonoBehaviour
 	public static bool isRatingAsked;
 	bool isFirstClear;
 
-	/// <summary>Shows the values and pays the money earned (score money and casualty money) as coins.</summary>
+	/// <summary>Shows the values, pays the money earned (score money and casualty money) as coins and saves.</summary>
 	public virtual void updateResults(int[] _results, bool _isFail)
 	{
 		results = _results;
@@ -34,8 +34,21 @@ public class GameResultHandler : MonoBehaviour
 			float hp = ConstInstance.gameControl ? ConstInstance.gameControl.playerInfo.hp : 0f;
 			int star = hp * 3 > PlayerInfo.MAX_HP * 2 ? 3 : hp * 3 > PlayerInfo.MAX_HP ? 2 : 1;
 			stars[ConstInstance.subLevelSelectIndex] = Mathf.Max(stars[ConstInstance.subLevelSelectIndex], star);
+			// The teaching moves on to the next teaching stage; it is over after 1-2.
+			if (ConstInstance.isTeaching() && ++ConstInstance.teachingSubLevel > 2) ConstInstance.hasTeaching = 1;
 		}
 		ConstInstance.writeFile();
+	}
+
+	/// <summary>The result screen's button: back to the level select, as the pause menu's exit.</summary>
+	public virtual void OnButtonExit(GameObject button)
+	{
+		if (!ConstInstance.isFadeLoadingLevel)
+		{
+			ConstInstance.gameControl.reset();
+			ConstInstance.instance.levelLoadFade.FadeAndLoadLevel("GameLevelSelect", true);
+		}
+		ConstInstance.PlaySound(1);
 	}
 
 	public virtual void showGameResult(bool show)

@@ -21,9 +21,9 @@ public abstract class EngineTest : IDisposable
 		ConstInstance.subLevelSelectIndex = 0;
 		ConstInstance.playerCash = ConstInstance.playerCoin = 0;
 		ConstInstance.missionEventAct = new int[16];
-		ConstInstance.hasTeaching = 1;
+		ConstInstance.hasTeaching = ConstInstance.teachingSubLevel = 0;
 		ConstInstance.helpShowCount = 1;
-		ConstInstance.isFadeLoadingLevel = false;
+		ConstInstance.isFadeLoadingLevel = ConstInstance.openStorefromGame = ConstInstance.openUpgradingPage = false;
 		ConstInstance.useSecondaryWeapon = false;
 		ConstInstance.levelEquipment = new int[4];
 		ConstInstance.lastSound = -1;
@@ -50,7 +50,7 @@ public abstract class EngineTest : IDisposable
 	{
 		for (int i = 0; i < maxFrames && !condition(); i++)
 		{
-			if (touchHelp && ConstInstance.gameControl && ConstInstance.gameControl.helpHandler && ConstInstance.gameControl.helpHandler.isShow) StandIn.Touch();
+			if (touchHelp && ConstInstance.gameControl && ((ConstInstance.gameControl.helpHandler && ConstInstance.gameControl.helpHandler.isShow) || ConstInstance.gameControl.gameTeachHandler.isShow)) StandIn.Touch();
 			StandIn.PlayFrame();
 		}
 		Assert.True(condition(), "condition not reached");

@@ -38,6 +38,10 @@ public class StageFlowTests : EngineTest
 		Assert.Equal(gc.playerInfo.killCount, gc.gameResultHandler.results[0]);
 		Assert.True(ConstInstance.CampaignLevelData[1][0] > 0);
 		Assert.True(gc.isPaused());
+
+		gc.gameResultHandler.OnButtonExit(null);
+		PlayUntil(() => Application.loadedLevelName == "GameLevelSelect");
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -201,9 +205,42 @@ public class StageFlowTests : EngineTest
 	}
 
 	[Fact]
+	public void A_skipped_revive_opens_the_gun_shops_upgrade_tab()
+	{
+		GameControl gc = Running(1, 0);
+		gc.playerInfo.updateHP(-PlayerInfo.MAX_HP + 1);
+		AI_Base enemy = null;
+		PlayUntil(() => enemy = UnityEngine.Object.FindObjectOfType(typeof(AI_Base)) as AI_Base);
+		enemy.applyDamage(5f);
+
+		gc.OnButtonReviveSkip(null);
+
+		PlayUntil(() => Application.loadedLevelName == "GunShop");
+		Assert.True(ConstInstance.openStorefromGame && ConstInstance.openUpgradingPage);
+		Assert.Equal(0, ConstInstance.GunShopUpgradeTabIndex);
+	}
+
+	[Fact]
+	public void A_new_installs_teaching_moves_on_with_each_cleared_teaching_stage_and_stays_over_after_a_restart()
+	{
+		for (int sub = 0; sub < 3; sub++)
+		{
+			Assert.Equal(0, ConstInstance.hasTeaching);
+			StandIn.Reset();
+			GameControl stage = StartStage(1, sub);
+			bool taught = false;
+			Assert.True(Program.Play(stage, 20000, () => taught |= stage.gameTeachHandler.isShow));
+			Assert.True(taught);
+		}
+		Assert.Equal(1, ConstInstance.hasTeaching);
+		ConstInstance.hasTeaching = ConstInstance.teachingSubLevel = 0;
+		ConstInstance.readFile();
+		Assert.Equal(1, ConstInstance.hasTeaching);
+	}
+
+	[Fact]
 	public void Teaching_shows_its_steps_in_wave_one_each_until_a_touch()
 	{
-		ConstInstance.hasTeaching = 0;
 		GameControl gc = Running(1, 0);
 		PlayUntil(() => gc.gameTeachHandler.isShow);
 		Assert.Equal(0, gc.gameTeachHandler.getTeachStep());
