@@ -25,7 +25,7 @@ public class ConstInstance : MonoBehaviour
 	[NonSerialized] public static GameMode gameMode;
 	[NonSerialized] public static bool dynamicMode;
 	[NonSerialized] public static int[] missionEventAct = new int[16];
-	[NonSerialized] public static MissionEvent[] missionEventData = { new MissionEvent(0, 0, 0, 0, 0), new MissionEvent(1, 9, 0, 1, 0), new MissionEvent(2, 12, 0, 0, 0) };
+	[NonSerialized] public static MissionEvent[] missionEventData = { new MissionEvent(0, 9, 0, 1, 0), new MissionEvent(1, 12, 0, 0, 0) };
 
 	/// <summary>0 until the teaching stages (1-0, 1-1, 1-2) are cleared, then 1; teachingSubLevel is the next to teach.</summary>
 	[NonSerialized] public static int hasTeaching;
@@ -151,7 +151,7 @@ public class ConstInstance : MonoBehaviour
 	public static void writeFile()
 	{
 		Directory.CreateDirectory(Application.persistentDataPath);
-		var lines = new List<string> { "cash=" + playerCash, "coin=" + playerCoin, "missionAct=" + string.Join(",", missionEventAct), "dailyGift=" + hasDailyGift + "," + lastDailyGiftDay, "teaching=" + hasTeaching + "," + teachingSubLevel };
+		var lines = new List<string> { "cash=" + playerCash, "coin=" + playerCoin, "missionAct=" + string.Join(",", missionEventAct), "dailyGift=" + hasDailyGift + "," + lastDailyGiftDay, "teaching=" + hasTeaching + "," + teachingSubLevel, "freeGift=" + freeGiftState + "," + freeGiftAmount };
 		lines.AddRange(CampaignLevelData.Select(m => "stars=" + string.Join(",", m)));
 		lines.AddRange(SafeHouseItems.Select(t => "safeHouse=" + string.Join(",", t)));
 		lines.AddRange(missionEventData.Select(e => "mission=" + string.Join(",", e.ToIntAry())));
@@ -175,6 +175,7 @@ public class ConstInstance : MonoBehaviour
 			case "missionAct": missionEventAct = v; break;
 			case "dailyGift": hasDailyGift = v[0]; lastDailyGiftDay = v[1]; break;
 			case "teaching": hasTeaching = v[0]; teachingSubLevel = v[1]; break;
+			case "freeGift": freeGiftState = v[0]; freeGiftAmount = v[1]; break;
 			case "stars": stars.Add(v); break;
 			case "safeHouse": safeHouse.Add(v); break;
 			case "mission": missions.Add(new MissionEvent(v[0], v[1], v[2], v[3], v[4])); break;

@@ -23,6 +23,16 @@ public class DailyGiftHandler : MonoBehaviour
 		dayCount = day;
 	}
 
+	/// <summary>The page's button: today's gift is paid (type 0 cash, otherwise coin), saved with the day, and the page closes.</summary>
+	public virtual void OnButtonClose(GameObject button)
+	{
+		int[] gift = dailyGifts[dayCount - 1];
+		if (gift[1] == 0) ConstInstance.updatePlayerCash(gift[2]);
+		else ConstInstance.updatePlayerCoin(gift[2]);
+		ConstInstance.writeFile();
+		showPage(false);
+	}
+
 	public virtual void showPage(bool show)
 	{
 		NGUITools.SetActive(gameObject, show);

@@ -15,6 +15,8 @@ public class GameLevelSelectMain : MonoBehaviour
 	public GameObject missionButtonFENC;
 	public GameObject shopButton;
 	public GameObject shopButtonFENC;
+	/// <summary>The area tabs, by main level.</summary>
+	public LevelTab[] areaTabs = new LevelTab[0];
 	
 	private System.Object adViewer;
 	private bool isPause;
@@ -59,6 +61,20 @@ public class GameLevelSelectMain : MonoBehaviour
 		// The mission page starts hidden and is opened only through openMissionEvent.
 		missionEventHandler.transform.parent.gameObject.SetActive(false);
 		ScreenParameter.updateScale(1);
+		// Areas 0 and 1 are open; an area opens once every stage of the area before has a star.
+		for (int i = 0; i < areaTabs.Length; i++)
+		{
+			areaTabs[i].setTabIndex(i);
+			areaTabs[i].setTabLocked(i > 1 && System.Array.IndexOf(ConstInstance.CampaignLevelData[i - 1], 0) >= 0);
+			areaTabs[i].addButtonMessageTarget(gameObject, "OnButtonTab");
+		}
+	}
+
+	/// <summary>An open area tab makes its area the one the level buttons load.</summary>
+	public virtual void OnButtonTab(GameObject tab)
+	{
+		LevelTab areaTab = tab.GetComponent<LevelTab>();
+		if (!areaTab.getTabLocked()) ConstInstance.mainLevelSelectIndex = areaTab.getTabIndex();
 	}
 	
 	public virtual bool getPause()

@@ -49,6 +49,12 @@ public class LevelSelectTests : EngineTest
 		main.missionButtonFENC = Child(root, "MissionsFENC");
 		main.shopButton = Child(root, "Shop");
 		main.shopButtonFENC = Child(root, "ShopFENC");
+		main.areaTabs = Enumerable.Range(0, LevelResourceLoader.level_name.Length).Select(i =>
+		{
+			var tab = (LevelTab)Child(root, "Tab" + i).AddComponent(typeof(LevelTab));
+			tab.tabLocked = (UISprite)Child(tab.gameObject, "Lock").AddComponent(typeof(UISprite));
+			return tab;
+		}).ToArray();
 		root.SetActive(true);
 		return main;
 	}
@@ -127,14 +133,36 @@ public class LevelSelectTests : EngineTest
 	}
 
 	[Fact]
-	public void The_daily_gift_is_due_once_a_day_and_counts_days_in_a_row()
+	public void A_first_visit_pays_day_ones_gift_once_and_a_restart_the_same_day_pays_nothing()
 	{
-		Assert.True(ConstInstance.getDailyGift());
-		Assert.Equal(1, ConstInstance.hasDailyGift);
-		Assert.False(ConstInstance.getDailyGift());
-		ConstInstance.lastDailyGiftDay--;
-		Assert.True(ConstInstance.getDailyGift());
-		Assert.Equal(2, ConstInstance.hasDailyGift);
+		GameLevelSelectMain main = LevelSelectScene();
+		StandIn.PlayFrame();
+		main.dailyGiftHandler.OnButtonClose(null);
+		Assert.Equal(DailyGiftHandler.dailyGifts[0][2], ConstInstance.playerCash);
+		Assert.False(main.dailyGiftHandler.gameObject.activeSelf);
+
+		StandIn.Reset();
+		ConstInstance.lastDailyGiftDay = ConstInstance.playerCash = 0;
+		main = LevelSelectScene();
+		StandIn.PlayFrame();
+		Assert.False(main.dailyGiftHandler.gameObject.activeSelf);
+		Assert.Equal(DailyGiftHandler.dailyGifts[0][2], ConstInstance.playerCash);
+	}
+
+	[Fact]
+	public void An_open_area_tab_chooses_the_area_the_level_buttons_load_and_a_locked_one_changes_nothing()
+	{
+		ConstInstance.CampaignLevelData[1] = ConstInstance.CampaignLevelData[1].Select(s => 1).ToArray();
+		GameLevelSelectMain main = LevelSelectScene();
+		StandIn.PlayFrame();
+
+		main.areaTabs[3].SendMessage("OnClick");
+		Assert.Equal(1, ConstInstance.mainLevelSelectIndex);
+		main.areaTabs[2].SendMessage("OnClick");
+		var button = Add<GameLevelSelect>("LevelButton");
+		button.subLevelIndex = 4;
+		button.LoadLevel();
+		PlayUntil(() => Application.loadedLevelName == LevelResourceLoader.getLevelName(2, 4));
 	}
 
 	[Fact]
@@ -154,7 +182,7 @@ public class LevelSelectTests : EngineTest
 	}
 
 	[Fact]
-	public void The_free_gift_page_names_a_weapon_a_mercenary_or_cash_and_its_reward_button_closes_it()
+	public void The_free_gift_page_names_a_weapon_a_mercenary_or_cash_and_its_reward_button_pays_cash_once_and_closes_it()
 	{
 		var gift = Add<FreeGiftHandler>("FreeGift");
 		gift.textTitle = Add<UILabel>();
@@ -190,10 +218,15 @@ public class LevelSelectTests : EngineTest
 		gift.OnButtonFreeGiftReward(null);
 		Assert.False(gift.mainMenuHandler.isFreeGiftPage);
 		Assert.False(gift.gameObject.activeSelf);
+		gift.OnButtonFreeGiftReward(null);
+		ConstInstance.playerCash = ConstInstance.freeGiftState = 7;
+		ConstInstance.readFile();
+		Assert.Equal(500, ConstInstance.playerCash);
+		Assert.Equal(0, ConstInstance.freeGiftState);
 	}
 
 	[Fact]
-	public void A_mission_is_complete_when_its_counter_reaches_its_target_and_its_page_shows_it()
+	public void A_mission_is_complete_when_its_counter_reaches_its_target_and_its_claim_pays_its_reward_once()
 	{
 		GameLevelSelectMain main = LevelSelectScene();
 		ConstInstance.missionEventAct[9] = MissionData.targets[9] - 1;
@@ -207,6 +240,12 @@ public class LevelSelectTests : EngineTest
 		Assert.True(ConstInstance.missionEventCheckAward());
 		Assert.True(main.missionEventHandler.gameObject.activeInHierarchy);
 		Assert.Equal("Mission 9: 20/20 (reward)", main.missionEventHandler.missionLabels[0].text);
+
+		main.missionEventHandler.OnButtonReward(null);
+		main.missionEventHandler.OnButtonReward(null);
+		Assert.Equal(MissionData.rewards[9], ConstInstance.playerCash);
+		Assert.Equal(3, ConstInstance.missionEventData[0].eventState);
+		Assert.Equal("Mission 9: 20/20", main.missionEventHandler.missionLabels[0].text);
 	}
 
 	class Receiver : MonoBehaviour
