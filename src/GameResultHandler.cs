@@ -1,9 +1,10 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
 /// The result screen: the stage's values, the money paid into the wallet, the stars of a cleared
-/// level, the teaching's progress, the unlock, rating and trial pop-ups, and the way back.
+/// level, the teaching's and the safe-house items' progress, the unlock, rating and trial pop-ups, and the way back.
 /// </summary>
 [Serializable]
 public class GameResultHandler : MonoBehaviour
@@ -36,6 +37,19 @@ public class GameResultHandler : MonoBehaviour
 			stars[ConstInstance.subLevelSelectIndex] = Mathf.Max(stars[ConstInstance.subLevelSelectIndex], star);
 			// The teaching moves on to the next teaching stage; it is over after 1-2.
 			if (ConstInstance.isTeaching() && ++ConstInstance.teachingSubLevel > 2) ConstInstance.hasTeaching = 1;
+		}
+		// The booty picked up counts toward the booty items, the cleared stages of each area toward
+		// its campaign item; an item whose progress reaches its target can be claimed.
+		int[] booty = ConstInstance.gameControl ? ConstInstance.gameControl.playerInfo.safeHouseItem : new int[0];
+		for (int t = 0; t < ConstInstance.SafeHouseItems.Length; t++)
+		{
+			int[] items = ConstInstance.SafeHouseItems[t];
+			for (int i = 0; i < LevelData.SafeHouseItemData[t].Length; i++)
+			{
+				if (t == 0) items[i * 2 + 1] = ConstInstance.CampaignLevelData[i + 1].Count(s => s > 0);
+				else if (i < booty.Length) items[i * 2 + 1] += booty[i];
+				if (items[i * 2] == (int)SafeHouseItemState.Lock && items[i * 2 + 1] >= int.Parse(LevelData.SafeHouseItemData[t][i][1])) items[i * 2] = (int)SafeHouseItemState.RewardOK;
+			}
 		}
 		ConstInstance.writeFile();
 	}

@@ -143,7 +143,7 @@ public partial class LevelData
 		// type 1: the seven booty items. {sprite, target, score, reward currency ("1" coin), reward}.
 		SafeHouseItemData = new[]
 		{
-			Enumerable.Range(1, 8).Select(m => new[] { "campaign_item_" + m, "0", "" + 100 * m, "1", "" + 500 * m }).ToArray(),
+			Enumerable.Range(1, 8).Select(m => new[] { "campaign_item_" + m, "" + LevelResourceLoader.level_name[m].Length, "" + 100 * m, "1", "" + 500 * m }).ToArray(),
 			Enumerable.Range(1, 7).Select(b => new[] { "booty_item_" + b, "" + 5 * b, "" + 50 * b, b % 2 == 0 ? "0" : "1", "" + 20 * b }).ToArray()
 		};
 		SafeHouseString = new[]

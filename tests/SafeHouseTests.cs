@@ -128,7 +128,7 @@ public class SafeHouseTests : EngineTest
 	}
 
 	[Fact]
-	public void Progress_is_capped_at_the_target_and_a_done_campaign_item_shows_its_icon()
+	public void Progress_is_capped_at_the_target_and_a_done_campaign_item_names_its_stage_count_and_shows_its_icon()
 	{
 		SafeHouseItemInfo info = InfoPanel(out _);
 		ConstInstance.SafeHouseItems[1][0 * 2 + 1] = 40;
@@ -137,6 +137,7 @@ public class SafeHouseTests : EngineTest
 
 		ConstInstance.SafeHouseItems[0][2 * 2] = (int)SafeHouseItemState.RewardOK;
 		info.setLayout(0, 2);
+		Assert.Equal("Clear all [FF0000]" + ConstInstance.CampaignLevelData[3].Length + "[-] stages of area 3.", info.ItemInfo.text);
 		Assert.True(info.ProgressIcon.gameObject.activeSelf);
 		Assert.False(info.ProgressValue.gameObject.activeSelf);
 		Assert.Equal(300, info.Progress_f.width);
@@ -166,6 +167,46 @@ public class SafeHouseTests : EngineTest
 		Assert.False(info.gameObject.activeSelf);
 		info.setLayout(1, 0);
 		Assert.False(info.RewardButton.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void A_stages_booty_and_cleared_stages_fill_the_tiles_items_a_tile_opens_its_info_and_a_claim_survives_a_restart()
+	{
+		GameControl gc = StartStage(1, 0);
+		gc.hitItem(DropItem.SafeHouse1, null, 5);
+		Assert.True(Program.Play(gc, 20000));
+		Assert.Equal(1, ConstInstance.SafeHouseItems[0][1]);
+		Assert.Equal((int)SafeHouseItemState.RewardOK, ConstInstance.SafeHouseItems[1][0]);
+
+		StandIn.Reset();
+		Stage.CreateConstInstance();
+		SafeHouseItemInfo info = InfoPanel(out SafeHouseItemHandler handler);
+		handler.itemInfo = info;
+		handler.itemFocus = Widget<UISprite>("Focus");
+		handler.items = Enumerable.Range(0, 15).Select(i =>
+		{
+			SafeHouseItem tile = Tile(0, 0, null);
+			((UIButtonMessage)tile.gameObject.AddComponent(typeof(UIButtonMessage))).functionName = "OnButtonItem";
+			return tile;
+		}).ToArray();
+		StandIn.PlayFrame();
+		Assert.Equal("campaign_item_8", handler.items[7].itemSprite.spriteName);
+		Assert.Equal("booty_item_1", handler.items[8].itemSprite.spriteName);
+		Assert.False(handler.items[8].isLocked());
+
+		handler.items[8].SendMessage("OnClick");
+		Assert.True(info.gameObject.activeSelf);
+		Assert.Equal("Booty 1", info.ItemName.text);
+		Assert.True(info.RewardButton.isEnabled);
+		info.onButtonReward();
+		int coin = ConstInstance.playerCoin;
+		Assert.True(coin > 0);
+
+		StandIn.Reset();
+		ConstInstance.SafeHouseItems[1][0] = ConstInstance.playerCoin = 0;
+		Stage.CreateConstInstance();
+		Assert.Equal((int)SafeHouseItemState.RewardFinish, ConstInstance.SafeHouseItems[1][0]);
+		Assert.Equal(coin, ConstInstance.playerCoin);
 	}
 
 	[Fact]
