@@ -8,6 +8,7 @@ using UnityEngine;
 /// help and the teaching pages, shoots each spawned enemy (not hostages) once it has been on
 /// screen for a second and a half, picks up every drop — and prints the waves, kills, score,
 /// money and the result. In a hunt every other prey is let go, so that the misses end the hunt.
+/// Stage 0-0 is the training range (Training).
 /// </summary>
 public static class Program
 {
@@ -19,6 +20,11 @@ public static class Program
 		int sub = args.Length > 1 ? int.Parse(args[1]) : 0;
 		Stage.CreateConstInstance();
 		Stage.SelectLevel(main, sub);
+		if (main == 0 && sub == 0)
+		{
+			Console.WriteLine("Training range: " + Application.loadedLevelName);
+			return Training.Play(Training.Build(), 12) ? 0 : 1;
+		}
 		GameControl gc = Stage.Build();
 		Console.WriteLine("Stage " + main + "-" + sub + ": " + Application.loadedLevelName + ", " + ConstInstance.gameMode);
 		return Play(gc, 30 * 60 * 10) ? 0 : 1;

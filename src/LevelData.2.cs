@@ -4,8 +4,9 @@ using System.Linq;
 /// <summary>
 /// The game's tables in their plainest working form, one locale (index 0). Every level of
 /// LevelResourceLoader.level_name has a row: the levels of one game mode share that mode's
-/// template row. A level row is 14 header cells, then NPC_DATA_COL_COUNT cells per NPC (columns
-/// 14..27 of getNpcLevelColumnData), then, in hunting, one record per wave.
+/// template row; level 0-0, the training range, has its training row. A level row is 14 header
+/// cells, then NPC_DATA_COL_COUNT cells per NPC (columns 14..27 of getNpcLevelColumnData), then,
+/// in hunting, one record per wave.
 /// </summary>
 public partial class LevelData
 {
@@ -23,6 +24,9 @@ public partial class LevelData
 		new[] { 4, 5, 20, 40 }, new[] { 5, 6, 20, 40 }, new[] { 6, 0, 20, 40 }, new[] { 0, 6, 20, 40 }
 	};
 	[NonSerialized] public static string BigBomb_Prefab = "Prefab/items/big_bomb";
+	[NonSerialized] public static string Training_Target_Path = "Prefab/Training/";
+	/// <summary>By training target kind: body targets 1-3, barrel, bottle.</summary>
+	[NonSerialized] public static string[] Training_Target_Prefab = { "target_body_1", "target_body_2", "target_body_3", "target_barrel", "target_bottle" };
 	/// <summary>By game mode: weights of the drop items 0..7, then of the cash kinds (8 = their total).</summary>
 	[NonSerialized] public static int[][] DropItemWeight = Enumerable.Repeat(new[] { 20, 20, 10, 10, 10, 10, 10, 10, 10 }, 8).ToArray();
 	[NonSerialized] public static int DropItemCashKindNum = 1;
@@ -113,6 +117,11 @@ public partial class LevelData
 			.Concat(new[] { (int)WAVE_PRESSURE_TYPE.NORMAL, 10, 0, 20, 3, 1, 0, (int)WAVE_PRESSURE_TYPE.INFINITY, 10, 0, 20, 3, 1, 0 }).ToArray();
 
 		Level_Data = LevelResourceLoader.level_name.Select(main => main.Select(level => templates[(int)modeOf(level[1])]).ToArray()).ToArray();
+		// Level 0-0 is the training range: a header block, then one block per target kind (body
+		// targets 1-3, barrels, bottles), each {range of RangeObjects, targets up at once, 0 waves,
+		// score per hit, 0 NPCs}.
+		TARGET_NPC_DATA_START = 5;
+		Level_Data[0][0] = new[] { 0, 0, 0, 0, 0, 0, 2, 0, 100, 0, 0, 3, 0, 100, 0, 1, 2, 0, 150, 0, 2, 2, 0, 50, 0, 2, 4, 0, 50, 0 };
 
 		ITEM_PREFAB_NAME = 0; ITEM_ITEM_NAME = 1; ITEM_COST = 2; ITEM_USE_COIN = 3; ITEM_LARGE_TEXTURE = 4;
 		CHARACTER_SKILL_TYPE = 6; CHARACTER_SKILL_LEVEL = 7;

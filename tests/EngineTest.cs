@@ -50,7 +50,7 @@ public abstract class EngineTest : IDisposable
 	{
 		for (int i = 0; i < maxFrames && !condition(); i++)
 		{
-			if (touchHelp && ConstInstance.gameControl && ((ConstInstance.gameControl.helpHandler && ConstInstance.gameControl.helpHandler.isShow) || ConstInstance.gameControl.gameTeachHandler.isShow)) StandIn.Touch();
+			if (touchHelp && ConstInstance.gameControl && ((ConstInstance.gameControl.helpHandler && ConstInstance.gameControl.helpHandler.isShow) || (ConstInstance.gameControl.gameTeachHandler && ConstInstance.gameControl.gameTeachHandler.isShow))) StandIn.Touch();
 			StandIn.PlayFrame();
 		}
 		Assert.True(condition(), "condition not reached");

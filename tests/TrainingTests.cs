@@ -64,24 +64,70 @@ public class TrainingTests : EngineTest
 		Assert.True(range.setDummyObj(Add<MoveTargetAI>("Again").gameObject));
 	}
 
-	[Fact]
-	public void A_knocked_jar_is_scored_once_after_its_time_and_removed()
+	/// <summary>Level 0-0 selected and its range scene built, as the start builds it.</summary>
+	static TrainingGameControl RangeScene()
 	{
 		Stage.CreateConstInstance();
-		ConstInstance.mainLevelSelectIndex = 0;
-		var gc = Add<GameControlBase>("TrainingControl");
-		var jar = Add<JarTargetAI>("Jar");
-		jar.transform.localRotation = Quaternion.Euler(270, 0, 0);
+		Stage.SelectLevel(0, 0);
+		return Training.Build();
+	}
+
+	[Fact]
+	public void The_range_control_fills_each_range_as_the_training_row_says_and_a_hit_target_scores_is_taken_off_and_replaced()
+	{
+		TrainingGameControl gc = RangeScene();
+		Frames(3);
+		RangeTarget[] ranges = gc.rangeObjects.rangeTargets;
+		Assert.Equal(new[] { 3, 2, 4 }, ranges.Select(r => r.getObjNumber()));
+		Assert.Equal(3, ranges[0].dummyObj.Count(d => d));
+
+		GameObject body = ranges[0].dummyObj.First(d => d);
+		ModelHP hp = body.GetComponent<ModelHP>();
+		hp.applyDamage(hp.getHP(), false, HurtKind.Gun, 100f, 0f, body.transform.position, true);
+		Assert.Equal(2, ranges[0].getObjNumber());
 		StandIn.PlayFrame();
-
-		jar.transform.localRotation = Quaternion.Euler(300, 0, 0);
-		Frames(2 + 58);
-		Assert.True(jar);
-		jar.transform.position = new Vector3(0, jar.outPosY - 1, 0);
-		Frames(2);
-
-		Assert.False(jar);
+		Assert.False(body);
 		Assert.Equal(1, gc.playerInfo.killCount);
+		Assert.Equal(100, gc.playerInfo.killScore);
+		Assert.Equal(3, ranges[0].getObjNumber());
+		Assert.Equal(3, ranges[0].dummyObj.Count(d => d));
+
+		JarTargetAI jar = ranges[2].dummyObj.First(d => d).GetComponent<JarTargetAI>();
+		jar.setExitTable(true);
+		Frames(62);
+		Assert.False(jar);
+		Assert.True(gc.playerInfo.killCount > 1);
+		Assert.Equal(gc.playerInfo.killScore, 100 + 50 * (gc.playerInfo.killCount - 1));
+	}
+
+	[Fact]
+	public void The_range_pauses_on_the_back_key_resumes_from_its_menu_and_its_exit_leaves_time_running()
+	{
+		TrainingGameControl gc = RangeScene();
+		Frames(3);
+		StandIn.PressKey(KeyCode.Escape);
+		StandIn.PlayFrame();
+		Assert.True(gc.isPaused());
+		Assert.True(gc.pauseMenu.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		var mover = (MoveTargetAI)Object.FindObjectOfType(typeof(MoveTargetAI));
+		float x = mover.transform.position.x;
+		Frames(5);
+		Assert.Equal(x, mover.transform.position.x);
+
+		var pause = gc.pauseMenu.GetComponent<TrainingGamePauseHandler>();
+		pause.showPauseMenu(false);
+		StandIn.PlayFrame();
+		Assert.False(gc.isPaused());
+		Assert.Equal(1f, Time.timeScale);
+		StandIn.PlayFrame();
+		Assert.NotEqual(x, mover.transform.position.x);
+
+		StandIn.PressKey(KeyCode.Escape);
+		StandIn.PlayFrame();
+		pause.OnButtonExit(null);
+		PlayUntil(() => Application.loadedLevelName == "GameLevelSelect");
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	static TrainingGamePauseHandler PauseMenu(GameControlBase gc)
