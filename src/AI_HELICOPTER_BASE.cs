@@ -22,7 +22,7 @@ public class AI_HELICOPTER_BASE : AI_Base
 	[NonSerialized] public int ai_status;
 	public Vector3 randomRange;
 	public Transform thisTransform;
-	public AnimationClip[][][] AnimationClipArray = FlightPath.Clips();
+	public AnimationClip[][][] AnimationClipArray = FlightPath.clips();
 	[NonSerialized] public PathType pathTypeIndex;
 	public int flyPathAreaIndex;
 	/// <summary>x beyond Die_X.x crashes to the right, below Die_X.y to the left, between at random.</summary>
@@ -63,12 +63,12 @@ public class AI_HELICOPTER_BASE : AI_Base
 	public virtual void setPathData(PathType type, AnimationClip clip, float speed)
 	{
 		pathTypeIndex = type;
-		path.Set(thisTransform, type.ToString(), clip, speed, curWayPoint ? curWayPoint.transform.position + randomRange : thisTransform.position);
+		path.set(thisTransform, type.ToString(), clip, speed, curWayPoint ? curWayPoint.transform.position + randomRange : thisTransform.position);
 	}
 
 	public virtual bool doMove()
 	{
-		return path.Move(thisTransform);
+		return path.move(thisTransform);
 	}
 
 	public virtual void SmoothLookAt(Vector3 position)
@@ -78,13 +78,13 @@ public class AI_HELICOPTER_BASE : AI_Base
 
 	public virtual bool checkAttackable()
 	{
-		FlightPath.Attackable(thisTransform.position.x, out isAttackableLeft, out isAttackableRight);
+		FlightPath.attackable(thisTransform.position.x, out isAttackableLeft, out isAttackableRight);
 		return isAttackableLeft || isAttackableRight;
 	}
 
 	public virtual void checkPathArea()
 	{
-		flyPathAreaIndex = FlightPath.Area(thisTransform.position.x, Die_X);
+		flyPathAreaIndex = FlightPath.area(thisTransform.position.x, Die_X);
 	}
 
 	public virtual void do_Destroy()

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// The gunner of a motorcycle: it rides with it and fires its attack rows.
+/// The gunner of a motorcycle, linked with it.
 /// </summary>
 [Serializable]
 public class AI_MOTOR_GUNNER : AI_MOTOR_RIDER

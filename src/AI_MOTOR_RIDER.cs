@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// The rider of a motorcycle: it stays on the motorcycle while the motorcycle lives.
+/// The rider of a motorcycle, linked with it.
 /// </summary>
 [Serializable]
 public class AI_MOTOR_RIDER : AI_ENEMY_BASE
@@ -9,10 +9,4 @@ public class AI_MOTOR_RIDER : AI_ENEMY_BASE
 	protected AI_MOTORCYCLE motorcycle;
 
 	public virtual void setMotorcycle(AI_MOTORCYCLE _motorcycle) { motorcycle = _motorcycle; }
-
-	public override void Update()
-	{
-		base.Update();
-		if (motorcycle) transform.position = motorcycle.transform.position;
-	}
 }

@@ -23,7 +23,7 @@ public class AI_QUADCOPTER_BASE : AI_Base
 	[NonSerialized] public int ai_status;
 	public Transform thisTransform;
 	public Transform pathDummyTransform;
-	public AnimationClip[][][] AnimationClipArray = FlightPath.Clips();
+	public AnimationClip[][][] AnimationClipArray = FlightPath.clips();
 	[NonSerialized] public PathType pathTypeIndex;
 	public int flyPathAreaIndex;
 	public Vector2 Die_X = new Vector2(3f, -3f);
@@ -98,12 +98,12 @@ public class AI_QUADCOPTER_BASE : AI_Base
 	public virtual void setPathData(PathType type, AnimationClip clip, float speed)
 	{
 		pathTypeIndex = type;
-		path.Set(thisTransform, type.ToString(), clip, speed, curWayPoint ? curWayPoint.transform.position : thisTransform.position);
+		path.set(thisTransform, type.ToString(), clip, speed, curWayPoint ? curWayPoint.transform.position : thisTransform.position);
 	}
 
 	public virtual bool doMove()
 	{
-		return path.Move(thisTransform);
+		return path.move(thisTransform);
 	}
 
 	public virtual void SmoothLookAt(Vector3 position)
@@ -114,13 +114,13 @@ public class AI_QUADCOPTER_BASE : AI_Base
 
 	public virtual bool checkAttackable()
 	{
-		FlightPath.Attackable(thisTransform.position.x, out isAttackableLeft, out isAttackableRight);
+		FlightPath.attackable(thisTransform.position.x, out isAttackableLeft, out isAttackableRight);
 		return isAttackableLeft || isAttackableRight;
 	}
 
 	public virtual void checkPathArea()
 	{
-		flyPathAreaIndex = FlightPath.Area(thisTransform.position.x, Die_X);
+		flyPathAreaIndex = FlightPath.area(thisTransform.position.x, Die_X);
 	}
 
 	public virtual void do_Destroy()

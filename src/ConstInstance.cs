@@ -87,7 +87,8 @@ public class ConstInstance : MonoBehaviour
 		}
 		instance = this;
 		DontDestroyOnLoad(gameObject);
-		if (!levelLoadFade) levelLoadFade = GetComponent<LevelLoadFade>() ?? (LevelLoadFade)gameObject.AddComponent(typeof(LevelLoadFade));
+		if (!levelLoadFade) levelLoadFade = GetComponent<LevelLoadFade>();
+		if (!levelLoadFade) levelLoadFade = (LevelLoadFade)gameObject.AddComponent(typeof(LevelLoadFade));
 		readFile();
 	}
 

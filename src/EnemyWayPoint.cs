@@ -50,7 +50,7 @@ public class EnemyWayPoint : MonoBehaviour
 		for (int i = 0; i < row[LEVEL_DATA_COL.NPC_TYPE_COUNT]; i++) RebuildWaypointList(i, row);
 	}
 
-	/// <summary>Lists the spawn points of one NPC; in dynamic mode only the points that follow the camera are free to move with it.</summary>
+	/// <summary>Lists the spawn points of one NPC.</summary>
 	public static void RebuildWaypointList(int npcIdx)
 	{
 		RebuildWaypointList(npcIdx, LevelData.getLevelData());

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A flying NPC's path: a path clip played at a speed, carrying the NPC in a line from where the
 /// path starts to where its kind leads (in from the nearer side, around its point, out, across the
-/// screen, or down when it crashes), at the depth the NPC has. Clips are the blank path placeholders of FlightPath.Clips.
+/// screen, or down when it crashes), at the depth the NPC has. Clips are the blank path
+/// placeholders of FlightPath.clips.
 /// </summary>
 public class FlightPath
 {
@@ -14,7 +15,7 @@ public class FlightPath
 	float duration = 1f;
 
 	/// <summary>Path clips by group (0 in, 1 around per area, 2 out, 3 run, 4 crash) and side or area.</summary>
-	public static AnimationClip[][][] Clips()
+	public static AnimationClip[][][] clips()
 	{
 		var clips = new AnimationClip[5][][];
 		for (int g = 0; g < clips.Length; g++)
@@ -26,7 +27,7 @@ public class FlightPath
 		return clips;
 	}
 
-	public void Set(Transform t, string kind, AnimationClip clip, float speed, Vector3 home)
+	public void set(Transform t, string kind, AnimationClip clip, float speed, Vector3 home)
 	{
 		this.kind = kind;
 		start = t.position;
@@ -56,20 +57,20 @@ public class FlightPath
 	}
 
 	/// <summary>Whether x is on the screen's left or right half, where a flying NPC may fire.</summary>
-	public static void Attackable(float x, out bool left, out bool right)
+	public static void attackable(float x, out bool left, out bool right)
 	{
 		left = x < 0 && x > -ScreenEdge / 2;
 		right = x >= 0 && x < ScreenEdge / 2;
 	}
 
 	/// <summary>The screen area (0 left, 1 middle, 2 right) whose move-around paths fit, split at the Die_X limits.</summary>
-	public static int Area(float x, Vector2 dieX)
+	public static int area(float x, Vector2 dieX)
 	{
 		return x < dieX.y ? 0 : x > dieX.x ? 2 : 1;
 	}
 
 	/// <summary>Moves along the path; true once it has been played to its end.</summary>
-	public bool Move(Transform t)
+	public bool move(Transform t)
 	{
 		// The pass clip's event: a boss's pass opens fire as it sets off.
 		if (progress == 0f && kind == "RUNNING_ATTACK") t.SendMessage("start_Attack");

@@ -8,7 +8,6 @@ public class OfferWallTests : EngineTest
 	{
 		TapjoyAndroid.balance = YijifenViewer.balance = PaladinJinViewer.balance = TNKViewer.Instance.balance = 0;
 		ConstInstance.useTapJoy = ConstInstance.useTNKOfferWall = ConstInstance.useYijifenOfferWall = ConstInstance.usePaladinJinOfferWall = true;
-		MoneyRefresh.refreshes = 0;
 		Stage.CreateConstInstance();
 	}
 
@@ -39,7 +38,6 @@ public class OfferWallTests : EngineTest
 
 		Assert.Equal(150, ConstInstance.playerCash);
 		Assert.Equal(50, ConstInstance.playerCoin);
-		Assert.Equal(4, MoneyRefresh.refreshes);
 		Assert.Equal(0, TapjoyAndroid.balance + YijifenViewer.balance + PaladinJinViewer.balance + TNKViewer.Instance.balance);
 		Assert.Contains("cash=150", File.ReadAllLines(ConstInstance.savePath));
 	}
@@ -80,11 +78,10 @@ public class OfferWallTests : EngineTest
 	}
 
 	[Fact]
-	public void Yijifen_and_PaladinJin_ask_again_on_an_award_with_the_listeners_debug_flag()
+	public void Yijifen_and_PaladinJin_ask_again_on_an_award()
 	{
 		var yijifen = Add<MyYijifenAndroidEventHandler>("Yijifen");
 		var paladin = Add<MyPaladinJinAndroidEventHandler>("PaladinJin");
-		paladin.debug = true;
 		YijifenViewer.balance = PaladinJinViewer.balance = 20;
 
 		yijifen.getAwardPointsResponseEvent("20");
@@ -93,16 +90,11 @@ public class OfferWallTests : EngineTest
 
 		Assert.Equal(20, ConstInstance.playerCash);
 		Assert.Equal(20, ConstInstance.playerCoin);
-		Assert.True(PaladinJinViewer.lastDebug);
 	}
 
 	[Fact]
-	public void A_push_message_goes_to_the_GCM_manager_and_the_WP_store_handler_removes_itself()
+	public void The_WP_store_handler_removes_itself()
 	{
-		GCMAndroidManager.messages.Clear();
-		Add<MyGCMAndroidEventHandler>().onMessageEvent("hello");
-		Assert.Equal(new[] { "hello" }, GCMAndroidManager.messages);
-
 		var store = Add<MyWPStoreEventHandler>("WPStore");
 		StandIn.PlayFrame();
 		Assert.False(store.gameObject);

@@ -102,7 +102,7 @@ public class SafeHouseTests : EngineTest
 	}
 
 	[Fact]
-	public void Item_info_shows_name_target_progress_score_and_reward_and_turns_the_other_UI_off()
+	public void Item_info_shows_name_target_progress_score_and_a_reward_that_an_incomplete_item_cannot_claim_and_turns_the_other_UI_off()
 	{
 		SafeHouseItemInfo info = InfoPanel(out _);
 		ConstInstance.SafeHouseItems[1][2 * 2 + 1] = 7;
@@ -121,6 +121,11 @@ public class SafeHouseTests : EngineTest
 		Assert.Equal("icon_coin_l", info.RewardIcon.spriteName);
 		Assert.Equal("60", info.RewardValue.text);
 		Assert.False(info.RewardButton.isEnabled);
+		var reward = (UIButtonMessage)info.RewardButton.gameObject.AddComponent(typeof(UIButtonMessage));
+		reward.target = info.gameObject;
+		reward.functionName = "onButtonReward";
+		info.RewardButton.SendMessage("OnClick");
+		Assert.Equal(0, ConstInstance.playerCoin + ConstInstance.playerCash);
 		Assert.True(info.RewardButton.gameObject.activeSelf);
 		Assert.False(info.otherUI[0].enabled);
 		info.onButtonClose();

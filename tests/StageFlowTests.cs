@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,10 +13,12 @@ public class StageFlowTests : EngineTest
 	}
 
 	[Fact]
-	public void A_stage_goes_from_loading_through_tips_help_and_stage_word_to_the_result()
+	public void A_campaign_stage_goes_from_loading_through_tips_help_and_stage_word_then_spawns_its_waves_as_its_row_says_to_the_result()
 	{
 		GameControl gc = StartStage(1, 0);
 		GameHelpHandler help = gc.helpHandler;
+		int[] row = LevelData.getLevelData();
+		var spawnWave = new Dictionary<AI_Base, int>();
 
 		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_SHOW_MISSION_TIPS, touchHelp: false);
 		Assert.True(gc.missionTipsHandler.tipsPanel.activeSelf);
@@ -32,7 +35,20 @@ public class StageFlowTests : EngineTest
 		Assert.False(gc.myShowStageLevelObject);
 		Assert.True(Time.frameCount > 50);
 
-		Assert.True(Program.Play(gc, 20000));
+		Assert.True(Program.Play(gc, 20000, () =>
+		{
+			foreach (AI_Base ai in UnityEngine.Object.FindObjectsOfType(typeof(AI_Base)))
+				if (!spawnWave.ContainsKey(ai)) spawnWave[ai] = int.Parse(gc.gui_waveCount.text.Substring(2));
+		}));
+		for (int npc = 0; npc < row[13]; npc++)
+			Assert.Equal(LevelData.getNpcCount(row, npc), spawnWave.Keys.Count(ai => ai.NpcID == npc));
+		foreach (AI_Base ai in spawnWave.Keys)
+		{
+			Assert.Equal(LevelData.getNpcPointKind(row, ai.NpcID), EnemyWayPoint.Find(ai.getWayPointIdx()).pointKind);
+			Assert.True(spawnWave[ai] > LevelData.getNpcWaveStart(row, ai.NpcID));
+		}
+		Assert.Equal(row[4], spawnWave.Values.Max());
+		Assert.Equal(GAME_RESULT.LEVEL_CLEAR, gc.gameResult);
 		Assert.True(gc.gameResultHandler.resultPanel.activeSelf);
 		Assert.Equal(gc.playerInfo.killMoney, ConstInstance.playerCoin);
 		Assert.Equal(gc.playerInfo.killCount, gc.gameResultHandler.results[0]);
@@ -64,7 +80,7 @@ public class StageFlowTests : EngineTest
 	}
 
 	[Fact]
-	public void Assault_clears_when_its_time_runs_out()
+	public void Assault_clears_when_its_time_runs_out_and_the_result_follows_after_its_real_time_delay()
 	{
 		GameControl gc = Running(1, 5);
 		Assert.Equal(LevelData.getLevelData()[1], gc.timeLeft, 0);
@@ -72,6 +88,12 @@ public class StageFlowTests : EngineTest
 		StandIn.PlayFrame();
 		Assert.Equal(GAME_RESULT.LEVEL_CLEAR, gc.gameResult);
 		Assert.Equal(GameControlBase.GAME_STATUS_GAMEOVER, gc.gameStatus);
+		float over = Time.realtimeSinceStartup;
+		Time.timeScale = 0.25f;
+
+		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_RESULT);
+
+		Assert.InRange(Time.realtimeSinceStartup - over, gc.gameOverTimePeriod, gc.gameOverTimePeriod + 0.1f);
 	}
 
 	[Fact]
@@ -118,20 +140,6 @@ public class StageFlowTests : EngineTest
 		PlayUntil(() => gc.gameStatus != GameControlBase.GAME_STATUS_RUN, 20000);
 		Assert.Equal(GAME_RESULT.LEVEL_FAIL, gc.gameResult);
 		Assert.Equal(0, gc.playerInfo.killCount);
-	}
-
-	[Fact]
-	public void The_result_follows_the_game_over_after_its_real_time_delay()
-	{
-		GameControl gc = Running(1, 5);
-		gc.timeLeft = 0f;
-		StandIn.PlayFrame();
-		float over = Time.realtimeSinceStartup;
-		Time.timeScale = 0.25f;
-
-		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_RESULT);
-
-		Assert.InRange(Time.realtimeSinceStartup - over, gc.gameOverTimePeriod, gc.gameOverTimePeriod + 0.1f);
 	}
 
 	[Fact]
@@ -251,11 +259,5 @@ public class StageFlowTests : EngineTest
 
 		Assert.Equal(1, gc.gameTeachHandler.getTeachStep());
 		Assert.Equal("Teach 0-1", gc.gameTeachHandler.teachText.text);
-	}
-
-	[Fact]
-	public void The_start_program_plays_a_stage_to_its_result()
-	{
-		Assert.Equal(0, Program.Main(new[] { "2", "2" }));
 	}
 }

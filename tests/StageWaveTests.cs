@@ -46,30 +46,6 @@ public class StageWaveTests : EngineTest
 	}
 
 	[Fact]
-	public void Campaign_spawns_each_wave_at_its_points_in_the_numbers_of_the_row()
-	{
-		GameControl gc = StartStage(1, 0);
-		int[] row = LevelData.getLevelData();
-		var spawnWave = new Dictionary<AI_Base, int>();
-
-		Assert.True(Program.Play(gc, 20000, () =>
-		{
-			foreach (AI_Base ai in UnityEngine.Object.FindObjectsOfType(typeof(AI_Base)))
-				if (!spawnWave.ContainsKey(ai)) spawnWave[ai] = int.Parse(gc.gui_waveCount.text.Substring(2));
-		}));
-
-		for (int npc = 0; npc < row[13]; npc++)
-			Assert.Equal(LevelData.getNpcCount(row, npc), spawnWave.Keys.Count(ai => ai.NpcID == npc));
-		foreach (AI_Base ai in spawnWave.Keys)
-		{
-			Assert.Equal(LevelData.getNpcPointKind(row, ai.NpcID), EnemyWayPoint.Find(ai.getWayPointIdx()).pointKind);
-			Assert.True(spawnWave[ai] > LevelData.getNpcWaveStart(row, ai.NpcID));
-		}
-		Assert.Equal(row[4], spawnWave.Values.Max());
-		Assert.Equal(GAME_RESULT.LEVEL_CLEAR, gc.gameResult);
-	}
-
-	[Fact]
 	public void Hostage_stage_keeps_hostage_waves_and_spawns_the_kidnapper_with_its_captive()
 	{
 		GameControl gc = StartStage(2, 2);

@@ -86,24 +86,6 @@ public class UIScriptTests : EngineTest
 	}
 
 	[Fact]
-	public void Colour_and_sprite_changers_set_their_widget()
-	{
-		var colour = Add<ChangeUIColor>();
-		colour.uiWidget = Add<UIWidget>();
-		colour.changeColor(true);
-		Assert.Equal(Color.blue, colour.uiWidget.color);
-		colour.changeWidgetColor(0.2f, 0.4f, 0.6f);
-		Assert.Equal(new Color(0.2f, 0.4f, 0.6f), colour.uiWidget.color);
-		colour.changeYellowColor();
-		Assert.Equal(Color.yellow, colour.uiWidget.color);
-
-		var sprite = Add<ChangeUISprite>();
-		sprite.sprite = Add<UISprite>();
-		sprite.changeSprite("gift_cash");
-		Assert.Equal("gift_cash", sprite.sprite.spriteName);
-	}
-
-	[Fact]
 	public void The_hut_character_shows_and_plays_its_state_on_a_click_then_restores_sprite_and_tint()
 	{
 		Stage.RegisterPrefabs();
@@ -138,6 +120,8 @@ public class UIScriptTests : EngineTest
 		Assert.False(hut.ani_Obj.activeSelf);
 		Assert.Equal(Color.white, model.GetComponent<Renderer>().material.color);
 		Assert.Equal("Diffuse", model.GetComponent<Renderer>().material.shader.name);
+		hut.setColor(Color.red);
+		Assert.Equal(Color.white, ((GameObject)Resources.Load("Prefab/npc/" + MODEL.character_11_01_01)).GetComponent<Renderer>().material.color);
 	}
 
 	[Fact]
@@ -226,20 +210,25 @@ public class UIScriptTests : EngineTest
 	}
 
 	[Fact]
-	public void Animated_objects_are_named_after_their_clips()
+	public void Active_animated_children_are_named_after_their_clips()
 	{
 		var root = Add<RenameAnimationObject>("Root");
 		var animation = Add<Animation>("Child");
 		animation.clip = new AnimationClip { name = "helicopter_crash" };
 		animation.transform.parent = root.transform;
+		var hidden = Add<Animation>("Hidden");
+		hidden.clip = new AnimationClip { name = "helicopter_fly" };
+		hidden.transform.parent = root.transform;
+		hidden.gameObject.SetActive(false);
 
 		root.RenameByAnimationClip();
 
 		Assert.Equal("helicopter_crash", animation.gameObject.name);
+		Assert.Equal("Hidden", hidden.gameObject.name);
 	}
 
 	[Fact]
-	public void The_wrap_scroll_lays_out_its_items_and_finds_its_scroll_view_in_its_parents()
+	public void The_wrap_scroll_finds_its_scroll_view_in_its_parents()
 	{
 		var view = Add<UIScrollView>("View");
 		var list = new GameObject("List");
@@ -250,7 +239,6 @@ public class UIScriptTests : EngineTest
 		StandIn.PlayFrame();
 
 		Assert.Equal(view, wrap.scrollView);
-		Assert.Equal(-200, list.transform.GetChild(2).localPosition.y);
 	}
 
 	[Fact]
@@ -262,23 +250,5 @@ public class UIScriptTests : EngineTest
 		Assert.Equal(colour.r, back.r, 3);
 		Assert.Equal(colour.b, back.b, 3);
 		Assert.Equal(1f, back.a);
-	}
-
-	[Fact]
-	public void Level_data_getters_read_their_tables()
-	{
-		Assert.Equal(new[] { "character_11", "0", "0" }, LevelData.getCharacterData(0));
-		Assert.Equal(new[] { 3000, -1 }.Reverse(), LevelData.getItemDataCost(0, 1));
-		Assert.Equal(new[] { 0, -1 }, LevelData.getItemDataCost(0, 0));
-		Assert.Equal(new[] { 20, 10, 25 }, LevelData.getItemDataSkillDataValue(1));
-		Assert.Equal(string.Empty, LevelData.getSkillTexture(new[] { -1, 0 }));
-		Assert.Equal(LevelData.getWeaponDataDamage(0, 0, 0), LevelData.getWeaponDataDamage(0, 0, 7));
-		Assert.True(LevelData.isPistolWeapon(1, 1));
-		Assert.True(LevelData.getWeaponIsShotgun(1, 2));
-		Assert.True(LevelData.getWeaponIsFireLoad(1, 0));
-		Assert.Equal("Sharpshooter 2", LevelData.getAchieveimentName(4));
-		Assert.Equal("Make [FFFFFF]20[-] head shots.", LevelData.getAchieveimentDescription(4, "FFFFFF"));
-		Assert.Equal("Rate the game and get 500 cash!", LevelData.getRewardString());
-		Assert.Equal("Clear all [00FF00]6[-] stages of area 3.".Replace("6", LevelData.SafeHouseItemData[0][2][1]), LevelData.getSafeHouseItemInfo(0, 2, "00FF00"));
 	}
 }

@@ -12,12 +12,11 @@ public class UIWidget : MonoBehaviour
     public Color color = Color.white;
     public Pivot pivot = Pivot.Center;
     public int width = 100;
-    public int height = 100;
 
     /// <summary>Without an atlas the widget keeps its size.</summary>
     public void MakePixelPerfect() { }
 
-    public void SetDimensions(int w, int h) { width = w; height = h; }
+    public void SetDimensions(int w, int h) { width = w; }
 }
 
 public class UISprite : UIWidget
@@ -59,9 +58,11 @@ public class UIButtonMessage : MonoBehaviour
     public GameObject target;
     public string functionName;
 
+    /// <summary>A disabled button takes no click, as NGUI's does.</summary>
     public void OnClick()
     {
-        if (string.IsNullOrEmpty(functionName)) return;
+        UIButton button = GetComponent<UIButton>();
+        if (string.IsNullOrEmpty(functionName) || (button && !button.isEnabled)) return;
         (target ? target : gameObject).SendMessage(functionName, gameObject);
     }
 }
@@ -91,8 +92,6 @@ public class UISpriteAnimation : MonoBehaviour
     public bool isPlaying { get; private set; }
 
     public void Reset() { isPlaying = true; }
-
-    public void Stop() { isPlaying = false; }
 }
 
 /// <summary>Moves the widget's colour to the target colour over the duration.</summary>

@@ -114,28 +114,20 @@ public class PaladinJinAndroidEventListener : MonoBehaviour
 public class PaladinJinViewer : AdBanner
 {
     public static int balance;
-    public static bool lastDebug;
 
-    public static void getBalance(bool debug)
-    {
-        lastDebug = debug;
-        OfferWall.Callback<PaladinJinAndroidEventListener>(l => l.getUpdatePointsEvent(balance));
-    }
+    public static void getBalance(bool debug) { OfferWall.Callback<PaladinJinAndroidEventListener>(l => l.getUpdatePointsEvent(balance)); }
 
     public static void consume(int points, bool debug)
     {
-        lastDebug = debug;
         balance -= points;
         OfferWall.Callback<PaladinJinAndroidEventListener>(l => l.getSpendPointsResponseEvent(points));
     }
 }
 
-/// <summary>The SDK managers' money refresh: counts the refreshes asked for.</summary>
+/// <summary>The SDK managers' money refresh: a service call with nothing to refresh here.</summary>
 public class MoneyRefresh
 {
-    public static int refreshes;
-
-    public void getUpdateMoney() { refreshes++; }
+    public void getUpdateMoney() { }
 }
 
 public class TapjoyAndroidManager : MoneyRefresh { }

@@ -20,9 +20,9 @@ namespace UnityEngine
         internal static void Reset() { deltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; timeScale = 1f; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public struct Touch
     {
@@ -124,9 +124,7 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = clip != null; return isPlaying; }
-        public void Stop() { isPlaying = false; }
+        public bool Play() { return clip != null; }
     }
 
     public class RuntimeAnimatorController : Object { }
@@ -169,7 +167,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class ContextMenu : Attribute
     {
-        public string menuItem;
-        public ContextMenu(string itemName) { menuItem = itemName; }
+        public ContextMenu(string itemName) { }
     }
 }

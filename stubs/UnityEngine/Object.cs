@@ -87,18 +87,14 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject?.transform; } }
         public override string name { get { return gameObject?.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public Component GetComponent(string type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
         public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
-        public Renderer renderer { get { return gameObject.renderer; } }
-        public Animation animation { get { return gameObject.animation; } }
         public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
     }
 
@@ -203,10 +199,12 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren(typeof(T)).Cast<T>().ToArray(); }
 
+        /// <summary>The object's components and those of its active children, as Unity's default skips inactive ones.</summary>
         static void Collect(GameObject go, Type type, List<Component> into)
         {
             into.AddRange(go.GetComponents(type));
-            foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, type, into);
+            foreach (Transform child in go.transform.children.ToArray())
+                if (child.gameObject.activeSelf) Collect(child.gameObject, type, into);
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }

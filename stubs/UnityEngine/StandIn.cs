@@ -208,6 +208,8 @@ namespace UnityEngine
                 var clone = (Component)Activator.CreateInstance(c.GetType());
                 clone.gameObject = go;
                 foreach (FieldInfo f in SerializedFields(c.GetType())) f.SetValue(clone, f.GetValue(c));
+                // A renderer's material is its own copy, as Unity's renderer.material is.
+                if (clone is Renderer r && r.material) r.material = (Material)Object.Instantiate(r.material);
                 if (c is Behaviour b) ((Behaviour)clone).enabled = b.enabled;
                 go.components.Add(clone);
                 map[c] = clone;
