@@ -142,8 +142,8 @@ public class StageFlowTests : EngineTest
 		Assert.Equal(0, gc.playerInfo.killCount);
 	}
 
-	[Fact]
-	public void An_unanswered_revive_ask_times_out_into_the_failed_result()
+	/// <summary>Level 1-0 running, its player shot down to the revive ask.</summary>
+	static GameControl AskingRevive()
 	{
 		GameControl gc = Running(1, 0);
 		gc.playerInfo.updateHP(-PlayerInfo.MAX_HP + 1);
@@ -151,6 +151,13 @@ public class StageFlowTests : EngineTest
 		PlayUntil(() => enemy = UnityEngine.Object.FindObjectOfType(typeof(AI_Base)) as AI_Base);
 		enemy.applyDamage(5f);
 		Assert.Equal(REVIVE_STATE.REVIVE_ASK, gc.reviveState);
+		return gc;
+	}
+
+	[Fact]
+	public void An_unanswered_revive_ask_times_out_into_the_failed_result()
+	{
+		GameControl gc = AskingRevive();
 		PlayUntil(() => gc.isPaused());
 
 		PlayUntil(() => gc.gameStatus == GameControlBase.GAME_STATUS_RESULT);
@@ -215,11 +222,7 @@ public class StageFlowTests : EngineTest
 	[Fact]
 	public void A_skipped_revive_opens_the_gun_shops_upgrade_tab()
 	{
-		GameControl gc = Running(1, 0);
-		gc.playerInfo.updateHP(-PlayerInfo.MAX_HP + 1);
-		AI_Base enemy = null;
-		PlayUntil(() => enemy = UnityEngine.Object.FindObjectOfType(typeof(AI_Base)) as AI_Base);
-		enemy.applyDamage(5f);
+		GameControl gc = AskingRevive();
 
 		gc.OnButtonReviveSkip(null);
 
