@@ -7,8 +7,9 @@ using UnityEngine;
 /// <summary>
 /// The game's state across scenes: the level selected, the wallet, the equipment, the stars, the
 /// safe house, the missions, the gifts and the build's flavour flags. Its object lives through
-/// scene loads and holds the LevelLoadFade; the wallet, teaching, stars, safe house and missions are saved
-/// by writeFile to save.txt under Application.persistentDataPath and read back when it wakes.
+/// scene loads and holds the LevelLoadFade; the wallet, teaching, stars, safe house, missions and
+/// free gift are saved by writeFile to save.txt under Application.persistentDataPath and read back
+/// when it wakes.
 /// </summary>
 [Serializable]
 public class ConstInstance : MonoBehaviour

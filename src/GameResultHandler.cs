@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The result screen: the stage's values, the money paid into the wallet, the stars of a cleared
-/// level, the teaching's and the safe-house items' progress, the unlock, rating and trial pop-ups, and the way back.
+/// level, the teaching's and the safe-house items' progress, the unlock, rating and trial
+/// pop-ups, and the way back.
 /// </summary>
 [Serializable]
 public class GameResultHandler : MonoBehaviour

@@ -29,7 +29,6 @@ public class SafeHouseItemHandler : MonoBehaviour
 			item.setFocus(itemFocus);
 			item.setButtonMessageTarget(gameObject);
 			item.setItemSprite();
-			item.setItemStatus();
 		}
 		updateScore();
 	}
