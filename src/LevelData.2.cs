@@ -75,7 +75,7 @@ public partial class LevelData
 		{
 			new[] { 0, 6, 0, 1, 2, 1, 0, 0 },     // 0 shield enemy
 			new[] { 3, 11, 100, 0, 0, 0, 0, 50 }, // 1 helicopter
-			new[] { 3, 16, 200, 1, 1, 1, 0, 0 },  // 2 quadcopter
+			new[] { 2, 16, 200, 1, 1, 1, 0, 0 },  // 2 quadcopter
 			new[] { 1, 7, 300, 0, 0, 0, 0, 0 },   // 3 hostage
 			new[] { 0, 4, 400, 1, 2, 1, 0, 0 },   // 4 kidnapper
 			new[] { 1, 8, 500, 0, 0, 0, 0, 0 },   // 5 kidnapped hostage

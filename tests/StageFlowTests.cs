@@ -239,9 +239,10 @@ public class StageFlowTests : EngineTest
 			Assert.Equal(0, ConstInstance.hasTeaching);
 			StandIn.Reset();
 			GameControl stage = StartStage(1, sub);
-			bool taught = false;
-			Assert.True(Program.Play(stage, 20000, () => taught |= stage.gameTeachHandler.isShow));
-			Assert.True(taught);
+			var pages = new HashSet<string>();
+			Assert.True(Program.Play(stage, 20000, () => { if (stage.gameTeachHandler.isShow) pages.Add(stage.gameTeachHandler.teachText.text); }));
+			Assert.Contains("Teach " + sub + "-0", pages);
+			if (sub == 2) Assert.Contains("Teach 2-1", pages);
 		}
 		Assert.Equal(1, ConstInstance.hasTeaching);
 		ConstInstance.hasTeaching = ConstInstance.teachingSubLevel = 0;
