@@ -121,7 +121,7 @@ public partial class LevelData
 		// targets 1-3, barrels, bottles), each {range of RangeObjects, targets up at once, 0 waves,
 		// score per hit, 0 NPCs}.
 		TARGET_NPC_DATA_START = 5;
-		Level_Data[0][0] = new[] { 0, 0, 0, 0, 0, 0, 2, 0, 100, 0, 0, 3, 0, 100, 0, 1, 2, 0, 150, 0, 2, 2, 0, 50, 0, 2, 4, 0, 50, 0 };
+		Level_Data[0][0] = new[] { 0, 0, 0, 0, 0, 0, 2, 0, 100, 0, 0, 2, 0, 100, 0, 1, 2, 0, 150, 0, 2, 2, 0, 50, 0, 2, 4, 0, 50, 0 };
 
 		ITEM_PREFAB_NAME = 0; ITEM_ITEM_NAME = 1; ITEM_COST = 2; ITEM_USE_COIN = 3; ITEM_LARGE_TEXTURE = 4;
 		CHARACTER_SKILL_TYPE = 6; CHARACTER_SKILL_LEVEL = 7;

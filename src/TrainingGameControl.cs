@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Paladin.Util;
 
@@ -32,7 +33,7 @@ public class TrainingGameControl : GameControlBase
 
 	/// <summary>
 	/// Starts the ranges on the first frame; then, while a range can add objects, each target kind
-	/// places one more target until its range holds the kind's number of targets up at once.
+	/// places one more target while fewer of its own targets are up than its number at once.
 	/// </summary>
 	public override void Update()
 	{
@@ -56,7 +57,7 @@ public class TrainingGameControl : GameControlBase
 		for (int kind = 0; kind < blocks.Length; kind++)
 		{
 			RangeTarget range = rangeObjects.rangeTargets[trainingRow[blocks[kind]]];
-			if (!range.canAddObjet() || range.getObjNumber() >= trainingRow[blocks[kind] + 1]) continue;
+			if (!range.canAddObjet() || targets.Values.Count(up => up == kind) >= trainingRow[blocks[kind] + 1]) continue;
 			GameObject target = (GameObject)Instantiate(Resources.Load(LevelData.Training_Target_Path + LevelData.Training_Target_Prefab[kind]));
 			if (range.setDummyObj(target)) targets[target] = kind;
 			else Destroy(target);

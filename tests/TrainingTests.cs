@@ -73,31 +73,33 @@ public class TrainingTests : EngineTest
 	}
 
 	[Fact]
-	public void The_range_control_fills_each_range_as_the_training_row_says_and_a_hit_target_scores_is_taken_off_and_replaced()
+	public void The_range_control_keeps_each_kinds_targets_up_as_the_training_row_says_and_a_hit_target_scores_is_taken_off_and_replaced()
 	{
 		TrainingGameControl gc = RangeScene();
-		Frames(3);
+		foreach (string prefab in LevelData.Training_Target_Prefab) ((GameObject)Resources.Load(LevelData.Training_Target_Path + prefab)).tag = prefab;
 		RangeTarget[] ranges = gc.rangeObjects.rangeTargets;
-		Assert.Equal(new[] { 3, 2, 4 }, ranges.Select(r => r.getObjNumber()));
-		Assert.Equal(3, ranges[0].dummyObj.Count(d => d));
+		System.Func<int[]> up = () => LevelData.Training_Target_Prefab.Select(p => Object.FindObjectsOfType(typeof(GameObject)).Count(t => ((GameObject)t).tag == p)).ToArray();
+		Frames(5);
+		Assert.Equal(new[] { 2, 2, 2, 2, 4 }, up());
+		Assert.Equal(new[] { 4, 2, 6 }, ranges.Select(r => r.getObjNumber()));
 
-		GameObject body = ranges[0].dummyObj.First(d => d);
+		GameObject body = ranges[0].dummyObj.First(d => d && d.tag == "target_body_1");
 		ModelHP hp = body.GetComponent<ModelHP>();
 		hp.applyDamage(hp.getHP(), false, HurtKind.Gun, 100f, 0f, body.transform.position, true);
-		Assert.Equal(2, ranges[0].getObjNumber());
+		Assert.Equal(3, ranges[0].getObjNumber());
 		StandIn.PlayFrame();
 		Assert.False(body);
 		Assert.Equal(1, gc.playerInfo.killCount);
 		Assert.Equal(100, gc.playerInfo.killScore);
-		Assert.Equal(3, ranges[0].getObjNumber());
-		Assert.Equal(3, ranges[0].dummyObj.Count(d => d));
+		Assert.Equal(new[] { 2, 2, 2, 2, 4 }, up());
 
-		JarTargetAI jar = ranges[2].dummyObj.First(d => d).GetComponent<JarTargetAI>();
-		jar.setExitTable(true);
+		JarTargetAI barrel = ranges[2].dummyObj.First(d => d && d.tag == "target_barrel").GetComponent<JarTargetAI>();
+		barrel.setExitTable(true);
 		Frames(62);
-		Assert.False(jar);
+		Assert.False(barrel);
 		Assert.True(gc.playerInfo.killCount > 1);
 		Assert.Equal(gc.playerInfo.killScore, 100 + 50 * (gc.playerInfo.killCount - 1));
+		Assert.Equal(2, up()[3]);
 	}
 
 	[Fact]
