@@ -75,15 +75,15 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
         // HP fraction; 0.5 means half health remains.
         float num = hpScript.getHP() / hpScript.getOriginalHP();
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, " getHitEvent() HP%="), num * 100));
-        // Both tests use the same 0.35 threshold, and this one runs first. Dropping below it moves
-        // phase 0 or 1 straight to 2, so the step-1 branch below is never reached from here.
+        // Below 0.35 the phase is 2, below 0.7 it is at least 1; a fall past both in one check
+        // moves phase 0 straight to 2.
         if (currentAIStep < 2 && (double)num < 0.34999999403953552)
         {
             currentAIStep = 2;
             if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, "checkHP() 狀態改變:"), currentAIStep));
             return true;
         }
-        if (currentAIStep < 1 && (double)num < 0.34999999403953552)
+        if (currentAIStep < 1 && (double)num < 0.69999998807907104)
         {
             currentAIStep = 1;
             if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, "checkHP() 狀態改變:"), currentAIStep));

@@ -142,7 +142,7 @@ public class AI_QUADCOPTER_MOVING : AI_QUADCOPTER_BASE {
 	}
 	public override void do_DEAD(){
 		// A drone shot down while flying in or out is destroyed at once instead of crashing.
-		if(ai_status == AI_QUADCOPTER_BASE.STATUS_FORWARD && (pathTypeIndex == PathType.MOVE_IN || pathTypeIndex == PathType.MOVE_OUT)){
+		if((ai_status == AI_QUADCOPTER_BASE.STATUS_FORWARD || ai_status == AI_QUADCOPTER_BASE.STATUS_WITHDRAW) && (pathTypeIndex == PathType.MOVE_IN || pathTypeIndex == PathType.MOVE_OUT)){
 			do_Destroy();
 		}else{
 			int tempIndex;

@@ -101,7 +101,8 @@ public class CharacterAnimation:MonoBehaviour
     
     public void doAnimation() {
         if ( ani_sprite != null && ani_sprite != string.Empty ) {
-            if ( uiSprite != null ) uiSprite.spriteName = ani_sprite;
+            // Remembers the idle sprite so endAnimation can restore it.
+            if ( uiSprite != null ) { current_sprite = uiSprite.spriteName; uiSprite.spriteName = ani_sprite; }
         }
         
         if ( ani_Obj ) {
@@ -129,8 +130,7 @@ public class CharacterAnimation:MonoBehaviour
         if ( Debug.isDebugBuild ) Debug.Log("CharacterAnimation endAnimation()");
         
         if ( ani_sprite != null && ani_sprite != string.Empty ) {
-            // Restores the sprite saved in Start; current_sprite is filled only for the Gavin
-            // action, otherwise it stays empty.
+            // Restores the sprite saved in doAnimation.
             if ( uiSprite != null ) uiSprite.spriteName = current_sprite;
         }
         

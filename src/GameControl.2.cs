@@ -252,9 +252,9 @@ public partial class GameControl : GameControlBase
                         for (int k2 = 0; k2 < format_NpcType_count;k2++){
                             if(RuntimeServices.EqualityOperator(npcModelIDs[temp],format_NpcType[k2])){
                                // Takes the picked type only while it is under its per-wave count
-                               // limit; otherwise scans the pool from the start for a type still
+                               // limit (0 is none); otherwise scans the pool from the start for a type still
                                // under its limit.
-                               if(format_NpcType_limit_count[k2] < format_NpcType_limit[k2]){ //check limit and then pick this one
+                               if(format_NpcType_limit[k2] == 0 || format_NpcType_limit_count[k2] < format_NpcType_limit[k2]){ //check limit and then pick this one
                                    format_NpcType_limit_count[k2] = format_NpcType_limit_count[k2] + 1;
                                    break;
                                } else
@@ -266,7 +266,7 @@ public partial class GameControl : GameControlBase
                                         for (j = 0; j < format_NpcType_count; j++)
                                         {
                                             if (RuntimeServices.EqualityOperator(npcModelIDs[temp], format_NpcType[j])
-                                                && (format_NpcType_limit_count[j] < format_NpcType_limit[j]))
+                                                && (format_NpcType_limit[j] == 0 || format_NpcType_limit_count[j] < format_NpcType_limit[j]))
                                             {
                                             format_NpcType_limit_count[j] = format_NpcType_limit_count[j] + 1;
                                             break;
@@ -458,14 +458,14 @@ public partial class GameControl : GameControlBase
                         case (int)NPC_AI_TYPE.MOTORCYCLE:
                             // Group members share the leader's spawn time and slot count, so the
                             // whole group appears together and counts as a single slot.
-                            tempArray3.Add((temp3 + 1) * current_level_data[LEVEL_DATA_COL.NPC_GENERATE_TIME] / 10.0f);
-                            tempArray3.Add((temp3 + 1) * current_level_data[LEVEL_DATA_COL.NPC_GENERATE_TIME] / 10.0f);
+                            tempArray3.Add(tempArray3[j2]);
+                            tempArray3.Add(tempArray3[j2]);
                             // Skips the members just timed so the per-index arrays stay aligned
                             // with waveNpcIDs.
                             j2 = j2 + 2;
                             break;
                         case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_SHIELD:
-                            tempArray3.Add((temp3 + 1) * current_level_data[LEVEL_DATA_COL.NPC_GENERATE_TIME] / 10.0f);
+                            tempArray3.Add(tempArray3[j2]);
                             j2++;
                             break;
                         case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_BAT:

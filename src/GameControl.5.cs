@@ -218,11 +218,13 @@ public partial class GameControl : GameControlBase
 
 		ItemHandler itemHandler = null;
 		
-		// A prefab with its own renderer gets the handler on the root and keeps the default
-		// itemType. Otherwise the first child with a rigidbody gets the handler, the item type and
-		// an upward toss.
+		// A prefab with its own renderer gets the handler on the root. Otherwise the first child
+		// with a rigidbody gets the handler and an upward toss. Either way it takes the item type.
 		if (itemObject.renderer != null)
+		{
 			itemHandler = (ItemHandler)itemObject.AddComponent(typeof(ItemHandler));
+			itemHandler.itemType = (DropItem)randomValue;
+		}
 		else
 		{
 			Transform[] transformArray = itemObject.GetComponentsInChildren<Transform>() as Transform[];

@@ -35,9 +35,9 @@ public class HexConverter : MonoBehaviour {
     }   
     // This function converts an array of color (RGB) values to a hexadecimal color value   
     public static string RGBToHex( Color color) {				// Color will be like : 0.7 0.5 0.54						
-		float R = color.r * 255;   
-        float G = color.g * 255;   
-        float B = color.b * 255;
+		float R = Mathf.Round(color.r * 255);   
+        float G = Mathf.Round(color.g * 255);   
+        float B = Mathf.Round(color.b * 255);
 		
         string R1 = GetHex((int)Mathf.Floor(R / 16));   
         string R2 = GetHex((int)Mathf.Round(R % 16));   

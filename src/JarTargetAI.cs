@@ -39,12 +39,12 @@ public class JarTargetAI : MonoBehaviour {
 			if(beforeeulerAngles == myTransform.localEulerAngles){
 				float currEulerAngleX = myTransform.localEulerAngles.x;
 				if(currEulerAngleX >= eulerAnglesX){ 
-					// Any resting X angle within 45 degrees of the starting angle counts as lying
-					// down, e.g. start 270 gives 226 to 314.
-					if(currEulerAngleX < eulerAnglesX+45) isLieDown = true;
+					// A resting X angle 45 degrees or more from the starting angle counts as lying
+					// down, e.g. start 270 gives 225 or less and 315 or more.
+					if(currEulerAngleX >= eulerAnglesX+45) isLieDown = true;
 				}
 				else if(currEulerAngleX <= eulerAnglesX){ 
-					if(currEulerAngleX > eulerAnglesX-45) isLieDown = true;
+					if(currEulerAngleX <= eulerAnglesX-45) isLieDown = true;
 				}
 			}else{
 				// Any rotation change restarts the stillness check but not the timer.

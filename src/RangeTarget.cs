@@ -83,9 +83,9 @@ public class RangeTarget : MonoBehaviour {
 				// After 1000 random misses it walks null_Array in order, and gives up once every
 				// entry is tried.
 				if(++i > 1000){
-					ran = totalNum;
-					if(++totalNum >= null_Array.Length)
+					if(totalNum >= null_Array.Length)
 						break;
+					ran = null_Array[totalNum++];
 				}
 				
 			    if( dummyObj[ran] == null )

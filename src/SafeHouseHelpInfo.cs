@@ -38,10 +38,11 @@ public class SafeHouseHelpInfo : MonoBehaviour
     public void showHelp( ) {
         animationObject.SetActive( true );
         
-        setTopUI( true );
-        
-        // Hides the item detail panel so the two panels are never shown together.
+        // Hides the item detail panel so the two panels are never shown together; its OnDisable
+        // turns the other UI back on, so help turns it off after.
         if ( safeHouseItemInfo && safeHouseItemInfo.gameObject.activeInHierarchy ) safeHouseItemInfo.gameObject.SetActive(false);
+        
+        setTopUI( true );
     }
     
     public virtual void onButtonShow( ) {

@@ -102,14 +102,17 @@ public class EnemyAITests : EngineTest
 	}
 
 	[Fact]
-	public void Boss_turns_to_fast_passes_once_its_HP_drops_below_35_percent_and_fires_on_them()
+	public void Boss_enters_its_mixed_phase_below_70_percent_HP_turns_to_fast_passes_below_35_percent_and_fires_on_them()
 	{
 		GameControl gc = QuietStage();
 		var boss = Spawn<AI_HELICOPTER_BOSS>(MODEL.boss_helicopter_01, 6, 0, 500, "AIAnimation_Helicopter");
 		PlayUntil(() => boss.ai_status == AI_HELICOPTER_BASE.STATUS_ATTACK);
 		Assert.Equal(AI_HELICOPTER_BASE.PathType.MOVE_IN, boss.pathTypeIndex);
 
+		boss.hpScript.hp = boss.hpScript.getOriginalHP() * 0.71f;
+		Assert.False(boss.checkHP());
 		boss.hpScript.hp = boss.hpScript.getOriginalHP() * 0.36f;
+		Assert.True(boss.checkHP());
 		Assert.False(boss.checkHP());
 		boss.hpScript.hp = boss.hpScript.getOriginalHP() * 0.34f;
 

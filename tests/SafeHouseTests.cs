@@ -224,8 +224,8 @@ public class SafeHouseTests : EngineTest
 		help.info3 = Widget<UILabel>("3");
 		help.hightlightColor = Color.yellow;
 		help.animationObject = new GameObject("Panel");
-		help.otherUI = new[] { Widget<UICamera>("OtherUI") };
 		help.safeHouseItemInfo = InfoPanel(out _);
+		help.otherUI = help.safeHouseItemInfo.otherUI;
 		help.safeHouseItemInfo.gameObject.SetActive(true);
 		StandIn.PlayFrame();
 

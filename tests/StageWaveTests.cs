@@ -87,13 +87,13 @@ public class StageWaveTests : EngineTest
 		Assert.Contains(Color.white.ToString(), colors);
 	}
 
-	/// <summary>Runs the test on level 1-0 with the given row in place of its own.</summary>
-	static void WithRow(int[] row, Action test)
+	/// <summary>Runs the test on level main-sub (1-0 unless given) with the given row in place of its own.</summary>
+	static void WithRow(int[] row, Action test, int main = 1, int sub = 0)
 	{
-		int[] saved = LevelData.Level_Data[1][0];
-		LevelData.Level_Data[1][0] = row;
+		int[] saved = LevelData.Level_Data[main][sub];
+		LevelData.Level_Data[main][sub] = row;
 		try { test(); }
-		finally { LevelData.Level_Data[1][0] = saved; }
+		finally { LevelData.Level_Data[main][sub] = saved; }
 	}
 
 	/// <summary>A row of the given waves, model limit and weight limit, with shield enemies of the given {count, weight} each.</summary>
@@ -122,6 +122,25 @@ public class StageWaveTests : EngineTest
 			Assert.Equal(1, gc.getModelCount(0));
 			Assert.Equal(1, gc.getModelCount(1));
 		});
+	}
+
+	[Fact]
+	public void A_hunting_wave_takes_a_type_without_a_count_limit_freely_and_a_limited_type_up_to_its_limit()
+	{
+		// One hunting wave of 3 summons from shield enemies (2, no limit) and quadcopters (2, limit 1).
+		int[] row = { (int)GameMode.Hunting, 0, 3, 3, 1, 5, 10, 10, 20, 30, 0, 0, 0, 2,
+			(int)MODEL.enemy_shield_01, -1, -1, -1, 0, 0, 0, 5, 100, 2, 0, 1, 100, 10,
+			(int)MODEL.quadcopter_01, -1, -1, -1, 2, 1, 0, 5, 50, 2, 1, 1, 100, 10,
+			(int)WAVE_PRESSURE_TYPE.NORMAL, 10, 0, 20, 3, 2, 0, 1 };
+		WithRow(row, () =>
+		{
+			GameControl gc = StartStage(0, 1);
+			gc.InitWaves();
+			var waves = (System.Collections.Hashtable)typeof(GameControl).GetField("current_level_waves_id", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(gc);
+			var wave = ((UnityScript.Lang.Array)waves[0]).Cast<object>().Select(Convert.ToInt32).ToList();
+			Assert.Equal(3, wave.Count);
+			Assert.Equal(1, wave.Count(id => id == 1));
+		}, 0, 1);
 	}
 
 	[Fact]

@@ -94,12 +94,15 @@ public class TrainingTests : EngineTest
 		Assert.Equal(new[] { 2, 2, 2, 2, 4 }, up());
 
 		JarTargetAI barrel = ranges[2].dummyObj.First(d => d && d.tag == "target_barrel").GetComponent<JarTargetAI>();
+		JarTargetAI bottle = ranges[2].dummyObj.First(d => d && d.tag == "target_bottle").GetComponent<JarTargetAI>();
 		barrel.setExitTable(true);
-		Frames(62);
+		bottle.transform.localEulerAngles += new Vector3(60, 0, 0);
+		Frames(64);
 		Assert.False(barrel);
-		Assert.True(gc.playerInfo.killCount > 1);
-		Assert.Equal(gc.playerInfo.killScore, 100 + 50 * (gc.playerInfo.killCount - 1));
-		Assert.Equal(2, up()[3]);
+		Assert.False(bottle);
+		Assert.Equal(3, gc.playerInfo.killCount);
+		Assert.Equal(200, gc.playerInfo.killScore);
+		Assert.Equal(new[] { 2, 2, 2, 2, 4 }, up());
 	}
 
 	[Fact]

@@ -122,6 +122,16 @@ public class UIScriptTests : EngineTest
 		Assert.Equal("Diffuse", model.GetComponent<Renderer>().material.shader.name);
 		hut.setColor(Color.red);
 		Assert.Equal(Color.white, ((GameObject)Resources.Load("Prefab/npc/" + MODEL.character_11_01_01)).GetComponent<Renderer>().material.color);
+
+		var drunk = Add<CharacterAnimation>("Drunk");
+		drunk.uiSprite = Add<UISprite>("DrunkSprite");
+		drunk.uiSprite.spriteName = "drunk_idle";
+		drunk.ani_sprite = "drunk_act";
+		drunk.ani_time = 1f;
+		StandIn.PlayFrame();
+		drunk.OnClick();
+		Frames(31);
+		Assert.Equal("drunk_idle", drunk.uiSprite.spriteName);
 	}
 
 	[Fact]
@@ -246,6 +256,7 @@ public class UIScriptTests : EngineTest
 	{
 		var colour = new Color(1f, 0f, 0.2f);
 		Assert.Equal("FF0033", HexConverter.RGBToHex(colour));
+		Assert.Equal("10807F", HexConverter.RGBToHex(new Color(0.061f, 0.5f, 0.499f)));
 		Color back = HexConverter.HexToRGB("FF0033");
 		Assert.Equal(colour.r, back.r, 3);
 		Assert.Equal(colour.b, back.b, 3);
