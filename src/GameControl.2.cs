@@ -252,8 +252,8 @@ public partial class GameControl : GameControlBase
                         for (int k2 = 0; k2 < format_NpcType_count;k2++){
                             if(RuntimeServices.EqualityOperator(npcModelIDs[temp],format_NpcType[k2])){
                                // Takes the picked type only while it is under its per-wave count
-                               // limit (0 is none); otherwise scans the pool from the start for a type still
-                               // under its limit.
+                               // limit (0 is none); otherwise scans the pool from the start for a
+                               // type still under its limit.
                                if(format_NpcType_limit[k2] == 0 || format_NpcType_limit_count[k2] < format_NpcType_limit[k2]){ //check limit and then pick this one
                                    format_NpcType_limit_count[k2] = format_NpcType_limit_count[k2] + 1;
                                    break;
