@@ -54,18 +54,13 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
     {
         // Random offset within the waypoint's X and Y range, so each entry point varies a little.
         randomRange = new Vector3(UnityEngine.Random.Range(-curWayPoint.randomRange, curWayPoint.randomRange), UnityEngine.Random.Range(-curWayPoint.randomRangeY, curWayPoint.randomRangeY), 0);
-        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(RuntimeServices.op_Addition("randomRange = ", randomRange));
-        float num;
-        Vector3 position;
-        Vector3 vector;
+        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("randomRange = " + randomRange);
         // Keeps the helicopter on the side of the screen it is already on: x <= 0 maps to
         // -|waypoint x|, else +|waypoint x|. Example: waypoint x 8 with the helicopter at -3 gives
         // -8.
-        num = !((double)thisTransform.position.x <= 0.0) ? Mathf.Abs(curWayPoint.transform.position.x) : -Mathf.Abs(curWayPoint.transform.position.x);
-        float y = this.curWayPoint.transform.position.y;
-        position = this.curWayPoint.transform.position;
-        vector = new Vector3(num, y, position.z);
-        this.thisTransform.position = vector + this.randomRange;
+        Vector3 position = curWayPoint.transform.position;
+        float x = thisTransform.position.x <= 0 ? -Mathf.Abs(position.x) : Mathf.Abs(position.x);
+        thisTransform.position = new Vector3(x, position.y, position.z) + randomRange;
     }
 
     public override bool checkHP()
@@ -73,20 +68,20 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
         // Phase 2 is final, so HP is no longer checked once it is reached.
         if (currentAIStep == 2) return false;
         // HP fraction; 0.5 means half health remains.
-        float num = hpScript.getHP() / hpScript.getOriginalHP();
-        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, " getHitEvent() HP%="), num * 100));
+        float hpFraction = hpScript.getHP() / hpScript.getOriginalHP();
+        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(name + " getHitEvent() HP%=" + hpFraction * 100);
         // Below 0.35 the phase is 2, below 0.7 it is at least 1; a fall past both in one check
         // moves phase 0 straight to 2.
-        if (currentAIStep < 2 && (double)num < 0.34999999403953552)
+        if (currentAIStep < 2 && hpFraction < 0.35f)
         {
             currentAIStep = 2;
-            if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, "checkHP() 狀態改變:"), currentAIStep));
+            if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(name + "checkHP() 狀態改變:" + currentAIStep);
             return true;
         }
-        if (currentAIStep < 1 && (double)num < 0.69999998807907104)
+        if (currentAIStep < 1 && hpFraction < 0.7f)
         {
             currentAIStep = 1;
-            if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, "checkHP() 狀態改變:"), currentAIStep));
+            if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning(name + "checkHP() 狀態改變:" + currentAIStep);
             return true;
         }
         return false;
@@ -113,7 +108,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
                 this.timePass = Time.realtimeSinceStartup;
                 break;
         }
-        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log(RuntimeServices.op_Addition("resetAIMode() currentAIMode = ", currentAIMode));
+        if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("resetAIMode() currentAIMode = " + currentAIMode);
         this.setAIData(this.currentAIMode);
         this.resetALL();
         this.attack_loop_count = 0;
@@ -174,7 +169,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
         {
             // Clip set 0 is the entry path. Index 1 is used for the left side (x <= 0) and 0 for
             // the right.
-            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_IN, this.AnimationClipArray[0][(double)this.thisTransform.position.x <= 0.0 ? 1 : 0][0], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_FORWARD_SPEED]);
+            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_IN, this.AnimationClipArray[0][this.thisTransform.position.x <= 0 ? 1 : 0][0], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_FORWARD_SPEED]);
             this.isAttackableRight = false;
             this.isAttackableLeft = false;
             this.isContinuedLook = false;
@@ -209,7 +204,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
             SmoothLookAt(target.position);
         }
         // Waits ATTACK_WAIT_TIME seconds, then starts the volley.
-        if ((double)this.action_totaltime >= (double)this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_WAIT_TIME])
+        if (this.action_totaltime >= this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_WAIT_TIME])
         {
             this.resetActionData();
             this.ai_status = AI_HELICOPTER_BASE.STATUS_ATTACK;
@@ -226,9 +221,9 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
             SmoothLookAt(target.position);
         // One volley is ATTACK_COUNT periods of ATTACK_PERIOD seconds each. Each period steps
         // through AI_Attack_Action entries.
-        if ((double)this.attackCount < (double)this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_COUNT])
+        if (this.attackCount < this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_COUNT])
         {
-            if ((double)this.action_totaltime >= (double)this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_PERIOD])
+            if (this.action_totaltime >= this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_PERIOD])
             {
                 this.attackHandler = false;
                 this.resetActionData();
@@ -256,17 +251,17 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
                         case 1:
                             // attackHandler ensures at most one shot per entry, even if
                             // action_time stays past the delay for many frames.
-                            if (!this.attackHandler && (double)this.action_time >= (double)this.temp_attack_action[1])
+                            if (!this.attackHandler && this.action_time >= this.temp_attack_action[1])
                             {
                                 this.attackHandler = true;
                                 if (this.checkAttackable())
                                 {
-                                    if ((double)this.temp_attack_action[0] == 0.0)
+                                    if (this.temp_attack_action[0] == 0)
                                     {
                                         this.aiAnimation.fireLightL();
                                         break;
                                     }
-                                    if ((double)this.temp_attack_action[0] == 1.0)
+                                    if (this.temp_attack_action[0] == 1)
                                     {
                                         this.aiAnimation.fireLightR();
                                         break;
@@ -276,7 +271,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
                                 }
                                 break;
                             }
-                            if ((double)this.action_time >= (double)this.temp_attack_action[4])
+                            if (this.action_time >= this.temp_attack_action[4])
                             {
                                 ++this.action_index;
                                 this.action_status = 0;
@@ -303,14 +298,14 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
         {
             if (this.currentAIMode == 0)
             {
-                int num = this.currentAIStep;
+                int previousStep = this.currentAIStep;
                 this.checkHP();
                 // A phase change in mode 0 makes goNext withdraw, because the loop count is
                 // already at its limit.
-                if (num != this.currentAIStep) this.attack_loop_count = (int)this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_LOOP_COUNT];
+                if (previousStep != this.currentAIStep) this.attack_loop_count = (int)this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_LOOP_COUNT];
                 this.goNext();
             }
-            else if ((double)(this.attack_loop_count = this.attack_loop_count + 1) < (double)this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_LOOP_COUNT])
+            else if (++this.attack_loop_count < this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_LOOP_COUNT])
             {
                 this.ai_status = AI_HELICOPTER_BASE.STATUS_WAIT_ATTACK;
                 this.resetALL();
@@ -342,10 +337,9 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
             }
             else
             {
-                var index = default(int);
                 // Crash clip chosen by x: beyond Die_X.x gives 1, below Die_X.y gives 0, and
                 // between the two it is random.
-                index = (double)thisTransform.position.x > Die_X.x ? 1 : ((double)thisTransform.position.x >= Die_X.y ? UnityEngine.Random.Range(0, 2) : 0);
+                int index = thisTransform.position.x > Die_X.x ? 1 : (thisTransform.position.x >= Die_X.y ? UnityEngine.Random.Range(0, 2) : 0);
                 this.setPathData(AI_HELICOPTER_BASE.PathType.DIE, this.AnimationClipArray[4][index][0], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_CRASH_SPEED]);
                 this.ai_status = AI_HELICOPTER_BASE.STATUS_DIE;
             }
@@ -356,7 +350,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
             // it vanishes.
             if (isGoRight)
             {
-                if ((double)thisTransform.position.x > 0.0)
+                if (thisTransform.position.x > 0)
                 {
                     this.setPathData(AI_HELICOPTER_BASE.PathType.DIE, this.AnimationClipArray[4][1][0], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_CRASH_SPEED]);
                     this.ai_status = AI_HELICOPTER_BASE.STATUS_DIE;
@@ -365,7 +359,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
             }
             if (!isGoRight)
             {
-                if ((double)thisTransform.position.x < 0.0)
+                if (thisTransform.position.x < 0)
                 {
                     this.setPathData(AI_HELICOPTER_BASE.PathType.DIE, this.AnimationClipArray[4][0][0], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_CRASH_SPEED]);
                     this.ai_status = AI_HELICOPTER_BASE.STATUS_DIE;
@@ -378,12 +372,11 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
 
     public override void goNext()
     {
-        int index;
         // Counts one move-around loop. On reaching ATTACK_LOOP_COUNT it leaves toward the nearer
         // side instead.
-        if ((double)(this.attack_loop_count = this.attack_loop_count + 1) >= (double)this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_LOOP_COUNT])
+        if (++this.attack_loop_count >= this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_ATTACK_LOOP_COUNT])
         {
-            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_OUT, this.AnimationClipArray[2][(double)thisTransform.position.x <= 0.0 ? 1 : 0][0], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_FORWARD_SPEED]);
+            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_OUT, this.AnimationClipArray[2][thisTransform.position.x <= 0 ? 1 : 0][0], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_FORWARD_SPEED]);
             this.ai_status = AI_HELICOPTER_BASE.STATUS_WITHDRAW;
         }
         else
@@ -391,8 +384,8 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
             this.checkPathArea();
             // Random clip from the set for the current area. This needs a non-empty set for that
             // area.
-            index = UnityEngine.Random.Range(0, AnimationClipArray[1][(int)flyPathAreaIndex].Length);
-            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_AROUND, this.AnimationClipArray[1][(int)flyPathAreaIndex][index], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_FORWARD_SPEED]);
+            int index = UnityEngine.Random.Range(0, AnimationClipArray[1][flyPathAreaIndex].Length);
+            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_AROUND, this.AnimationClipArray[1][flyPathAreaIndex][index], this.temp_data[AI_HELICOPTER_BOSS.ITEM_ID_FORWARD_SPEED]);
             this.resetALL();
             this.ai_status = AI_HELICOPTER_BASE.STATUS_FORWARD;
         }

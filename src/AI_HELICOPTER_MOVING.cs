@@ -31,7 +31,7 @@ public class AI_HELICOPTER_MOVING : AI_HELICOPTER_BASE
     public override void do_INIT()
     {
         base.do_INIT();
-        this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_IN, this.AnimationClipArray[0][(double)this.thisTransform.position.x <= 0.0 ? 1 : 0][0], this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_FORWARD_SPEED]);
+        this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_IN, this.AnimationClipArray[0][this.thisTransform.position.x <= 0 ? 1 : 0][0], this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_FORWARD_SPEED]);
         this.ai_status = AI_HELICOPTER_BASE.STATUS_FORWARD;
     }
 
@@ -49,7 +49,7 @@ public class AI_HELICOPTER_MOVING : AI_HELICOPTER_BASE
     public override void do_WAIT_ATTACK()
     {
         SmoothLookAt(target.position);
-        if ((double)this.action_totaltime >= (double)this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_ATTACK_WAIT_TIME])
+        if (this.action_totaltime >= this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_ATTACK_WAIT_TIME])
         {
             this.resetActionData();
             this.ai_status = AI_HELICOPTER_BASE.STATUS_ATTACK;
@@ -67,11 +67,11 @@ public class AI_HELICOPTER_MOVING : AI_HELICOPTER_BASE
     public override void do_ATTACK()
     {
         SmoothLookAt(target.position);
-        if ((double)this.attackCount < (double)this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_ATTACK_COUNT])
+        if (this.attackCount < this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_ATTACK_COUNT])
         {
             // After ATTACK_PERIOD seconds the period ends even if entries remain, and the next
             // period restarts from the first entry.
-            if ((double)this.action_totaltime >= (double)this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_ATTACK_PERIOD])
+            if (this.action_totaltime >= this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_ATTACK_PERIOD])
             {
                 this.attackHandler = false;
                 this.resetActionData();
@@ -96,17 +96,17 @@ public class AI_HELICOPTER_MOVING : AI_HELICOPTER_BASE
                             break;
                         case 1:
                             // attackHandler stops a repeat shot from the same entry across frames.
-                            if (!this.attackHandler && (double)this.action_time >= (double)this.temp_attack_action[1])
+                            if (!this.attackHandler && this.action_time >= this.temp_attack_action[1])
                             {
                                 this.attackHandler = true;
                                 if (this.checkAttackable())
                                 {
-                                    if ((double)this.temp_attack_action[0] == 0.0)
+                                    if (this.temp_attack_action[0] == 0)
                                     {
                                         this.aiAnimation.fireLightL();
                                         break;
                                     }
-                                    if ((double)this.temp_attack_action[0] == 1.0)
+                                    if (this.temp_attack_action[0] == 1)
                                     {
                                         this.aiAnimation.fireLightR();
                                         break;
@@ -116,7 +116,7 @@ public class AI_HELICOPTER_MOVING : AI_HELICOPTER_BASE
                                 }
                                 break;
                             }
-                            if ((double)this.action_time >= (double)this.temp_attack_action[4])
+                            if (this.action_time >= this.temp_attack_action[4])
                             {
                                 ++this.action_index;
                                 this.action_status = 0;
@@ -156,18 +156,17 @@ public class AI_HELICOPTER_MOVING : AI_HELICOPTER_BASE
 
     public override void goNext()
     {
-        int index;
         // Pre-increment: with a limit of 3, the third finished volley leads to an exit.
-        if ((double)(this.attack_loop_count = this.attack_loop_count + 1) >= (double)this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_ATTACK_LOOP_COUNT])
+        if (++this.attack_loop_count >= this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_ATTACK_LOOP_COUNT])
         {
-            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_OUT, this.AnimationClipArray[2][(double)thisTransform.position.x <= 0.0 ? 1 : 0][0], this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_FORWARD_SPEED]);
+            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_OUT, this.AnimationClipArray[2][thisTransform.position.x <= 0 ? 1 : 0][0], this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_FORWARD_SPEED]);
             this.ai_status = AI_HELICOPTER_BASE.STATUS_WITHDRAW;
         }
         else
         {
             this.checkPathArea();
-            index = UnityEngine.Random.Range(0, AnimationClipArray[1][(int)flyPathAreaIndex].Length);
-            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_AROUND, this.AnimationClipArray[1][(int)flyPathAreaIndex][index], this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_FORWARD_SPEED]);
+            int index = UnityEngine.Random.Range(0, AnimationClipArray[1][flyPathAreaIndex].Length);
+            this.setPathData(AI_HELICOPTER_BASE.PathType.MOVE_AROUND, this.AnimationClipArray[1][flyPathAreaIndex][index], this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_FORWARD_SPEED]);
             this.resetALL();
             this.ai_status = AI_HELICOPTER_BASE.STATUS_FORWARD;
         }
@@ -182,9 +181,8 @@ public class AI_HELICOPTER_MOVING : AI_HELICOPTER_BASE
         }
         else
         {
-            var index = default(int);
             // Crash direction is by x against Die_X bounds, and random between them.
-            index = (double)thisTransform.position.x > Die_X.x ? 1 : ((double)thisTransform.position.x >= Die_X.y ? UnityEngine.Random.Range(0, 2) : 0);
+                        int index = thisTransform.position.x > Die_X.x ? 1 : (thisTransform.position.x >= Die_X.y ? UnityEngine.Random.Range(0, 2) : 0);
             this.setPathData(AI_HELICOPTER_BASE.PathType.DIE, this.AnimationClipArray[4][index][0], this.temp_data[AI_HELICOPTER_MOVING.ITEM_ID_CRASH_SPEED]);
             this.ai_status = AI_HELICOPTER_BASE.STATUS_DIE;
         }
