@@ -94,7 +94,7 @@ public class AI_HELICOPTER_RUN_ATTACK : AI_HELICOPTER_BASE
         // A spawn with x > 0 picks clip 0 of group 3, otherwise clip 1; x of exactly 0 counts as
         // the left side.
         this.isGoRight = this.thisTransform.position.x > 0;
-        this.setPathData(AI_HELICOPTER_BASE.PathType.RUN, this.AnimationClipArray[3][((!this.isGoRight) ? 1 : 0)][0], this.temp_data[ITEM_ID_FORWARD_SPEED]);
+        this.setPathData(AI_HELICOPTER_BASE.PathType.RUN, this.AnimationClipArray[3][this.isGoRight ? 0 : 1][0], this.temp_data[ITEM_ID_FORWARD_SPEED]);
         this.ai_status = AI_HELICOPTER_BASE.STATUS_FORWARD;
     }
 
@@ -106,7 +106,7 @@ public class AI_HELICOPTER_RUN_ATTACK : AI_HELICOPTER_BASE
     {
         // Waits until the accumulated time reaches the attack wait slot, then clears the timers
         // before the first volley.
-        if ((!(this.action_totaltime < this.temp_data[ITEM_ID_ATTACK_WAIT_TIME]))) {
+        if (this.action_totaltime >= this.temp_data[ITEM_ID_ATTACK_WAIT_TIME]) {
             this.resetActionData();
             this.ai_status = AI_HELICOPTER_BASE.STATUS_ATTACK;
         }
@@ -118,18 +118,18 @@ public class AI_HELICOPTER_RUN_ATTACK : AI_HELICOPTER_BASE
     public override void do_ATTACK()
     {
         // Does nothing, and so lets no time accumulate, while the target cannot be attacked.
-        if ((!this.checkAttackable())) {
+        if (!this.checkAttackable()) {
         	return ;
         }
         // attackCount counts volleys in the current round; a round ends when it reaches the attack
         // count slot.
-        if ((!(this.attackCount >= this.temp_data[ITEM_ID_ATTACK_COUNT]))) {
+        if (this.attackCount < this.temp_data[ITEM_ID_ATTACK_COUNT]) {
             // Each volley lasts the attack period; when it runs out the timers are cleared and the
             // next volley starts from action 0.
-            if ((!(this.action_totaltime < this.temp_data[ITEM_ID_ATTACK_PERIOD]))) {
+            if (this.action_totaltime >= this.temp_data[ITEM_ID_ATTACK_PERIOD]) {
                 this.attackHandler = false;
                 this.resetActionData();
-                this.attackCount = this.attackCount + 1;
+                this.attackCount++;
             }
             else {
                 this.action_time += UnityEngine.Time.deltaTime;
@@ -137,52 +137,48 @@ public class AI_HELICOPTER_RUN_ATTACK : AI_HELICOPTER_BASE
                 // Each entry of AI_Attack_Action is read as a float array: [0] picks the side (0
                 // left, 1 right, else both), [1] the fire delay and [4] the step length.
                 if (this.action_index < this.AI_Attack_Action.length) {
-                    {
-                        int status = (this.action_status);
-                        switch (status) {
-                        case 0:
-                            // Entries that are not already UnityScript arrays are coerced to one
-                            // before being converted to floats.
-                            object attackAction = this.AI_Attack_Action[this.action_index]; if ((!(attackAction is UnityScript.Lang.Array))) { attackAction = ((UnityScript.Lang.Array)(Boo.Lang.Runtime.RuntimeServices.Coerce(attackAction, typeof(UnityScript.Lang.Array)))); } 
-                            this.tempArray = ((UnityScript.Lang.Array)(attackAction));
-                            this.temp_attack_action = AI_Base.ArrayConvertToFloat(this.tempArray);
-                            this.action_status = this.action_status + 1;
-                            this.aiAnimation.readyFire();
-                            break;
-                        case 1:
-                            // attackHandler makes each action fire once; the else branch runs on
-                            // later frames and also during the delay before firing.
-                            if ((!this.attackHandler && (!(this.action_time < this.temp_attack_action[1])))) {
-                                this.attackHandler = true;
-                                // Checked again at fire time because attackability can change
-                                // during the delay.
-                                if (this.checkAttackable()) {
-                                    if (this.temp_attack_action[0] == 0) {
-                                        this.aiAnimation.fireLightL();
+                    switch (this.action_status) {
+                    case 0:
+                        // Entries that are not already UnityScript arrays are coerced to one
+                        // before being converted to floats.
+                        this.tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(this.AI_Attack_Action[this.action_index], typeof(UnityScript.Lang.Array));
+                        this.temp_attack_action = AI_Base.ArrayConvertToFloat(this.tempArray);
+                        this.action_status++;
+                        this.aiAnimation.readyFire();
+                        break;
+                    case 1:
+                        // attackHandler makes each action fire once; the else branch runs on
+                        // later frames and also during the delay before firing.
+                        if (!this.attackHandler && this.action_time >= this.temp_attack_action[1]) {
+                            this.attackHandler = true;
+                            // Checked again at fire time because attackability can change
+                            // during the delay.
+                            if (this.checkAttackable()) {
+                                if (this.temp_attack_action[0] == 0) {
+                                    this.aiAnimation.fireLightL();
+                                }
+                                else {
+                                    if (this.temp_attack_action[0] == 1) {
+                                        this.aiAnimation.fireLightR();
                                     }
                                     else {
-                                        if (this.temp_attack_action[0] == 1) {
-                                            this.aiAnimation.fireLightR();
-                                        }
-                                        else {
-                                            this.aiAnimation.fireLight();
-                                        }
+                                        this.aiAnimation.fireLight();
                                     }
                                 }
                             }
-                            else {
-                                // The step moves on only once [4] has elapsed, so [4] should be at
-                                // least [1] for the shot to happen.
-                                if ((!(this.action_time < this.temp_attack_action[4]))) {
-                                    this.action_index = this.action_index + 1;
-                                    this.action_status = 0;
-                                    this.action_time = 0;
-                                    this.attackHandler = false;
-                                    this.aiAnimation.addBullet();
-                                }
-                            }
-                            break;
                         }
+                        else {
+                            // The step moves on only once [4] has elapsed, so [4] should be at
+                            // least [1] for the shot to happen.
+                            if (this.action_time >= this.temp_attack_action[4]) {
+                                this.action_index++;
+                                this.action_status = 0;
+                                this.action_time = 0;
+                                this.attackHandler = false;
+                                this.aiAnimation.addBullet();
+                            }
+                        }
+                        break;
                     }
                 }
             }
@@ -190,7 +186,7 @@ public class AI_HELICOPTER_RUN_ATTACK : AI_HELICOPTER_BASE
             // The loop count rises on each frame that reaches here; once it reaches the loop count
             // slot no new round is started and the status stays in attack.
             this.attack_loop_count += 1;
-            if ((!(this.attack_loop_count >= this.temp_data[ITEM_ID_ATTACK_LOOP_COUNT]))) {
+            if (this.attack_loop_count < this.temp_data[ITEM_ID_ATTACK_LOOP_COUNT]) {
                 this.ai_status = AI_HELICOPTER_BASE.STATUS_WAIT_ATTACK;
                 // Below the limit, state is fully reset and the wait-then-attack cycle repeats.
                 this.resetALL();
@@ -209,14 +205,14 @@ public class AI_HELICOPTER_RUN_ATTACK : AI_HELICOPTER_BASE
         // The crash path is chosen only while the helicopter is still on its entry side of x = 0;
         // past the centre it is destroyed at once without a crash.
         if (this.isGoRight) {
-            if ((!(this.thisTransform.position.x <= 0))) {
+            if (this.thisTransform.position.x > 0) {
                 this.setPathData(AI_HELICOPTER_BASE.PathType.DIE, this.AnimationClipArray[4][1][0], this.temp_data[ITEM_ID_CRASH_SPEED]);
                 this.ai_status = AI_HELICOPTER_BASE.STATUS_DIE;
                 return;
             }
         }
         else {
-            if ((!(this.thisTransform.position.x >= 0))) {
+            if (this.thisTransform.position.x < 0) {
                 this.setPathData(AI_HELICOPTER_BASE.PathType.DIE, this.AnimationClipArray[4][0][0], this.temp_data[ITEM_ID_CRASH_SPEED]);
                 this.ai_status = AI_HELICOPTER_BASE.STATUS_DIE;
                 return;

@@ -1,7 +1,6 @@
  using UnityEngine;
 using System;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class AI_HOSTAGE : AI_HOSTAGE_BASE

@@ -1,6 +1,5 @@
 using System;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class AI_HOSTAGE_BASE : AI_Base

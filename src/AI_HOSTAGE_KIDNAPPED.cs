@@ -1,7 +1,6 @@
  using UnityEngine;
 using System;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE
@@ -242,7 +241,7 @@ public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE
         // handled when its lift finishes, a later one is already leaving.
         if ((this.ai_status >= AI_HOSTAGE_BASE.STATUS_HELP && this.ai_status < AI_HOSTAGE_BASE.STATUS_WITHDRAW)) {
         if (UnityEngine.Debug.isDebugBuild) {
-                UnityEngine.Debug.LogWarning(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.name, "->setKidnapperDead"));
+                UnityEngine.Debug.LogWarning(this.name + "->setKidnapperDead");
             }
             // Returns to the saved kidnapped position before waving.
             this.setKidnappedPos();

@@ -44,7 +44,7 @@ public class AI_QUADCOPTER_MOVING : AI_QUADCOPTER_BASE {
 	public override void  do_SELECT_TARGET (){
 		// Hostage chance is the configured percent times the wave weight, capped at 100; for
 		// example 30 × 1.5 gives a 45% chance.
-		this.attackHostage = ((((UnityEngine.Random.Range(0, 100)) < (UnityEngine.Mathf.Min(100f, ((float)(temp_data[ITEM_ID_ATTACK_HOSTAGE])) * (this.waveAttackHostageWeight))))));
+		this.attackHostage = UnityEngine.Random.Range(0, 100) < UnityEngine.Mathf.Min(100f, temp_data[ITEM_ID_ATTACK_HOSTAGE] * this.waveAttackHostageWeight);
 		base.do_SELECT_TARGET();
 	}
 	
@@ -93,9 +93,9 @@ public class AI_QUADCOPTER_MOVING : AI_QUADCOPTER_BASE {
 							// Element 3 is the chance to hit the player; at 0 or below the shot
 							// always hits the stage for element 2 points.
 							if(temp_attack_action[3] > 0  && UnityEngine.Random.Range(0f, 1f) < temp_attack_action[3]){
-								this.applyDamage(((float)(hpScript.getWeaponDamage())));
+								this.applyDamage(hpScript.getWeaponDamage());
 							}else{
-								this.applyStageHitPoint(((int)(temp_attack_action[2])));
+								this.applyStageHitPoint((int)temp_attack_action[2]);
 							}
 						}else if(this.action_time >= temp_attack_action[4]){
 							 
@@ -120,22 +120,21 @@ public class AI_QUADCOPTER_MOVING : AI_QUADCOPTER_BASE {
 	public override void  setWITHDRAW (){
 		// Setting the counter to the loop limit makes the increment in goNext exceed it, so the
 		// drone always takes the fly-out path.
-		this.attack_loop_count = ((int)(temp_data[ITEM_ID_ATTACK_LOOP_COUNT]));
+		this.attack_loop_count = (int)temp_data[ITEM_ID_ATTACK_LOOP_COUNT];
 	 
 		goNext();
 	}
 	
 	public override void  goNext (){
-		int randomIndex;
 		// The loop counter is incremented before the compare, so with a loop count of 3 the drone
 		// roams twice and flies out on the third call.
 		if((this.attack_loop_count += 1) >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT]){
-			this.setPathData(PathType.MOVE_OUT, AnimationClipArray[2][((( (this.thisTransform.position.x) <= (0) ) ? (0) : (1)))][0], temp_data[ITEM_ID_FORWARD_SPEED]);
+			this.setPathData(PathType.MOVE_OUT, AnimationClipArray[2][this.thisTransform.position.x <= 0 ? 0 : 1][0], temp_data[ITEM_ID_FORWARD_SPEED]);
 			this.ai_status = STATUS_WITHDRAW;
 		}else{
 			this.checkPathArea();
-			randomIndex = UnityEngine.Random.Range(0, AnimationClipArray[1][((int)(this.flyPathAreaIndex))].Length);
-			this.setPathData(PathType.MOVE_AROUND, AnimationClipArray[1][((int)(this.flyPathAreaIndex))][randomIndex], temp_data[ITEM_ID_FORWARD_SPEED]);
+			int randomIndex = UnityEngine.Random.Range(0, AnimationClipArray[1][this.flyPathAreaIndex].Length);
+			this.setPathData(PathType.MOVE_AROUND, AnimationClipArray[1][this.flyPathAreaIndex][randomIndex], temp_data[ITEM_ID_FORWARD_SPEED]);
 			this.resetALL();
 			this.ai_status = STATUS_FORWARD;
 		}

@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
@@ -84,7 +83,7 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 		hpScript.hp *= 5;
 		// Side 0 is used when the drone is right of x = 0, and side 1 otherwise. This picks the
 		// mirrored path.
-		int side = ((!(thisTransform.position.x <= (float)0)) ? 0 : 1);
+		int side = thisTransform.position.x <= 0 ? 1 : 0;
 		setPathData(PathType.MOVE_IN, AnimationClipArray[0][side][0], temp_data[ITEM_ID_FORWARD_SPEED]);
 		ai_status = STATUS_FORWARD;
 	}
@@ -139,7 +138,7 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 				switch (action_status)
 				{
 				case 0:
-					tempArray = (UnityScript.Lang.Array)((!(AI_Attack_Action[action_index] is UnityScript.Lang.Array)) ? RuntimeServices.Coerce(AI_Attack_Action[action_index], typeof(UnityScript.Lang.Array)) : AI_Attack_Action[action_index]);
+					tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(AI_Attack_Action[action_index], typeof(UnityScript.Lang.Array));
 					temp_attack_action = ArrayConvertToFloat(tempArray);
 					action_status++;
 					aiAnimation.readyFire();
@@ -147,11 +146,11 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 				case 1:
 					// A shot fires once per action, after its start time. Element 3 is the chance
 					// of damaging the player; otherwise element 2 is applied as stage hit points.
-					if (!attackHandler && !(action_time < temp_attack_action[1]))
+					if (!attackHandler && action_time >= temp_attack_action[1])
 					{
 						attackHandler = true;
 						aiAnimation.fireLight();
-						if (!(temp_attack_action[3] <= 0f) && !(UnityEngine.Random.Range(0f, 1f) >= temp_attack_action[3]))
+						if (temp_attack_action[3] > 0f && UnityEngine.Random.Range(0f, 1f) < temp_attack_action[3])
 						{
 							applyDamage(hpScript.getWeaponDamage());
 						}
@@ -163,7 +162,7 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 					else
 					{
 						// The next action starts only after the action's end time in element 4.
-						if (!(action_time < temp_attack_action[4]))
+						if (action_time >= temp_attack_action[4])
 						{
 							action_index++;
 							action_status = 0;
@@ -193,7 +192,7 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 			{
 				for (int i = 0; i < MULTIPLE_MAX; i++)
 				{
-					if ((bool)multiple_AI[i] && (bool)multiple_AI[i].hpScript && !(multiple_AI[i].hpScript.hp <= 0))
+					if (multiple_AI[i] && multiple_AI[i].hpScript && multiple_AI[i].hpScript.hp > 0)
 					{
 						multiple_AI[i].setWITHDRAW();
 					}
@@ -216,15 +215,15 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 		// loop limit sends the drone out.
 		if (++attack_loop_count >= temp_data[ITEM_ID_ATTACK_LOOP_COUNT])
 		{
-			int side = ((!(thisTransform.position.x <= (float)0)) ? 0 : 1);
+			int side = thisTransform.position.x <= 0 ? 1 : 0;
 			setPathData(PathType.MOVE_OUT, AnimationClipArray[2][side][0], temp_data[ITEM_ID_FORWARD_SPEED]);
 			ai_status = STATUS_WITHDRAW;
 			return;
 		}
 		do_CreateMultiple((int)temp_data[ITEM_ID_DUPLICATE_COUNT]);
 		checkPathArea();
-		int index = UnityEngine.Random.Range(0, Extensions.get_length(AnimationClipArray[1][(int)flyPathAreaIndex]));
-		setPathData(PathType.MOVE_AROUND, AnimationClipArray[1][(int)flyPathAreaIndex][index], temp_data[ITEM_ID_FORWARD_SPEED]);
+		int index = UnityEngine.Random.Range(0, AnimationClipArray[1][flyPathAreaIndex].Length);
+		setPathData(PathType.MOVE_AROUND, AnimationClipArray[1][flyPathAreaIndex][index], temp_data[ITEM_ID_FORWARD_SPEED]);
 		resetALL();
 		ai_status = STATUS_FORWARD;
 	}
@@ -241,7 +240,7 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 		{
 			// Crash path 1 is used when x is right of Die_X.x. Path 0 is used when x is left of
 			// Die_X.y. Otherwise one of the two is picked at random.
-			int index = ((!(thisTransform.position.x <= Die_X.x)) ? 1 : ((!(thisTransform.position.x >= Die_X.y)) ? 0 : UnityEngine.Random.Range(0, 2)));
+			int index = thisTransform.position.x > Die_X.x ? 1 : (thisTransform.position.x < Die_X.y ? 0 : UnityEngine.Random.Range(0, 2));
 			setPathData(PathType.DIE, AnimationClipArray[4][index][0], temp_data[ITEM_ID_CRASH_SPEED]);
 			ai_status = STATUS_DIE;
 		}
@@ -253,7 +252,7 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 		// damage so they die with it.
 		for (int i = 0; i < MULTIPLE_MAX; i++)
 		{
-			if ((bool)multiple_AI[i] && (bool)multiple_AI[i].hpScript && !(multiple_AI[i].hpScript.hp <= 0))
+			if (multiple_AI[i] && multiple_AI[i].hpScript && multiple_AI[i].hpScript.hp > 0)
 			{
 				multiple_AI[i].hpScript.applyDamage(10000f, true, HurtKind.Gun, 100f, 0.5f, multiple_AI[i].transform.position, true);
 			}
@@ -275,18 +274,18 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 		for (int i = 0; i < count; i++)
 		{
 			cloneObject = (GameObject)UnityEngine.Object.Instantiate(base.gameObject);
-			cloneObject.transform.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(transform.name, "_m"), multiple_count);
+			cloneObject.transform.name = transform.name + "_m" + multiple_count;
 			cloneAI = (AI_QUADCOPTER_MULTIPLE)cloneObject.GetComponent(typeof(AI_QUADCOPTER_MULTIPLE));
 			cloneAI.isflashable = isflashable;
 			cloneAI.flashedTimeMin = flashedTimeMin;
 			cloneAI.flashedTimeReduction = flashedTimeReduction;
 			cloneAI.NpcID = NpcID;
 			cloneAI.setProfile(Npc_Profile_Data);
-			for (int j = 0; j < Extensions.get_length(Npc_Profile_Data); j++)
+			for (int j = 0; j < Npc_Profile_Data.Length; j++)
 			{
 				if (UnityEngine.Debug.isDebugBuild)
 				{
-					Debug.Log(RuntimeServices.op_Addition("do_CreateMultiple Npc_Profile_Data = ", Npc_Profile_Data[j]));
+					Debug.Log("do_CreateMultiple Npc_Profile_Data = " + Npc_Profile_Data[j]);
 				}
 			}
 			cloneAI.setAIData(0);
@@ -301,19 +300,19 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 			cloneAI.hpScript = (ModelHP)cloneObject.GetComponent(typeof(ModelHP));
 			// Each clone gets 1/MULTIPLE_MAX of the leader's attack power and original HP. With
 			// MULTIPLE_MAX 4 and original HP 400, each clone has 100.
-			cloneAI.hpScript.setDamageHP((float)(hpScript.attackPower / MULTIPLE_MAX), hpScript.getOriginalHP() / MULTIPLE_MAX);
+			cloneAI.hpScript.setDamageHP(hpScript.attackPower / MULTIPLE_MAX, hpScript.getOriginalHP() / MULTIPLE_MAX);
 			if (UnityEngine.Debug.isDebugBuild)
 			{
-				Debug.Log(RuntimeServices.op_Addition("do_CreateMultiple attackPower = ", cloneAI.hpScript.attackPower));
+				Debug.Log("do_CreateMultiple attackPower = " + cloneAI.hpScript.attackPower);
 			}
 			if (UnityEngine.Debug.isDebugBuild)
 			{
-				Debug.Log(RuntimeServices.op_Addition("do_CreateMultiple hp = ", cloneAI.hpScript.hp));
+				Debug.Log("do_CreateMultiple hp = " + cloneAI.hpScript.hp);
 			}
 			cloneAI.setMaster(false);
 			// Offsets grow with the clone's slot. With Z_SHIFT 0.4, clones sit 0.4, 0.8 and 1.2
 			// behind the leader.
-			cloneAI.setZShift((float)(multiple_count + 1) * Z_SHIFT);
+			cloneAI.setZShift((multiple_count + 1) * Z_SHIFT);
 			multiple_AI[multiple_count] = cloneAI;
 			multiple_count++;
 			if (multiple_count >= MULTIPLE_MAX)
