@@ -9,30 +9,27 @@ public partial class GameControl : GameControlBase
 {
     public override void InitWaves()
     {
-        int[] temp2 = null;
-        Array tempArray = null;
+        int[] huntingGenerateTime = null;
+        Array npcPoints = null;
         Array waveNpcIDs = null;
         int i = 0;
         for (i = 0; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
             current_level_waves_id.Add(i, new Array());
-        int nc = 0;
-        GameObject gObj = default(GameObject);
+        int npcTotal = 0;
+        GameObject gObj = null;
         GameObject root = new GameObject();
         root.name = "NpcModel";
-        root.transform.position = new Vector3(55f, 1f, (float)0);
-        int[] npcProfile = default(int[]);
-        int NpcCount = default(int);
-        int npc_equipment_1 = default(int);
-        int npc_equipment_2 = default(int);
-        int npc_image = default(int);
+        root.transform.position = new Vector3(55f, 1f, 0f);
+        int[] npcProfile = null;
+        int NpcCount = 0;
         for (i = 0; i < current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT]; i++)
         {
-            nc += LevelData.getNpcCount(current_level_data, i);
+            npcTotal += LevelData.getNpcCount(current_level_data, i);
             int npcModel = LevelData.getNpcModel(current_level_data, i);
             string npc_model = Enum.GetName(typeof(MODEL), npcModel);
-            npc_equipment_1 = LevelData.getNpcEquipment1(current_level_data, i);
-            npc_equipment_2 = LevelData.getNpcEquipment2(current_level_data, i);
-            npc_image = LevelData.getNpcAnimatorIdx(current_level_data, i);
+            int npc_equipment_1 = LevelData.getNpcEquipment1(current_level_data, i);
+            int npc_equipment_2 = LevelData.getNpcEquipment2(current_level_data, i);
+            int npc_image = LevelData.getNpcAnimatorIdx(current_level_data, i);
             //Off Load NPC equipmentData
             if (!NpcModelBase.Contains(i))
             {
@@ -65,25 +62,25 @@ public partial class GameControl : GameControlBase
                 if (isHuntingMode)
                 {
                     AudioDynamicObjectOnLoop gObjcloop = gObj.GetComponent<AudioDynamicObjectOnLoop>();
-                    if ((bool)gObjcloop)
+                    if (gObjcloop)
                         gObjcloop.UseLoop = false;
                 }
                 gObj.name = npc_model;
                 gObj.transform.parent = root.transform;
                 // Templates are parked under the off-screen root, 5 units apart per type so they
                 // do not overlap.
-                gObj.transform.localPosition = new Vector3((float)0, (float)0, (float)(-i * 5));
+                gObj.transform.localPosition = new Vector3(0f, 0f, -i * 5);
                 Animator anim = gObj.GetComponent<Animator>();
                 // The animator is turned off so these templates stay still and cost nothing while
                 // kept as sources.
-                if ((bool)anim) anim.enabled = false;
+                if (anim) anim.enabled = false;
                 NpcModel.Add(i, new Array());
                 NpcModelBase.Add(i, new Array());
                 (NpcModelBase[i] as Array).Add(gObj);
 
                 //Generate NPC ClothModel Body
                 ModelBodyAnimator mba = gObj.GetComponent<ModelBodyAnimator>();
-                if ((bool)mba && mba.isRandomSkin)
+                if (mba && mba.isRandomSkin)
                 {
                     // One clone per extra skin; the template keeps skin 0 and clone j gets skin j,
                     // so each entry shows a fixed look.
@@ -92,12 +89,12 @@ public partial class GameControl : GameControlBase
                         GameObject cloneGameobj = (GameObject)GameObject.Instantiate(gObj);
                         cloneGameobj.name = gObj.name + "_" + j;
                         cloneGameobj.transform.parent = root.transform;
-                        cloneGameobj.transform.localPosition = new Vector3((float)0, (float)0, (float)(-i * 5));
+                        cloneGameobj.transform.localPosition = new Vector3(0f, 0f, -i * 5);
 
                         ModelBodyAnimator cloneMBa = cloneGameobj.GetComponent<ModelBodyAnimator>();
                         // The index is set per instance because the script only finds the prefab,
                         // not other instances.
-                        if ((bool)cloneMBa) cloneMBa.index = j; //#Avoid Static Function, script can't not Find others instance, only Find Prefab
+                        if (cloneMBa) cloneMBa.index = j; //#Avoid Static Function, script can't not Find others instance, only Find Prefab
 
                         (NpcModelBase[i] as Array).Add(cloneGameobj);
                     }
@@ -113,10 +110,10 @@ public partial class GameControl : GameControlBase
             // model limit check.
             usedModel.Add(i, new int[current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT]]);
         }
-        if (Debug.isDebugBuild) Debug.Log(">>Wave Total NpcCount = " + nc);
+        if (Debug.isDebugBuild) Debug.Log(">>Wave Total NpcCount = " + npcTotal);
 
         if (Debug.isDebugBuild)
-            if (nc < current_level_data[LEVEL_DATA_COL.WAVE_COUNT])
+            if (npcTotal < current_level_data[LEVEL_DATA_COL.WAVE_COUNT])
                 Debug.LogError("NpcCount must large than WaveCount");
         if (Debug.isDebugBuild)
             if (current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT] < 1)
@@ -139,24 +136,24 @@ public partial class GameControl : GameControlBase
                     case (int)NPC_AI_TYPE.MOTORCYCLE:
                         // A motorcycle group takes three slots per count and a kidnapper group
                         // two, so these are removed from the pool of normal NPCs sized below.
-                        nc -= NpcCount * 3;
+                        npcTotal -= NpcCount * 3;
                         setMotorcycletoWave(i, NpcCount);
-                        specialNpcSetNum = specialNpcSetNum + 2;
+                        specialNpcSetNum += 2;
                         break;
                     case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_SHIELD:
-                        nc -= NpcCount * 2;
+                        npcTotal -= NpcCount * 2;
                         setKidnappertoWave(i, NpcCount);
                         specialNpcSetNum++;
                         break;
                     case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_BAT:
-                        nc -= NpcCount;
+                        npcTotal -= NpcCount;
                         setHostagetoWave(i, NpcCount);
                         break;
                     case (int)NPC_AI_TYPE.BOSS_RUSH:
                     case (int)NPC_AI_TYPE.BOSS_RUSH_SHIELD:
                     case (int)NPC_AI_TYPE.BOSS_RUSH_BAT:
                     case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_UPDOWN:
-                        nc -= NpcCount;
+                        npcTotal -= NpcCount;
                         setBosstoWave(i);
                         break;
                 }
@@ -168,22 +165,21 @@ public partial class GameControl : GameControlBase
                 break;
             }
         }
-        if (Debug.isDebugBuild) Debug.Log(">>Wave Normal NpcCount = " + nc);
-        int[] tempArray2 = new int[nc];
+        if (Debug.isDebugBuild) Debug.Log(">>Wave Normal NpcCount = " + npcTotal);
+        int[] normalNpcTypes = new int[npcTotal];
         // Skips past the rows that follow each special leader: a motorcycle claims two extra type
         // rows and a kidnapper one, so normal NPC filling starts after them.
         i += specialNpcSetNum;
-        int test = 0;
-        int temp = default(int);
-        int j2 = default(int);
+        int slot = 0;
+        int j2 = 0;
         for (; i < current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT]; i++)
         {
-            temp = LevelData.getNpcCount(current_level_data, i);
-            if (Debug.isDebugBuild) Debug.Log(">> i=" + i + ", leftNpcCount=" + temp);
-            for (j2 = 0; j2 < temp; j2++)
+            int typeCount = LevelData.getNpcCount(current_level_data, i);
+            if (Debug.isDebugBuild) Debug.Log(">> i=" + i + ", leftNpcCount=" + typeCount);
+            for (j2 = 0; j2 < typeCount; j2++)
             {
-                tempArray2[test] = i;
-                test++;
+                normalNpcTypes[slot] = i;
+                slot++;
             }
          }
         if (isHuntingMode)
@@ -193,9 +189,9 @@ public partial class GameControl : GameControlBase
 
             // Hunting wave records start right after the NPC rows, each NPC_DATA_COL_COUNT ints
             // long.
-            int setRawStartIdx = (current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT] * LevelData.NPC_DATA_COL_COUNT) + (int)LevelData.NPC_DATA_START;
+            int setRawStartIdx = current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT] * LevelData.NPC_DATA_COL_COUNT + LevelData.NPC_DATA_START;
             int curRawIdx = 0;
-            temp2 = new int[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
+            huntingGenerateTime = new int[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
             huntingGenerateOverlapCnt = new int[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
             huntingWaveIntervalTime = new float[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
             for (i = 0; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
@@ -204,7 +200,7 @@ public partial class GameControl : GameControlBase
                 // - 28" pairs cancel, so fields sit at record offsets 0..5 and the NPC type list
                 // starts at offset 6.
                 int wavePressureType = current_level_data[setRawStartIdx + curRawIdx + 28 - 28];
-                temp2[i] = current_level_data[setRawStartIdx + curRawIdx + 29 - 28];
+                huntingGenerateTime[i] = current_level_data[setRawStartIdx + curRawIdx + 29 - 28];
                 huntingGenerateOverlapCnt[i] = current_level_data[setRawStartIdx + curRawIdx + 30 - 28];
                 huntingWaveIntervalTime[i] = current_level_data[setRawStartIdx + curRawIdx + 31 - 28];
                 int format_SummonTimes = current_level_data[setRawStartIdx + curRawIdx + 32 - 28];
@@ -223,7 +219,7 @@ public partial class GameControl : GameControlBase
                 // A record is 6 fixed fields plus one entry per NPC type, e.g. 3 types gives 9
                 // ints, so the next wave's record begins 9 further on.
                 int nextWave = 5 + format_NpcType_count + 1;
-                curRawIdx = curRawIdx + nextWave;
+                curRawIdx += nextWave;
 
                 // Only the first wave with infinite pressure is recorded.
                 if(unlimitedWaveIdx == -1 && wavePressureType == (int)WAVE_PRESSURE_TYPE.INFINITY)
@@ -235,11 +231,11 @@ public partial class GameControl : GameControlBase
                     {
                         useIDs[format_NpcType[j2]] = true;
                         NpcCount = LevelData.getNpcCount(current_level_data, format_NpcType[j2]); //check data NpcCount as pool for random
-                        for (temp = 0; temp < NpcCount; temp++)
+                        for (int n = 0; n < NpcCount; n++)
                             npcModelIDs.Add(format_NpcType[j2]);
                     }
                 }
-                tempArray = (Array)current_level_waves_id[i];
+                waveNpcIDs = (Array)current_level_waves_id[i];
 
                 formatID = string.Empty; 
                 for (j2 = 0; j2 < format_SummonTimes; j2++)
@@ -248,32 +244,32 @@ public partial class GameControl : GameControlBase
                     {
                         // Picks from a pool holding each type once per configured count, so more
                         // common types are drawn more often.
-                        temp = UnityEngine.Random.Range(0, npcModelIDs.length); //Randomly pick one
+                        int pick = UnityEngine.Random.Range(0, npcModelIDs.length); //Randomly pick one
                         for (int k2 = 0; k2 < format_NpcType_count;k2++){
-                            if(RuntimeServices.EqualityOperator(npcModelIDs[temp],format_NpcType[k2])){
+                            if(RuntimeServices.EqualityOperator(npcModelIDs[pick],format_NpcType[k2])){
                                // Takes the picked type only while it is under its per-wave count
                                // limit (0 is none); otherwise scans the pool from the start for a
                                // type still under its limit.
                                if(format_NpcType_limit[k2] == 0 || format_NpcType_limit_count[k2] < format_NpcType_limit[k2]){ //check limit and then pick this one
-                                   format_NpcType_limit_count[k2] = format_NpcType_limit_count[k2] + 1;
+                                   format_NpcType_limit_count[k2]++;
                                    break;
                                } else
                             {
                                     for (int w = 0; w < npcModelIDs.length; w++) //or else find other one not exceeding a limit
                                     {
-                                        temp = w;
+                                        pick = w;
                                         int j;
                                         for (j = 0; j < format_NpcType_count; j++)
                                         {
-                                            if (RuntimeServices.EqualityOperator(npcModelIDs[temp], format_NpcType[j])
+                                            if (RuntimeServices.EqualityOperator(npcModelIDs[pick], format_NpcType[j])
                                                 && (format_NpcType_limit[j] == 0 || format_NpcType_limit_count[j] < format_NpcType_limit[j]))
                                             {
-                                            format_NpcType_limit_count[j] = format_NpcType_limit_count[j] + 1;
+                                            format_NpcType_limit_count[j]++;
                                             break;
                                             }
                                         }
                                         // j below the type count means the inner loop broke on a
-                                        // match; if none matches, temp stays on the last pool
+                                        // match; if none matches, pick stays on the last pool
                                         // entry and that one is used anyway.
                                         if (j != format_NpcType_count) //find it
                                         {
@@ -284,55 +280,53 @@ public partial class GameControl : GameControlBase
                             }
                         }
 
-                        tempArray.Add(npcModelIDs[temp]);
-                        formatID = formatID + "," + npcModelIDs[temp];
+                        waveNpcIDs.Add(npcModelIDs[pick]);
+                        formatID = formatID + "," + npcModelIDs[pick];
                         // Removing the chosen entry means the pool shrinks across waves; once
                         // empty, later summons add nothing.
-                        npcModelIDs.RemoveAt(temp); //Reduce 1, Until Npc count become 0 in pool
+                        npcModelIDs.RemoveAt(pick); //Reduce 1, Until Npc count become 0 in pool
                     }
                 }
             }
         }
         else
         {
-            tempArray2 = Utility.Shuffle(tempArray2);
+            normalNpcTypes = Utility.Shuffle(normalNpcTypes);
             int usedNpc = 0;
 
             for (i = 0; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
             {
-                if (i < UnityScript.Lang.Extensions.get_length(tempArray2))
+                if (i < normalNpcTypes.Length)
                 {
                     //每個角色至少配置一個給波一, 需check 這波可否擁有此角色
-                    tempArray = (Array)(current_level_waves_id[i]);
+                    waveNpcIDs = (Array)current_level_waves_id[i];
                     // A wave that already holds special groups is skipped, so only empty waves
                     // take a first NPC here.
-                    if (tempArray.length > 0)
+                    if (waveNpcIDs.length > 0)
                         continue;
                     // When the next NPC may not start in this wave, resetNpctoWave reorders the
                     // list so the entry at usedNpc fits.
-                    if (!checkStartWave(i, tempArray2[usedNpc]))
-                        tempArray2 = resetNpctoWave(tempArray2, usedNpc, current_level_data[LEVEL_DATA_COL.WAVE_COUNT]);
-                    tempArray.Add(tempArray2[usedNpc]);
-                    (usedModel[i] as int[])[tempArray2[usedNpc]] = 1;
+                    if (!checkStartWave(i, normalNpcTypes[usedNpc]))
+                        normalNpcTypes = resetNpctoWave(normalNpcTypes, usedNpc, current_level_data[LEVEL_DATA_COL.WAVE_COUNT]);
+                    waveNpcIDs.Add(normalNpcTypes[usedNpc]);
+                    (usedModel[i] as int[])[normalNpcTypes[usedNpc]] = 1;
                     usedNpc++;
                 }
             }
             //每個角色至少配置一個給波一end
 
-            for (i = usedNpc; i < nc; i++)
+            for (i = usedNpc; i < npcTotal; i++)
             {
                 //剩下的角色, 檢查該波可否擁有此角色
-                setNpctoWave(tempArray2[i]);
+                setNpctoWave(normalNpcTypes[i]);
             }
             generateTotalNpcCount = 0;
 
             //check NPC amount
-            System.Collections.IEnumerator e_3 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)this.current_level_waves_id.Keys);
-            while (e_3.MoveNext())
+            foreach (object waveKey in current_level_waves_id.Keys)
             {
-                i = RuntimeServices.UnboxInt32(e_3.Current);
-                waveNpcIDs = (Array)(current_level_waves_id[i]);
-                UnityScript.Lang.UnityRuntimeServices.Update(e_3, i);
+                i = RuntimeServices.UnboxInt32(waveKey);
+                waveNpcIDs = (Array)current_level_waves_id[i];
                 generateTotalNpcCount += waveNpcIDs.length;
 
                 //Shuffle the wave order, special NPC groups stay together
@@ -377,7 +371,7 @@ public partial class GameControl : GameControlBase
 
                 Array orderedIDs = new Array();
                 int leaderIdx = 0;
-                for (j2 = 0; j2 < UnityScript.Lang.Extensions.get_length(shuffledIDs); j2++)
+                for (j2 = 0; j2 < shuffledIDs.Length; j2++)
                 {
                     npcProfile = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, shuffledIDs[j2]));
                     int specialNpcAIType = npcProfile[(int)NPC_PROFILE_POS.AI_TYPE];
@@ -421,13 +415,12 @@ public partial class GameControl : GameControlBase
                 if (Debug.isDebugBuild)
                 {
                     Debug.Log("NEW> [ Wave ID " + i + " ] = " + current_level_waves_id[i] + ", used models = " + getModelCount(i));
-                    UnityScript.Lang.UnityRuntimeServices.Update(e_3, i);
                 }
             }
 
             if (Debug.isDebugBuild)
-                if (generateTotalNpcCount < UnityScript.Lang.Extensions.get_length(tempArray2))
-                    Debug.LogWarning("LeveData set (" + UnityScript.Lang.Extensions.get_length(tempArray2) + ")Npcs, but current assign only (" + generateTotalNpcCount + ")");
+                if (generateTotalNpcCount < normalNpcTypes.Length)
+                    Debug.LogWarning("LeveData set (" + normalNpcTypes.Length + ")Npcs, but current assign only (" + generateTotalNpcCount + ")");
         }
 
         updateGUI();
@@ -438,15 +431,15 @@ public partial class GameControl : GameControlBase
         //////Add wait_time & NpcID
         for (i = 0; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
         {
-            Array tempArray3 = new Array();
-            waveNpcIDs = (Array)(current_level_waves_id[i]);
-            int temp3 = 0;
+            Array npcTimes = new Array();
+            waveNpcIDs = (Array)current_level_waves_id[i];
+            int spawnOrder = 0;
             for (j2 = 0; j2 < waveNpcIDs.length; j2++)
             {
                 if (isHuntingMode)
-                    tempArray3.Add((temp3 + 1) * temp2[i] / 10.0f);
+                    npcTimes.Add((spawnOrder + 1) * huntingGenerateTime[i] / 10.0f);
                 else
-                    tempArray3.Add((temp3 + 1) * current_level_data[LEVEL_DATA_COL.NPC_GENERATE_TIME] / 10.0f);
+                    npcTimes.Add((spawnOrder + 1) * current_level_data[LEVEL_DATA_COL.NPC_GENERATE_TIME] / 10.0f);
                 
                 npcProfile = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, RuntimeServices.UnboxInt32(waveNpcIDs[j2])));
                 int specialNpcAIType = npcProfile[(int)NPC_PROFILE_POS.AI_TYPE];
@@ -458,14 +451,14 @@ public partial class GameControl : GameControlBase
                         case (int)NPC_AI_TYPE.MOTORCYCLE:
                             // Group members share the leader's spawn time and slot count, so the
                             // whole group appears together and counts as a single slot.
-                            tempArray3.Add(tempArray3[j2]);
-                            tempArray3.Add(tempArray3[j2]);
+                            npcTimes.Add(npcTimes[j2]);
+                            npcTimes.Add(npcTimes[j2]);
                             // Skips the members just timed so the per-index arrays stay aligned
                             // with waveNpcIDs.
                             j2 = j2 + 2;
                             break;
                         case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_SHIELD:
-                            tempArray3.Add(tempArray3[j2]);
+                            npcTimes.Add(npcTimes[j2]);
                             j2++;
                             break;
                         case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_BAT:
@@ -476,14 +469,14 @@ public partial class GameControl : GameControlBase
                             break;
                     }
                 }
-                temp3++;
+                spawnOrder++;
             }
-            if (Debug.isDebugBuild) Debug.Log(i + "->Npc_time = " + tempArray3);
+            if (Debug.isDebugBuild) Debug.Log(i + "->Npc_time = " + npcTimes);
             
             if (!ConstInstance.dynamicMode)
             {
                 //Add Npc_point
-                tempArray = new Array();
+                npcPoints = new Array();
                 // With overlapping waves the two previous waves' used points are kept, so a point
                 // is not reused while up to three waves may be on screen.
                 if (isWaveOverlap)
@@ -494,9 +487,9 @@ public partial class GameControl : GameControlBase
                 this.WayPointCheck = new System.Collections.Hashtable();
                 for (j2 = 0; j2 < waveNpcIDs.length; j2++)
                 {
-                    int temp4 = setNpcPoint(RuntimeServices.UnboxInt32(waveNpcIDs[j2]), i);
+                    int pointIdx = setNpcPoint(RuntimeServices.UnboxInt32(waveNpcIDs[j2]), i);
                     if (Debug.isDebugBuild)
-                        if (temp4 == -2)
+                        if (pointIdx == -2)
                             if (Debug.isDebugBuild) Debug.LogError(i + "-" + j2 + "-> Error!!! Can not find any waypoint");
 
                     npcProfile = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, RuntimeServices.UnboxInt32(waveNpcIDs[j2])));
@@ -508,16 +501,16 @@ public partial class GameControl : GameControlBase
                         {
                             case (int)NPC_AI_TYPE.MOTORCYCLE:
                                 // Every group member gets the leader's spawn point, keeping
-                                // tempArray index-aligned with waveNpcIDs for the hash built
+                                // npcPoints index-aligned with waveNpcIDs for the hash built
                                 // below.
-                                tempArray.Add(temp4);
-                                tempArray.Add(temp4);
-                                tempArray.Add(temp4);
+                                npcPoints.Add(pointIdx);
+                                npcPoints.Add(pointIdx);
+                                npcPoints.Add(pointIdx);
                                 j2 = j2 + 2;
                                 break;
                             case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_SHIELD:
-                                tempArray.Add(temp4);
-                                tempArray.Add(temp4);
+                                npcPoints.Add(pointIdx);
+                                npcPoints.Add(pointIdx);
                                 j2++;
                                 break;
                             case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_BAT:
@@ -525,16 +518,16 @@ public partial class GameControl : GameControlBase
                             case (int)NPC_AI_TYPE.BOSS_RUSH_SHIELD:
                             case (int)NPC_AI_TYPE.BOSS_RUSH_BAT:
                             case (int)NPC_AI_TYPE.ONLY_RUN_ATTACK_UPDOWN:
-                                tempArray.Add(temp4);
+                                npcPoints.Add(pointIdx);
                                 break;
                         }
                     }
                     else
                     {
-                        tempArray.Add(temp4);
+                        npcPoints.Add(pointIdx);
                     }
                 }
-                if (Debug.isDebugBuild) Debug.Log(i + "->Npc_point = " + tempArray);
+                if (Debug.isDebugBuild) Debug.Log(i + "->Npc_point = " + npcPoints);
             }
             //Add Npc_point end
 
@@ -545,28 +538,23 @@ public partial class GameControl : GameControlBase
                 Array a = new Array();
                 // Each wave entry is [spawn time, NPC type, spawn point]; the point is left out in
                 // dynamic mode, where points are picked at spawn.
-                a.Add(tempArray3[j2]);
+                a.Add(npcTimes[j2]);
                 a.Add(waveNpcIDs[j2]);
                 if (!ConstInstance.dynamicMode)
-                    a.Add(tempArray[j2]);
+                    a.Add(npcPoints[j2]);
                 WaveIdData.Add(j2, a);
             }
-            current_level_waves_data.Add(i, (System.Collections.Hashtable)WaveIdData);
+            current_level_waves_data.Add(i, WaveIdData);
         }
 
         //Debug 檢查所存入的每波資料
         if (Debug.isDebugBuild)
         {
-            System.Collections.IEnumerator e_4 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(current_level_waves_data.Keys);
-            while (e_4.MoveNext())
+            foreach (object waveKey in current_level_waves_data.Keys)
             {
-                int index = RuntimeServices.UnboxInt32(e_4.Current);
-                WaveIdData = (System.Collections.Hashtable)(current_level_waves_data[index]);
-                UnityScript.Lang.UnityRuntimeServices.Update(e_4, index);
-                System.Collections.IEnumerator e_5 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(WaveIdData.Keys);
-                while (e_5.MoveNext())
+                WaveIdData = (System.Collections.Hashtable)current_level_waves_data[waveKey];
+                foreach (object WaveIdIndex in WaveIdData.Keys)
                 {
-                    int WaveIdIndex = RuntimeServices.UnboxInt32(e_5.Current);
                 }
             }
         }
@@ -597,35 +585,33 @@ public partial class GameControl : GameControlBase
     public override int setNpcPoint(int npcIdx, int waveIndex)
     {
         if(ConstInstance.dynamicMode) EnemyWayPoint.RebuildWaypointList(npcIdx);
-        object temp0 = EnemyWayPoint.NpcIDHashtable[npcIdx];
-        if (!(temp0 is Array)) temp0 = RuntimeServices.Coerce(temp0, typeof(Array));
-        Array tempArray = (Array)temp0;
-        if (RuntimeServices.EqualityOperator(tempArray, null) || tempArray.length == 0)
+        Array wayPointIDs = (Array)RuntimeServices.Coerce(EnemyWayPoint.NpcIDHashtable[npcIdx], typeof(Array));
+        if (wayPointIDs == null || wayPointIDs.length == 0)
         {
             if (Debug.isDebugBuild) Debug.LogWarning(npcIdx + "-> Warning!!! 此兵種沒有出兵點或不需要配置");
             return -1;
         }
 
-        int[] tempArray2 = null;
+        int[] points = null;
         int i = 0;
         // In dynamic mode a number of spawns first try fixed points (not following the camera);
         // each success uses up one from generateFixPoint_count.
         if (ConstInstance.dynamicMode && generateFixPoint_count > 0)
         {
-            Array tempArray4 = new Array();
-            for (i = 0; i < tempArray.length; i++)
+            Array fixedPoints = new Array();
+            for (i = 0; i < wayPointIDs.length; i++)
             {
-                EnemyWayPoint point = EnemyWayPoint.Find(RuntimeServices.UnboxInt32(tempArray[i])) as EnemyWayPoint;
-                if ((bool)point && !point.Follow_Camera)
-                    tempArray4.Add(tempArray[i]);
+                EnemyWayPoint point = EnemyWayPoint.Find(RuntimeServices.UnboxInt32(wayPointIDs[i])) as EnemyWayPoint;
+                if (point && !point.Follow_Camera)
+                    fixedPoints.Add(wayPointIDs[i]);
             }
-            if (tempArray4.length > 0)
+            if (fixedPoints.length > 0)
             {
-                if (Debug.isDebugBuild) Debug.Log("固定出兵點陣列=" + tempArray4);
-                tempArray2 = new int[tempArray4.length];
-                for (i = 0; i < tempArray4.length; i++)
-                    tempArray2[i] = RuntimeServices.UnboxInt32(tempArray4[i]);
-                int pointIdxFixed = checkPoint(tempArray2, npcIdx, waveIndex);
+                if (Debug.isDebugBuild) Debug.Log("固定出兵點陣列=" + fixedPoints);
+                points = new int[fixedPoints.length];
+                for (i = 0; i < fixedPoints.length; i++)
+                    points[i] = RuntimeServices.UnboxInt32(fixedPoints[i]);
+                int pointIdxFixed = checkPoint(points, npcIdx, waveIndex);
                 if (pointIdxFixed != -1)
                 {
                     generateFixPoint_count--;
@@ -638,23 +624,23 @@ public partial class GameControl : GameControlBase
                 if (Debug.isDebugBuild) Debug.LogWarning("無任何固定出兵點!!!");
         }
 
-        tempArray2 = new int[tempArray.length];
-        for (i = 0; i < UnityScript.Lang.Extensions.get_length(tempArray2); i++)
-            tempArray2[i] = RuntimeServices.UnboxInt32(tempArray[i]);
-        int pointIdxRandom = checkPoint(tempArray2, npcIdx, waveIndex);
+        points = new int[wayPointIDs.length];
+        for (i = 0; i < points.Length; i++)
+            points[i] = RuntimeServices.UnboxInt32(wayPointIDs[i]);
+        int pointIdxRandom = checkPoint(points, npcIdx, waveIndex);
         if (pointIdxRandom != -1)
             return pointIdxRandom;
         else
             if (Debug.isDebugBuild) Debug.LogWarning("找不到可用的跟隨式出兵點!!!");
         // i always equals the array length after the loop above, so a failed search returns -2.
-        return i != UnityScript.Lang.Extensions.get_length(tempArray2) ? -1 : -2;
+        return i != points.Length ? -1 : -2;
     }
 
     /// <summary>
     /// Shuffles the candidates and takes the first one that is free in this wave (and, with
     /// overlap, in the two waves before), allowed for the NPC, and enabled for this wave.
     /// </summary>
-    public override int checkPoint(int[] tempArray2, int npcIdx, int waveIndex)
+    public override int checkPoint(int[] points, int npcIdx, int waveIndex)
     {
         // add to handle runAndAttack AI
         int[] npcProfile = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, npcIdx));
@@ -669,31 +655,31 @@ public partial class GameControl : GameControlBase
             else Debug.Log("checkPoint 跑攻啟用機率:" + runAttackProbability);
         }
 
-        tempArray2 = Utility.Shuffle(tempArray2);
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(tempArray2); i++)
+        points = Utility.Shuffle(points);
+        for (int i = 0; i < points.Length; i++)
             if ((isWaveOverlap)
-                && (!WayPointCheck.Contains(tempArray2[i]))
-                && (!preFirstWaveWayPointCheck.Contains(tempArray2[i]))
-                && (!preSecondWaveWayPointCheck.Contains(tempArray2[i]))
+                && (!WayPointCheck.Contains(points[i]))
+                && (!preFirstWaveWayPointCheck.Contains(points[i]))
+                && (!preSecondWaveWayPointCheck.Contains(points[i]))
                 || (!isWaveOverlap)
-                && (!WayPointCheck.Contains(tempArray2[i])))
+                && (!WayPointCheck.Contains(points[i])))
             {
-                if (skipRunAndAttack && onlyRunAttackAI(tempArray2[i])) { continue; } //if runAndAttack disable then skip ONLY_RUN_ATTACK
+                if (skipRunAndAttack && onlyRunAttackAI(points[i])) { continue; } //if runAndAttack disable then skip ONLY_RUN_ATTACK
 
-                EnemyWayPoint epoint = EnemyWayPoint.Find(tempArray2[i]) as EnemyWayPoint;
-                if ((bool)epoint && waveIndex < epoint.enableWave)
+                EnemyWayPoint epoint = EnemyWayPoint.Find(points[i]) as EnemyWayPoint;
+                if (epoint && waveIndex < epoint.enableWave)
                 {
-                    if (Debug.isDebugBuild) Debug.LogWarning("checkPoint " + tempArray2[i] + " 啟用波次=" + epoint.enableWave + ",目前波次=" + waveIndex);
+                    if (Debug.isDebugBuild) Debug.LogWarning("checkPoint " + points[i] + " 啟用波次=" + epoint.enableWave + ",目前波次=" + waveIndex);
                 }
                 else
                 {
-                    WayPointCheck.Add(tempArray2[i], 1);
+                    WayPointCheck.Add(points[i], 1);
                     // A two-way point also reserves its matching point, so no other NPC spawns on
                     // the far end of the same path.
                     if (epoint && epoint.TwoWay_Support && !WayPointCheck.Contains(epoint.TwoWay_Support_matchPoint))
                         WayPointCheck.Add(epoint.TwoWay_Support_matchPoint, 1);
 
-                    return tempArray2[i];
+                    return points[i];
                 }
             }
         return -1;
@@ -718,15 +704,12 @@ public partial class GameControl : GameControlBase
         // Waves are tried in random order, and the NPC goes to the first one that passes both the
         // wave and model limits.
         tempWaveID = Utility.Shuffle(tempWaveID);
-        Array NpcIDArray;
         for (i = 0; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
         {
             if (chectWaveLimit(tempWaveID[i], NpcIdx) && checkModelLimit(tempWaveID[i], NpcIdx))
             {
                 (usedModel[tempWaveID[i]] as int[])[NpcIdx] = 1;
-                object temp00 = current_level_waves_id[tempWaveID[i]];
-                if (!(temp00 is Array)) temp00 = RuntimeServices.Coerce(temp00, typeof(Array));
-                NpcIDArray = (Array)temp00;
+                Array NpcIDArray = (Array)RuntimeServices.Coerce(current_level_waves_id[tempWaveID[i]], typeof(Array));
                 NpcIDArray.Add(NpcIdx);
                 break;
             }
@@ -746,20 +729,13 @@ public partial class GameControl : GameControlBase
 
         int weight = 0;
         int checkNewNpcTotalCount = 0;
-        object temp0 = current_level_npcs[newNpcIdx];
-        if (!(temp0 is int[])) temp0 = RuntimeServices.Coerce(temp0, typeof(int[]));
-        int[] newNpc = (int[])temp0;
+        int[] newNpc = (int[])RuntimeServices.Coerce(current_level_npcs[newNpcIdx], typeof(int[]));
 
-        object temp1 = current_level_waves_id[waveID];
-        if (!(temp1 is Array)) temp1 = RuntimeServices.Coerce(temp1, typeof(Array));
-        UnityScript.Lang.Array waveNpcIDs = (UnityScript.Lang.Array)temp1;
-        int i;
-        System.Collections.IEnumerator e_6 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(waveNpcIDs);
-        while (e_6.MoveNext())
+        Array waveNpcIDs = (Array)RuntimeServices.Coerce(current_level_waves_id[waveID], typeof(Array));
+        foreach (object npcID in waveNpcIDs)
         {
-            i = RuntimeServices.UnboxInt32(e_6.Current);
+            int i = RuntimeServices.UnboxInt32(npcID);
             weight += LevelData.getNpcWeight(current_level_data, i);
-            UnityScript.Lang.UnityRuntimeServices.Update(e_6, i);
             if (i == newNpcIdx)
                 checkNewNpcTotalCount++;
         }
