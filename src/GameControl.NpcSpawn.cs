@@ -116,9 +116,9 @@ public partial class GameControl : GameControlBase
 	{
 		if (Debug.isDebugBuild)	Debug.Log("prepareGenerateHuntingUnlimitedNpc");
 		
-		// current_level_data[13] sets the size of the per-id counters, so every NPC id must be
-		// below it.
-		int[] modelIdx = new int[current_level_data[13]];
+		// The NPC type count sets the size of the per-id counters, so every NPC id must be below
+		// it.
+		int[] modelIdx = new int[current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT]];
 		foreach(int id in current_level_waves_id.Keys){
 			if(id >= unlimitedWaveIdx){
 				foreach(int idx in (UnityScript.Lang.Array)current_level_waves_id[id]){

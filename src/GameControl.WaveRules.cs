@@ -14,11 +14,10 @@ public partial class GameControl : GameControlBase
 		if(AI_TYPE == (int)AI.KILLER || AI_TYPE == (int)AI.KILLER_ELITE)
 		{
 			// Killer types may not start before their start wave, and are also kept out of the
-			// last wave, whose index is current_level_data[4]-1. Other types only check the start
-			// wave.
-			if(waveID < start || waveID == current_level_data[4]-1)
+			// last wave, whose index is the wave count - 1. Other types only check the start wave.
+			if(waveID < start || waveID == current_level_data[LEVEL_DATA_COL.WAVE_COUNT]-1)
 			{
-				if(Debug.isDebugBuild == true) Debug.LogWarning("checkStartWave: Can not set NpcIdx "+ newNpcIdx+" at wave "+ waveID+"(Wave Start:"+LevelData.getNpcWaveStart(current_level_data, newNpcIdx) +")");
+				if(Debug.isDebugBuild) Debug.LogWarning("checkStartWave: Can not set NpcIdx "+ newNpcIdx+" at wave "+ waveID+"(Wave Start:"+LevelData.getNpcWaveStart(current_level_data, newNpcIdx) +")");
 				return false;
 			}
 		}
@@ -26,7 +25,7 @@ public partial class GameControl : GameControlBase
 		{
 			if(waveID < start)
 			{
-				if(Debug.isDebugBuild == true) Debug.LogWarning("checkStartWave: Can not set NpcIdx "+ newNpcIdx+" at wave "+ waveID+"(Wave Start:"+LevelData.getNpcWaveStart(current_level_data, newNpcIdx) +")");		
+				if(Debug.isDebugBuild) Debug.LogWarning("checkStartWave: Can not set NpcIdx "+ newNpcIdx+" at wave "+ waveID+"(Wave Start:"+LevelData.getNpcWaveStart(current_level_data, newNpcIdx) +")");		
 				return false;
 			}
 		}
@@ -35,15 +34,15 @@ public partial class GameControl : GameControlBase
 	public override void checkNpcWeight()
 	{
 		int tempWeight = 0;
-		for (int i = 0; i < current_level_data[13]; i++)
+		for (int i = 0; i < current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT]; i++)
 		{
 			tempWeight = LevelData.getNpcWeight(current_level_data, i);
 			
-			// This only logs in debug builds. An NPC heavier than the wave limit in
-			// current_level_data[6] is not rejected here.
-			if(tempWeight > current_level_data[6])
+			// This only logs in debug builds. An NPC heavier than the wave limit is not rejected
+			// here.
+			if(tempWeight > current_level_data[LEVEL_DATA_COL.WAVE_LIMIT])
 			{
-				if(Debug.isDebugBuild == true) Debug.LogError("NPC Index "+ i+" weight("+ tempWeight +") must smaller than wave limit("+ current_level_data[6] +")");		
+				if(Debug.isDebugBuild) Debug.LogError("NPC Index "+ i+" weight("+ tempWeight +") must smaller than wave limit("+ current_level_data[LEVEL_DATA_COL.WAVE_LIMIT] +")");		
 			}
 		}
 	}
@@ -54,20 +53,20 @@ public partial class GameControl : GameControlBase
 		// placed in the same wave.
 		if((usedModel[waveID] as int[])[newNpcIdx] == 1)//避免setMotorcycle,setKidnapper,setHostage已設定過同一個Model在同一個Wave
 			return true;
-		if(getModelCount(waveID) >= current_level_data[5])
+		if(getModelCount(waveID) >= current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT])
 		{
-			if(Debug.isDebugBuild == true) Debug.Log("checkModelLimit: Wave "+waveID +" has up to ModelLimit = "+current_level_data[5]);		
+			if(Debug.isDebugBuild) Debug.Log("checkModelLimit: Wave "+waveID +" has up to ModelLimit = "+current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT]);		
 			return false;
 		}
 		return true;
 	}
 	public override int getModelCount(int waveID)
 	{
-		int[] temp = usedModel[waveID] as int[];
+		int[] waveModels = usedModel[waveID] as int[];
 		int c = 0;
-		for (int i = 0; i < temp.Length; i++)
+		for (int i = 0; i < waveModels.Length; i++)
 		{
-			if(temp[i] == 1)c++;
+			if(waveModels[i] == 1)c++;
 		}
 		return c;
 	}
@@ -75,7 +74,7 @@ public partial class GameControl : GameControlBase
 	{
 		int[] status = null;
 		int AI_TYPE;
-		for (int i = 0; i < current_level_data[13]; i++)
+		for (int i = 0; i < current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT]; i++)
 		{
 			status = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, i));
 			AI_TYPE = status[AIStatus.Type];
@@ -83,18 +82,18 @@ public partial class GameControl : GameControlBase
 			if(checkSpecialNpc(AI_TYPE))
 			switch (AI_TYPE) {
 				case (int)AI.MOTORCYCLE:
-					if(current_level_data[5] < LevelData.getNpcWeight(current_level_data, i))
-						if(Debug.isDebugBuild == true) Debug.LogError("checkSpecialModelLimit() wave model limit("+current_level_data[5]+") must equal or larger than MOTORCYCLE idx "+ i +" model("+ LevelData.getNpcWeight(current_level_data, i)+")");		
+					if(current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT] < LevelData.getNpcWeight(current_level_data, i))
+						if(Debug.isDebugBuild) Debug.LogError("checkSpecialModelLimit() wave model limit("+current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT]+") must equal or larger than MOTORCYCLE idx "+ i +" model("+ LevelData.getNpcWeight(current_level_data, i)+")");		
 					// Motorcycles expect a weight of 3, which fits the body plus two partners.
 					// Kidnappers expect 2, the body plus one partner.
 					if(LevelData.getNpcWeight(current_level_data, i) != 3)
-						if(Debug.isDebugBuild == true) Debug.LogWarning("checkSpecialModelLimit() AI.MOTORCYCLE should set weight to 3!");		
+						if(Debug.isDebugBuild) Debug.LogWarning("checkSpecialModelLimit() AI.MOTORCYCLE should set weight to 3!");		
 					break;
 				case (int)AI.KIDNAPPER:
-					if(current_level_data[5] < LevelData.getNpcWeight(current_level_data, i))
-						if(Debug.isDebugBuild == true) Debug.LogError("checkSpecialModelLimit() wave model limit("+current_level_data[5]+") must equal or larger than KIDNAPPED idx "+ i +" model("+ LevelData.getNpcWeight(current_level_data, i)+")");		
+					if(current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT] < LevelData.getNpcWeight(current_level_data, i))
+						if(Debug.isDebugBuild) Debug.LogError("checkSpecialModelLimit() wave model limit("+current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT]+") must equal or larger than KIDNAPPED idx "+ i +" model("+ LevelData.getNpcWeight(current_level_data, i)+")");		
 					if(LevelData.getNpcWeight(current_level_data, i) != 2)
-						if(Debug.isDebugBuild == true) Debug.LogWarning("checkSpecialModelLimit() AI.KIDNAPPER should set weight to 2!");		
+						if(Debug.isDebugBuild) Debug.LogWarning("checkSpecialModelLimit() AI.KIDNAPPER should set weight to 2!");		
 					break;
 				case (int)AI.HOSTAGE:
 //				no checking
@@ -103,8 +102,8 @@ public partial class GameControl : GameControlBase
 				case (int)AI.BOSS_FREEZE:
 				case (int)AI.BOSS:
 				case (int)AI.BOSS_REVERSE:
-					if(current_level_data[5] < LevelData.getNpcWeight(current_level_data, i))
-						if(Debug.isDebugBuild == true) Debug.LogError("checkSpecialModelLimit() wave model limit("+current_level_data[5]+") must equal or larger than Boss idx "+ i +" model("+ LevelData.getNpcWeight(current_level_data, i)+")");		
+					if(current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT] < LevelData.getNpcWeight(current_level_data, i))
+						if(Debug.isDebugBuild) Debug.LogError("checkSpecialModelLimit() wave model limit("+current_level_data[LEVEL_DATA_COL.WAVE_MODLE_LIMIT]+") must equal or larger than Boss idx "+ i +" model("+ LevelData.getNpcWeight(current_level_data, i)+")");		
 					break;
 			}
 		}
@@ -126,9 +125,9 @@ public partial class GameControl : GameControlBase
 	}
 	public override void setMotorcycletoWave(int NpcIdx)
 	{
-		int[] waveIdArray = new int[current_level_data[4]];
+		int[] waveIdArray = new int[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
 		int i = 0;
-		for (; i < current_level_data[4]; i++)
+		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			waveIdArray[i] = i;
 		}
@@ -136,9 +135,9 @@ public partial class GameControl : GameControlBase
 		// If no wave passes, the loop ends with i equal to the wave count and nothing is placed.
 		waveIdArray = Utility.Shuffle(waveIdArray);
 		Array tempArrayID = null;
-		int emptyIdx;
+		int partnerIdx;
 		i = 0;
-		for (; i < current_level_data[4]; i++)
+		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			if(chectWaveLimit(waveIdArray[i], NpcIdx) && checkModelLimit(waveIdArray[i], NpcIdx))
 			{
@@ -146,40 +145,40 @@ public partial class GameControl : GameControlBase
 				tempArrayID = (current_level_waves_id[waveIdArray[i]] as Array);
 				tempArrayID.Add(NpcIdx);//主體
 				
-				emptyIdx = LevelData.getNpcEquipment1(current_level_data, NpcIdx);
+				partnerIdx = LevelData.getNpcEquipment1(current_level_data, NpcIdx);
 				// The rider from Equipment1 and the shooter from Equipment2 are placed in the same
 				// wave as the motorcycle. Each one is used from its own NPC count. If a count is
 				// already zero, the motorcycle is still placed without that partner.
-				if(LevelData.getNpcCount(current_level_data, emptyIdx) > 0)
+				if(LevelData.getNpcCount(current_level_data, partnerIdx) > 0)
 				{
-					(usedModel[waveIdArray[i]] as int[])[emptyIdx] = 1;
-					tempArrayID.Add(emptyIdx);
-					LevelData.decreaseNpcCount(current_level_data, emptyIdx);
-					if(Debug.isDebugBuild == true) 
-						Debug.LogWarning("setMotorcycle Equipment1 extraIdx Count="+LevelData.getNpcCount(current_level_data, emptyIdx));
+					(usedModel[waveIdArray[i]] as int[])[partnerIdx] = 1;
+					tempArrayID.Add(partnerIdx);
+					LevelData.decreaseNpcCount(current_level_data, partnerIdx);
+					if(Debug.isDebugBuild) 
+						Debug.LogWarning("setMotorcycle Equipment1 extraIdx Count="+LevelData.getNpcCount(current_level_data, partnerIdx));
 				}
 				else 
-					if(Debug.isDebugBuild == true) 
-						Debug.LogError("setMotorcycle Equipment1 extraIdx "+emptyIdx+" is not enought to set!");
+					if(Debug.isDebugBuild) 
+						Debug.LogError("setMotorcycle Equipment1 extraIdx "+partnerIdx+" is not enought to set!");
 				
-				emptyIdx = LevelData.getNpcEquipment2(current_level_data, NpcIdx);
-				if(LevelData.getNpcCount(current_level_data, emptyIdx) > 0)
+				partnerIdx = LevelData.getNpcEquipment2(current_level_data, NpcIdx);
+				if(LevelData.getNpcCount(current_level_data, partnerIdx) > 0)
 				{
-					(usedModel[waveIdArray[i]] as int[])[emptyIdx] = 1;
-					tempArrayID.Add(emptyIdx);
-					LevelData.decreaseNpcCount(current_level_data, emptyIdx);
-					if(Debug.isDebugBuild == true) 
-						Debug.LogWarning("setMotorcycle Equipment2 Count="+LevelData.getNpcCount(current_level_data, emptyIdx));
+					(usedModel[waveIdArray[i]] as int[])[partnerIdx] = 1;
+					tempArrayID.Add(partnerIdx);
+					LevelData.decreaseNpcCount(current_level_data, partnerIdx);
+					if(Debug.isDebugBuild) 
+						Debug.LogWarning("setMotorcycle Equipment2 Count="+LevelData.getNpcCount(current_level_data, partnerIdx));
 				}
 				else 
-					if(Debug.isDebugBuild == true) 
-						Debug.LogError("setMotorcycle Equipment2 extraIdx "+emptyIdx+" is not enought to set!");
+					if(Debug.isDebugBuild) 
+						Debug.LogError("setMotorcycle Equipment2 extraIdx "+partnerIdx+" is not enought to set!");
 				break;
 			}
 		}
-		if(Debug.isDebugBuild == true && i == current_level_data[4]) 
-			if(Debug.isDebugBuild == true) Debug.LogWarning("setMotorcycle NpcIdx "+NpcIdx+" can not set to any Wave");		//Hint:能設定此NpcIdx的最後一波都有設定到Model個數上限
-		if(Debug.isDebugBuild == true && i < current_level_data[4]) 
+		if(Debug.isDebugBuild && i == current_level_data[LEVEL_DATA_COL.WAVE_COUNT]) 
+			if(Debug.isDebugBuild) Debug.LogWarning("setMotorcycle NpcIdx "+NpcIdx+" can not set to any Wave");		//Hint:能設定此NpcIdx的最後一波都有設定到Model個數上限
+		if(Debug.isDebugBuild && i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]) 
 			Debug.Log("setMotorcycle NpcIdx,Rider,Shooter: "+NpcIdx+","+ LevelData.getNpcEquipment1(current_level_data, NpcIdx) +","+ LevelData.getNpcEquipment2(current_level_data, NpcIdx) +" at wave "+waveIdArray[i]);
 	}
 	public override void setKidnappertoWave(int NpcIdx, int NpcCount)
@@ -188,17 +187,17 @@ public partial class GameControl : GameControlBase
 	}
 	public override void setKidnappertoWave(int NpcIdx)
 	{
-		int[] waveIdArray = new int[current_level_data[4]];
+		int[] waveIdArray = new int[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
 		int i = 0;
-		for (; i < current_level_data[4]; i++)
+		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			waveIdArray[i] = i;
 		}
 		waveIdArray = Utility.Shuffle(waveIdArray);
 		Array tempArrayID = null;
-		int emptyIdx;
+		int partnerIdx;
 		i = 0;
-		for (; i < current_level_data[4]; i++)
+		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			if(chectWaveLimit(waveIdArray[i], NpcIdx) && checkModelLimit(waveIdArray[i], NpcIdx))
 			{
@@ -206,22 +205,22 @@ public partial class GameControl : GameControlBase
 				tempArrayID = (current_level_waves_id[waveIdArray[i]] as Array);
 				tempArrayID.Add(NpcIdx);//主體
 				
-				emptyIdx = LevelData.getNpcEquipment2(current_level_data, NpcIdx);
-				if(LevelData.getNpcCount(current_level_data, emptyIdx) > 0)
+				partnerIdx = LevelData.getNpcEquipment2(current_level_data, NpcIdx);
+				if(LevelData.getNpcCount(current_level_data, partnerIdx) > 0)
 				{
-					(usedModel[waveIdArray[i]] as int[])[emptyIdx] = 1;
-					tempArrayID.Add(emptyIdx);
-					LevelData.decreaseNpcCount(current_level_data, emptyIdx);
-					if(Debug.isDebugBuild == true) 
-						Debug.LogWarning("setKidnappertoWave extraIdx Count="+LevelData.getNpcCount(current_level_data, emptyIdx));
+					(usedModel[waveIdArray[i]] as int[])[partnerIdx] = 1;
+					tempArrayID.Add(partnerIdx);
+					LevelData.decreaseNpcCount(current_level_data, partnerIdx);
+					if(Debug.isDebugBuild) 
+						Debug.LogWarning("setKidnappertoWave extraIdx Count="+LevelData.getNpcCount(current_level_data, partnerIdx));
 				}
 				else 
-					if(Debug.isDebugBuild == true) 
-						Debug.LogError("setKidnappertoWave Equipment2 extraIdx "+emptyIdx+" is not enought to set!");
+					if(Debug.isDebugBuild) 
+						Debug.LogError("setKidnappertoWave Equipment2 extraIdx "+partnerIdx+" is not enought to set!");
 				break;
 			}
 		}
-		if(Debug.isDebugBuild == true && i == current_level_data[4]) if(Debug.isDebugBuild == true) 
+		if(Debug.isDebugBuild && i == current_level_data[LEVEL_DATA_COL.WAVE_COUNT]) if(Debug.isDebugBuild) 
 			Debug.LogWarning("NpcIdx "+NpcIdx+" can not set to any Wave");		//Hint:能設定此NpcIdx的最後一波都有設定到Model個數上限
 	}
 	
@@ -230,7 +229,7 @@ public partial class GameControl : GameControlBase
 		Array tempArrayID = null;
 		int count = 0;
 		int tempWaveID = LevelData.getNpcWaveStart(current_level_data, NpcIdx);
-		for (int i = 0; i < current_level_data[4]; i++)
+		for (int i = 0; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			// Copies go into consecutive waves, one per wave, starting at the hostage's start
 			// wave. Whatever does not fit before the last wave is placed at random by the
@@ -248,16 +247,16 @@ public partial class GameControl : GameControlBase
 	}
 	public override void setHostagetoWave(int NpcIdx)
 	{
-		int[] waveIdArray = new int[current_level_data[4]];
+		int[] waveIdArray = new int[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
 		int i = 0;
-		for (; i < current_level_data[4]; i++)
+		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			waveIdArray[i] = i;
 		}
 		waveIdArray = Utility.Shuffle(waveIdArray);
 		Array tempArrayID = null;
 		i = 0;
-		for (; i < current_level_data[4]; i++)
+		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			if(chectWaveLimit(waveIdArray[i], NpcIdx) && checkModelLimit(waveIdArray[i], NpcIdx))
 			{
@@ -267,8 +266,8 @@ public partial class GameControl : GameControlBase
 				break;
 			}
 		}
-		if(Debug.isDebugBuild == true && i == current_level_data[4]) 
-			if(Debug.isDebugBuild == true) Debug.LogWarning("NpcIdx "+NpcIdx+" can not set to any Wave");		//Hint:能設定此NpcIdx的最後一波都有設定到Model個數上限
+		if(Debug.isDebugBuild && i == current_level_data[LEVEL_DATA_COL.WAVE_COUNT]) 
+			if(Debug.isDebugBuild) Debug.LogWarning("NpcIdx "+NpcIdx+" can not set to any Wave");		//Hint:能設定此NpcIdx的最後一波都有設定到Model個數上限
 	}
 	public override void setBosstoWave(int NpcIdx)
 	{
@@ -277,7 +276,7 @@ public partial class GameControl : GameControlBase
 		// not marked in usedModel.
 		tempArrayID = (current_level_waves_id[LevelData.getNpcWaveStart(current_level_data, NpcIdx)] as Array);
 		tempArrayID.Add(NpcIdx);//主體
-		if(Debug.isDebugBuild == true) Debug.LogWarning("setBosstoWave "+LevelData.getNpcWaveStart(current_level_data, NpcIdx));
+		if(Debug.isDebugBuild) Debug.LogWarning("setBosstoWave "+LevelData.getNpcWaveStart(current_level_data, NpcIdx));
 	}
 	//可能套用在任何AI
 	public override int[] resetNpctoWave(int[] NpcArray, int swapIdx, int start)//根據wave重新調整數序
@@ -288,14 +287,14 @@ public partial class GameControl : GameControlBase
 		{
 			if(checkStartWave(swapIdx, NpcArray[i]))
 			{
-				if(Debug.isDebugBuild == true) Debug.Log("resetNpc: Swap NpcID "+NpcArray[swapIdx] +" to "+NpcArray[i]);		
+				if(Debug.isDebugBuild) Debug.Log("resetNpc: Swap NpcID "+NpcArray[swapIdx] +" to "+NpcArray[i]);		
 				int temp = NpcArray[swapIdx];
 				NpcArray[swapIdx] = NpcArray[i];
 				NpcArray[i] = temp;
 				return NpcArray;
 			}
 		}
-		if(Debug.isDebugBuild == true) Debug.LogWarning("resetNpc: Can not find a legal ID");	
+		if(Debug.isDebugBuild) Debug.LogWarning("resetNpc: Can not find a legal ID");	
 		return NpcArray;
 	}
 	
@@ -348,7 +347,7 @@ public partial class GameControl : GameControlBase
 		if(setHostage)
 		{
 			generateHostageCount = getHostageCount(tempArrayID, true);
-			if(Debug.isDebugBuild == true) 
+			if(Debug.isDebugBuild) 
 				Debug.Log(tempArrayID+", generateHostageCount = "+generateHostageCount);
 		}
 		else
@@ -356,14 +355,14 @@ public partial class GameControl : GameControlBase
 			// In hostage mode, only units that are not hostages count as enemies. Otherwise, every
 			// id in the wave counts.
 			generateNpcCount = (isHostageMode)?getHostageCount(tempArrayID, false):tempArrayID.length;
-			if(Debug.isDebugBuild == true) 
+			if(Debug.isDebugBuild) 
 				Debug.Log(tempArrayID+", generateNpcCount = "+generateNpcCount);
 		}
 		// Example: with generateNpcCount 7 and current_level_data[9] at 30, integer math gives
 		// 7*30/100 = 2. The multiply runs before the divide, so small percentages are not lost to
 		// truncation. This always uses generateNpcCount, even when a hostage wave is being set up.
 		generateFixPoint_count = generateNpcCount * current_level_data[9]/100;//這個WAVE內會生成在第一個waypoint的人數
-		if(Debug.isDebugBuild == true) Debug.Log("generateFixPoint_count = "+generateFixPoint_count);	
+		if(Debug.isDebugBuild) Debug.Log("generateFixPoint_count = "+generateFixPoint_count);	
 		
 		if(setHostage) LeftHostageCount += generateHostageCount;
 		else LeftNpcCount += generateNpcCount;
@@ -401,7 +400,7 @@ public partial class GameControl : GameControlBase
 				if(isHostageMode)
 					tempNpcIdx = getHostageIndex(tempArrayID, i, setHostage);
 				else tempNpcIdx = i;
-				if(Debug.isDebugBuild == true) 
+				if(Debug.isDebugBuild) 
 					Debug.Log(" i : "+i+" , NpcObject.length: "+NpcObject.Length+" , generateNpcCount:"+generateNpcCount);
 				NpcObject[i] = preGenerateNpc(tempNpcIdx, setHostage);
 				NpcIndex[i] = tempNpcIdx;
@@ -438,7 +437,7 @@ public partial class GameControl : GameControlBase
 				if(AI_TYPE != (int)AI.HOSTAGE) c++;
 			}
 		}
-		if(Debug.isDebugBuild == true) 
+		if(Debug.isDebugBuild) 
 			Debug.LogWarning("getHostageCount setHostage="+setHostage+",count="+c);
 		return c;
 	}
@@ -474,20 +473,18 @@ public partial class GameControl : GameControlBase
 	}
 	public override void prepareGenerateAllNpc()//產生新N倍的NPC模型及動畫模型-做StationNpc模型複數時使用
 	{
-		if(Debug.isDebugBuild == true) Debug.Log("prepareGenerateAllNpc");
-		// NPC indices range from 0 to current_level_data[13]-1. The array temp counts the copies
+		if(Debug.isDebugBuild) Debug.Log("prepareGenerateAllNpc");
+		// NPC indices range from 0 to the NPC type count - 1. The array copyCount counts the copies
 		// made so far of each index, and that count is used for naming and z offset.
-		NpcModelIdx = new int[current_level_data[13]];	
-		int[] temp = new int[current_level_data[13]];
+		NpcModelIdx = new int[current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT]];	
+		int[] copyCount = new int[current_level_data[LEVEL_DATA_COL.NPC_TYPE_COUNT]];
 		int w;
 		foreach (var w_key in current_level_waves_id.Keys)
 		{
 			w = (int)w_key;		
 			foreach (int pw in (current_level_waves_id[w] as Array))
 			{
-				int indexM;//選擇要產生哪一個模型
-
-				indexM = 0;//選擇要產生哪一個模型
+				int indexM = 0;//選擇要產生哪一個模型
 				Array tempModel = NpcModel[pw] as Array;
 				Array tempModelBase = NpcModelBase[pw] as Array;
 				// When there are several base models, one is picked at random. The same indexM is
@@ -497,19 +494,19 @@ public partial class GameControl : GameControlBase
 
 				//for Hunting
 				GameObject tempGameObject = (GameObject)Object.Instantiate(tempModelBase[indexM] as GameObject);
-				tempGameObject.name = (tempModelBase[indexM] as GameObject).name+temp[pw];
+				tempGameObject.name = (tempModelBase[indexM] as GameObject).name+copyCount[pw];
 				tempGameObject.transform.parent = (tempModelBase[indexM] as GameObject).transform.parent;//set the same parent with NpcModel[pw]
 				// Each extra copy steps one unit back on z from its base, so the clones of one
 				// model do not share a depth. For example, the third copy of a model sits at base
 				// z minus 2.
-				tempGameObject.transform.localPosition = new Vector3(0,0,(tempModelBase[indexM] as GameObject).transform.localPosition.z-temp[pw]);//modify@20160309.靠攝影機40公尺會有ZFighting現象產生，導致Z軸在-3~3公尺時閃爍
+				tempGameObject.transform.localPosition = new Vector3(0,0,(tempModelBase[indexM] as GameObject).transform.localPosition.z-copyCount[pw]);//modify@20160309.靠攝影機40公尺會有ZFighting現象產生，導致Z軸在-3~3公尺時閃爍
 				tempGameObject.SetActive(false);
 				
 				tempModel.Add(tempGameObject);
 				
 				//for Hunting ModelHP
 				ModelHP tempComponent = tempGameObject.GetComponent<ModelHP>();
-				if(tempComponent && tempComponent.isPerformDeath == true)
+				if(tempComponent && tempComponent.isPerformDeath)
 				{
 					// ModelHP variants live in the same tables under the key pw+100. That entry
 					// must exist whenever a model sets isPerformDeath.
@@ -517,15 +514,15 @@ public partial class GameControl : GameControlBase
 					Array tempModelHpBaseModel = NpcModelBase[pw+100] as Array;
 					
 					GameObject tempGameObjectHP = (GameObject)Object.Instantiate(tempModelHpBaseModel[indexM] as GameObject);
-					tempGameObjectHP.name = (tempModelHpBaseModel[indexM] as GameObject).name+temp[pw];
+					tempGameObjectHP.name = (tempModelHpBaseModel[indexM] as GameObject).name+copyCount[pw];
 					tempGameObjectHP.transform.parent = (tempModelHpBaseModel[indexM] as GameObject).transform.parent;
-					tempGameObjectHP.transform.localPosition = new Vector3(0,0,(tempModelHpBaseModel[indexM] as GameObject).transform.localPosition.z-temp[pw]);
+					tempGameObjectHP.transform.localPosition = new Vector3(0,0,(tempModelHpBaseModel[indexM] as GameObject).transform.localPosition.z-copyCount[pw]);
 					tempGameObjectHP.SetActive(false);
 					
 					tempModelHpModel.Add(tempGameObjectHP);
 				}
 				
-				temp[pw] = temp[pw]+1;
+				copyCount[pw]++;
 			}
 		}
 		//deactive all used NPC

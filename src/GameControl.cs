@@ -331,7 +331,7 @@ public partial class GameControl : GameControlBase{
 				{
 					// A new hostage wave starts only when on-screen hostages are at or below the
 					// overlap count and none are pending.
-					if(currentHostageWaveIndex < current_level_data[4])
+					if(currentHostageWaveIndex < current_level_data[LEVEL_DATA_COL.WAVE_COUNT])
 					{
 						if(checkWaveInterval(true)) setNextWave(true);//wave 마다 표시 다음 웨이브가 나와줌.
 					}
@@ -437,7 +437,7 @@ public partial class GameControl : GameControlBase{
 			//시간이 0초보다 작으면 다음 wave가 표시가 된다.
             if (wavePassTime >= waveLimitTime && currentNpcCount <= generateOverlap_count && generateNpcCount <= 0)
             {
-                if (currentWaveIndex < current_level_data[4])
+                if (currentWaveIndex < current_level_data[LEVEL_DATA_COL.WAVE_COUNT])
                 {			
 					if(checkWaveInterval(false))//wave 마다 표시 다음 웨이브가 나와줌.
 						{

@@ -193,7 +193,7 @@ public class LevelResourceLoader : MonoBehaviour
 		}
 		// The level row must be read before prefabs load, because gameMode comes from it.
 		current_level_data = LevelData.getLevelData(ConstInstance.mainLevelSelectIndex, ConstInstance.subLevelSelectIndex);
-		gameMode = current_level_data[0];
+		gameMode = current_level_data[LEVEL_DATA_COL.GAME_MODE];
 		for (int i = 0; i < prefab_resource[gameMode].Length; i++)
 		{
 			string text = prefab_resource[gameMode][i].Replace("##0", level_name[ConstInstance.mainLevelSelectIndex][ConstInstance.subLevelSelectIndex][0]);
