@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
@@ -117,7 +116,7 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static int getTargetWaveDataStart(int[] _data, int _kind_idx)
 	{
-		return UnityBuiltins.parseInt(_data[_kind_idx + 4]) * TARGET_NPC_DATA_COL_COUNT + _kind_idx + TARGET_NPC_DATA_START;
+		return _data[_kind_idx + 4] * TARGET_NPC_DATA_COL_COUNT + _kind_idx + TARGET_NPC_DATA_START;
 	}
 
 	/// <summary>
@@ -126,40 +125,40 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static int getTrainingBodyTarget1DataStart(int[] _data)
 	{
-		int num = getTargetWaveDataStart(_data, 0);
+		int waveStart = getTargetWaveDataStart(_data, 0);
 		// The end of the first block is its wave start plus the wave count at _data[2], times
 		// TARGET_WAVE_DATA_COL_COUNT.
-		return num + UnityBuiltins.parseInt(_data[2]) * TARGET_WAVE_DATA_COL_COUNT;
+		return waveStart + _data[2] * TARGET_WAVE_DATA_COL_COUNT;
 	}
 
 	public static int getTrainingBodyTarget2DataStart(int[] _data)
 	{
-		int num = getTrainingBodyTarget1DataStart(_data);
+		int blockStart = getTrainingBodyTarget1DataStart(_data);
 		// The previous block's start index is passed in as the kind index, so the wave-count
 		// offset of +4 is read relative to that block.
-		int num2 = getTargetWaveDataStart(_data, num);
-		return num2 + UnityBuiltins.parseInt(_data[num + 2]) * TARGET_WAVE_DATA_COL_COUNT;
+		int waveStart = getTargetWaveDataStart(_data, blockStart);
+		return waveStart + _data[blockStart + 2] * TARGET_WAVE_DATA_COL_COUNT;
 	}
 
 	public static int getTrainingBodyTarget3DataStart(int[] _data)
 	{
-		int num = getTrainingBodyTarget2DataStart(_data);
-		int num2 = getTargetWaveDataStart(_data, num);
-		return num2 + UnityBuiltins.parseInt(_data[num + 2]) * TARGET_WAVE_DATA_COL_COUNT;
+		int blockStart = getTrainingBodyTarget2DataStart(_data);
+		int waveStart = getTargetWaveDataStart(_data, blockStart);
+		return waveStart + _data[blockStart + 2] * TARGET_WAVE_DATA_COL_COUNT;
 	}
 
 	public static int getTrainingBarrelDataStart(int[] _data)
 	{
-		int num = getTrainingBodyTarget3DataStart(_data);
-		int num2 = getTargetWaveDataStart(_data, num);
-		return num2 + UnityBuiltins.parseInt(_data[num + 2]) * TARGET_WAVE_DATA_COL_COUNT;
+		int blockStart = getTrainingBodyTarget3DataStart(_data);
+		int waveStart = getTargetWaveDataStart(_data, blockStart);
+		return waveStart + _data[blockStart + 2] * TARGET_WAVE_DATA_COL_COUNT;
 	}
 
 	public static int getTrainingBottleDataStart(int[] _data)
 	{
-		int num = getTrainingBarrelDataStart(_data);
-		int num2 = getTargetWaveDataStart(_data, num);
-		return num2 + UnityBuiltins.parseInt(_data[num + 2]) * TARGET_WAVE_DATA_COL_COUNT;
+		int blockStart = getTrainingBarrelDataStart(_data);
+		int waveStart = getTargetWaveDataStart(_data, blockStart);
+		return waveStart + _data[blockStart + 2] * TARGET_WAVE_DATA_COL_COUNT;
 	}
 
 	/// <summary>
@@ -169,17 +168,17 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static string[] getCharacterData(int _idx)
 	{
-		string[] array = new string[3];
-		string text = ItemFullData[3][_idx][ITEM_LARGE_TEXTURE];
+		string[] parts = new string[3];
+		string texture = ItemFullData[3][_idx][ITEM_LARGE_TEXTURE];
 		if (UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.Log((object)(new StringBuilder("LevelData getCharacterData()=").Append(text)));
+			UnityEngine.Debug.Log("LevelData getCharacterData()=" + texture);
 		}
 		// The first 12 characters are kept as they are.
-		array[0] = text.Substring(0, 12);
-		array[1] = (new StringBuilder(string.Empty).Append((UnityBuiltins.parseInt(text.Substring(12, 2)) - 1))).ToString();
-		array[2] = (new StringBuilder(string.Empty).Append((UnityBuiltins.parseInt(text.Substring(14, 2)) - 1))).ToString();
-		return array;
+		parts[0] = texture.Substring(0, 12);
+		parts[1] = (UnityBuiltins.parseInt(texture.Substring(12, 2)) - 1).ToString();
+		parts[2] = (UnityBuiltins.parseInt(texture.Substring(14, 2)) - 1).ToString();
+		return parts;
 	}
 
 	public static string getItemDataPrefabName(int _kind, int _idx)
@@ -197,9 +196,9 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static int[] getItemDataSkillTypeLv(int _idx)
 	{
-		int item = UnityBuiltins.parseInt(ItemFullData[3][_idx][CHARACTER_SKILL_TYPE]);
-		int item2 = UnityBuiltins.parseInt(ItemFullData[3][_idx][CHARACTER_SKILL_LEVEL]);
-		return new int[2] { item, item2 };
+		int type = UnityBuiltins.parseInt(ItemFullData[3][_idx][CHARACTER_SKILL_TYPE]);
+		int level = UnityBuiltins.parseInt(ItemFullData[3][_idx][CHARACTER_SKILL_LEVEL]);
+		return new int[2] { type, level };
 	}
 
 	/// <summary>
@@ -208,24 +207,21 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static int[] getItemDataSkillDataValue(int _idx)
 	{
-		int[] array = new int[3];
+		int[] values = new int[3];
 		int[] itemDataSkillTypeLv = getItemDataSkillTypeLv(_idx);
 		// Only the type is checked here. A level of -1 would still index CharacterSkillData and
 		// throw.
 		if (itemDataSkillTypeLv[0] != -1)
 		{
-			int.TryParse(CharacterSkillData[itemDataSkillTypeLv[0]][itemDataSkillTypeLv[1]][SKILL_VALUE1], out array[0]);
-			int.TryParse(CharacterSkillData[itemDataSkillTypeLv[0]][itemDataSkillTypeLv[1]][SKILL_VALUE2], out array[1]);
-			int.TryParse(CharacterSkillData[itemDataSkillTypeLv[0]][itemDataSkillTypeLv[1]][SKILL_CD_TIME], out array[2]);
+			int.TryParse(CharacterSkillData[itemDataSkillTypeLv[0]][itemDataSkillTypeLv[1]][SKILL_VALUE1], out values[0]);
+			int.TryParse(CharacterSkillData[itemDataSkillTypeLv[0]][itemDataSkillTypeLv[1]][SKILL_VALUE2], out values[1]);
+			int.TryParse(CharacterSkillData[itemDataSkillTypeLv[0]][itemDataSkillTypeLv[1]][SKILL_CD_TIME], out values[2]);
 		}
 		if (UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.Log((object)(new StringBuilder(" getItemDataSkillData - ").Append(array[0]).Append(":")
-				.Append(array[1])
-				.Append(":")
-				.Append(array[2])));
+			UnityEngine.Debug.Log(" getItemDataSkillData - " + values[0] + ":" + values[1] + ":" + values[2]);
 		}
-		return array;
+		return values;
 	}
 
 	public static string getSkillTexture(int _idx)
@@ -249,17 +245,17 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static int[] getItemDataCost(int _type, int _id)
 	{
-		int[] array = new int[2] { -1, -1 };
-		int num = UnityBuiltins.parseInt(ItemFullData[_type][_id][ITEM_USE_COIN]);
-		if (num == 0)
+		int[] cost = new int[2] { -1, -1 };
+		int useCoin = UnityBuiltins.parseInt(ItemFullData[_type][_id][ITEM_USE_COIN]);
+		if (useCoin == 0)
 		{
-			array[0] = UnityBuiltins.parseInt(ItemFullData[_type][_id][ITEM_COST]);
+			cost[0] = UnityBuiltins.parseInt(ItemFullData[_type][_id][ITEM_COST]);
 		}
 		else
 		{
-			array[1] = UnityBuiltins.parseInt(ItemFullData[_type][_id][ITEM_COST]);
+			cost[1] = UnityBuiltins.parseInt(ItemFullData[_type][_id][ITEM_COST]);
 		}
-		return array;
+		return cost;
 	}
 
 	public static float getWeaponShotMode(int _kind, int _idx)
@@ -283,22 +279,14 @@ public partial class LevelData : MonoBehaviour
 
 	public static bool getWeaponIsShotgun(int _kind, int _idx)
 	{
-		if (getWeaponAnimatorDataIndex(_kind, _idx) == AnimatorData.Shotgun)
-		{
-			return true;
-		}
-		return false;
+		return getWeaponAnimatorDataIndex(_kind, _idx) == AnimatorData.Shotgun;
 	}
 
 	public static bool getWeaponIsFireLoad(int _kind, int _idx)
 	{
 		// Fire-load is set only when column 1 equals 2. RuntimeServices compares the boxed value
 		// loosely.
-		if (RuntimeServices.EqualityOperator(Weapons_Data_List[_kind][_idx][1], 2))
-		{
-			return true;
-		}
-		return false;
+		return RuntimeServices.EqualityOperator(Weapons_Data_List[_kind][_idx][1], 2);
 	}
 
 	public static string getWeaponAnimatorDataControllerName(string model_name, int _kind, int _idx)
@@ -346,9 +334,7 @@ public partial class LevelData : MonoBehaviour
 		{
 			_lv = 0;
 		}
-		int result = 0;
-		result = RuntimeServices.UnboxInt32(Weapons_Data_List[_kind][_idx][26 + _lv]);
-		return result;
+		return RuntimeServices.UnboxInt32(Weapons_Data_List[_kind][_idx][26 + _lv]);
 	}
 
 	public static int getWeaponDataLoad(int _kind, int _idx, int _lv)
@@ -357,9 +343,7 @@ public partial class LevelData : MonoBehaviour
 		{
 			_lv = 0;
 		}
-		int result = 0;
-		result = RuntimeServices.UnboxInt32(Weapons_Data_List[_kind][_idx][28 + _lv]);
-		return result;
+		return RuntimeServices.UnboxInt32(Weapons_Data_List[_kind][_idx][28 + _lv]);
 	}
 
 	public static int getWeaponDataSinper(int _kind, int _idx)
@@ -379,9 +363,7 @@ public partial class LevelData : MonoBehaviour
 
 	public static int getGunShopLayout(int _kind, int _idx)
 	{
-		int result = default(int);
-		result = RuntimeServices.UnboxInt32(Weapons_Data_List[_kind][_idx][36]);
-		return result;
+		return RuntimeServices.UnboxInt32(Weapons_Data_List[_kind][_idx][36]);
 	}
 
 	/// <summary>
@@ -389,13 +371,8 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static bool isPistolWeapon(int _kind, int _idx)
 	{
-		int num = getWeaponAnimatorDataIndex(_kind, _idx);
-		bool num2 = num == AnimatorData.Pistol;
-		if (!num2)
-		{
-			num2 = num == AnimatorData.ColtAnaconda;
-		}
-		return num2;
+		int animatorIndex = getWeaponAnimatorDataIndex(_kind, _idx);
+		return animatorIndex == AnimatorData.Pistol || animatorIndex == AnimatorData.ColtAnaconda;
 	}
 
 	/// <summary>
@@ -404,9 +381,9 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static UnityScript.Lang.Array getAIData(int AI_ID, int subType)
 	{
-		int num = AI_ID / 100;
-		int num2 = AI_ID % 100;
-		return (UnityScript.Lang.Array)(System.Array)NPC_AI_DATA[num][num2][subType];
+		int group = AI_ID / 100;
+		int entry = AI_ID % 100;
+		return NPC_AI_DATA[group][entry][subType];
 	}
 
 	/// <summary>
@@ -414,13 +391,13 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static int[] getNpcProfileData(int npcID)
 	{
-		UnityScript.Lang.Array array = (UnityScript.Lang.Array)(System.Array)NPC_PROFILE[npcID];
-		int[] array2 = new int[array.length];
-		for (int i = 0; i < array.length; i++)
+		UnityScript.Lang.Array profile = NPC_PROFILE[npcID];
+		int[] profileData = new int[profile.length];
+		for (int i = 0; i < profile.length; i++)
 		{
-			array2[i] = RuntimeServices.UnboxInt32(array[i]);
+			profileData[i] = RuntimeServices.UnboxInt32(profile[i]);
 		}
-		return array2;
+		return profileData;
 	}
 
 	public static int[] getLevelData()
@@ -434,16 +411,13 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static int[] getLevelData(int mainIndex, int subIndex)
 	{
-		UnityScript.Lang.Array array = (UnityScript.Lang.Array)(System.Array)Level_Data[mainIndex][subIndex];
-		int[] array2 = new int[array.length];
-		int num = default(int);
-		num = 0;
-		while (num < array.length)
+		UnityScript.Lang.Array row = Level_Data[mainIndex][subIndex];
+		int[] levelData = new int[row.length];
+		for (int i = 0; i < row.length; i++)
 		{
-			array2[num] = RuntimeServices.UnboxInt32(array[num]);
-			num++;
+			levelData[i] = RuntimeServices.UnboxInt32(row[i]);
 		}
-		return array2;
+		return levelData;
 	}
 
 	/// <summary>
@@ -452,8 +426,7 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static GameObject LoadModelPrefab(int NpcIdx, int EquipIdx1, int EquipIdx2, int animator_idx)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(new StringBuilder().Append("Prefab/npc/").Append(MODELLIST[NpcIdx][0])
-			.ToString()));
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/npc/" + MODELLIST[NpcIdx][0]));
 		if (gameObject != null)
 		{
 			ModelBodyAnimator component = gameObject.GetComponent<ModelBodyAnimator>();
@@ -461,13 +434,7 @@ public partial class LevelData : MonoBehaviour
 			// An equipment index of -1 means no weapon in that slot and is passed on as an empty
 			// name.
 			component.SetWeaponName("prefab/weapons/", EquipIdx1 == -1 ? string.Empty : EQUIPLIST[EquipIdx1], EquipIdx2 == -1 ? string.Empty : EQUIPLIST[EquipIdx2]);
-			int num = animator_idx;
-			object obj = MODELLIST[NpcIdx][0];
-			if (!(obj is string))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(string));
-			}
-			string animatorControllerPath = AnimatorData.getAnimatorControllerPath(num, (string)obj);
+			string animatorControllerPath = AnimatorData.getAnimatorControllerPath(animator_idx, (string)RuntimeServices.Coerce(MODELLIST[NpcIdx][0], typeof(string)));
 			// An empty controller path leaves the prefab's own animator controller in place.
 			if (animatorControllerPath != string.Empty)
 			{
@@ -476,21 +443,20 @@ public partial class LevelData : MonoBehaviour
 		}
 		else if (UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.LogError((object)(new StringBuilder("LoadModelPrefab : ").Append(MODELLIST[NpcIdx][0]).Append("  is Empty!")));
+			UnityEngine.Debug.LogError("LoadModelPrefab : " + MODELLIST[NpcIdx][0] + "  is Empty!");
 		}
 		return gameObject;
 	}
 
 	public static GameObject LoadModelPrefab(int NpcIdx)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(new StringBuilder().Append("Prefab/npc/").Append(MODELLIST[NpcIdx][0])
-			.ToString()));
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/npc/" + MODELLIST[NpcIdx][0]));
 		if (gameObject != null)
 		{
 		}
 		else if (UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.LogError((object)(new StringBuilder("LoadModelPrefab : ").Append(MODELLIST[NpcIdx][0]).Append("  is Empty!")));
+			UnityEngine.Debug.LogError("LoadModelPrefab : " + MODELLIST[NpcIdx][0] + "  is Empty!");
 		}
 		return gameObject;
 	}
@@ -559,7 +525,7 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static void decreaseNpcCount(int[] leveldata, int npcIdx)
 	{
-		leveldata[npcIdx * NPC_DATA_COL_COUNT + 23] = leveldata[npcIdx * NPC_DATA_COL_COUNT + 23] - 1;
+		leveldata[npcIdx * NPC_DATA_COL_COUNT + 23]--;
 	}
 
 	public static int getNpcCountLimit(int[] leveldata, int npcIdx)
@@ -591,10 +557,9 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static string getAchieveimentName(int _achieveimentID)
 	{
-		int num = _achieveimentID / 3;
-		int num2 = _achieveimentID % 3;
-		return new StringBuilder().Append(achievementString[(int)ConstInstance.buildLocal][num][0]).Append(num2 + 1)
-			.ToString();
+		int group = _achieveimentID / 3;
+		int tier = _achieveimentID % 3;
+		return achievementString[ConstInstance.buildLocal][group][0] + (tier + 1);
 	}
 
 	/// <summary>
@@ -602,12 +567,8 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static string getAchieveimentDescription(int _achieveimentID, string color)
 	{
-		int num = _achieveimentID / 3;
-		return achievementString[(int)ConstInstance.buildLocal][num][1].Replace("##1", new StringBuilder(string.Empty).Append("[").Append(color)
-			.Append("]")
-			.Append(Archievement_Value[_achieveimentID])
-			.Append("[-]")
-			.ToString());
+		int group = _achieveimentID / 3;
+		return achievementString[ConstInstance.buildLocal][group][1].Replace("##1", "[" + color + "]" + Archievement_Value[_achieveimentID] + "[-]");
 	}
 
 	public static int getAchieveimentTargetValue(int _achieveimentID)
@@ -617,7 +578,7 @@ public partial class LevelData : MonoBehaviour
 
 	public static string getAchieveimentAwardName()
 	{
-		return achievementUIString[(int)ConstInstance.buildLocal][0];
+		return achievementUIString[ConstInstance.buildLocal][0];
 	}
 
 	public static int getAchieveimentAwardValue(int _achieveimentID)
@@ -627,31 +588,28 @@ public partial class LevelData : MonoBehaviour
 
 	public static string getAchieveimentCompletedString()
 	{
-		return achievementUIString[(int)ConstInstance.buildLocal][1];
+		return achievementUIString[ConstInstance.buildLocal][1];
 	}
 
 	public static string getRewardString()
 	{
-		return RatingString[(int)ConstInstance.buildLocal][1].Replace("##1", new StringBuilder(string.Empty).Append(RatingReward).ToString());
+		return RatingString[ConstInstance.buildLocal][1].Replace("##1", RatingReward.ToString());
 	}
 
 	public static string getDailyGiftDayString(int dayCount)
 	{
-		return DailyGiftString[(int)ConstInstance.buildLocal][0].Replace("##1", new StringBuilder(string.Empty).Append(dayCount).ToString());
+		return DailyGiftString[ConstInstance.buildLocal][0].Replace("##1", dayCount.ToString());
 	}
 
 	public static string getFreeGiftString(int _idx, string _str, string _color1)
 	{
 		// An empty colour inserts _str without tags. Otherwise _str is wrapped as [color]text[-].
-		return FreeGiftString[(int)ConstInstance.buildLocal][_idx].Replace("##1", (!(_color1 != string.Empty)) ? new StringBuilder(string.Empty).Append(_str).ToString() : new StringBuilder("[").Append(_color1).Append("]")
-			.Append(_str)
-			.Append("[-]")
-			.ToString());
+		return FreeGiftString[ConstInstance.buildLocal][_idx].Replace("##1", _color1 == string.Empty ? _str : "[" + _color1 + "]" + _str + "[-]");
 	}
 
 	public static string getNotificationString(int _idx)
 	{
-		return NotificationString[(int)ConstInstance.buildLocal][_idx];
+		return NotificationString[ConstInstance.buildLocal][_idx];
 	}
 
 	/// <summary>
@@ -660,10 +618,6 @@ public partial class LevelData : MonoBehaviour
 	/// </summary>
 	public static string getSafeHouseItemInfo(int _typeIndex, int _itemIndex, string color)
 	{
-		return SafeHouseString[(int)ConstInstance.buildLocal][_typeIndex][_itemIndex][1].Replace("##1", new StringBuilder(string.Empty).Append("[").Append(color)
-			.Append("]")
-			.Append(SafeHouseItemData[_typeIndex][_itemIndex][1])
-			.Append("[-]")
-			.ToString());
+		return SafeHouseString[ConstInstance.buildLocal][_typeIndex][_itemIndex][1].Replace("##1", "[" + color + "]" + SafeHouseItemData[_typeIndex][_itemIndex][1] + "[-]");
 	}
 }
