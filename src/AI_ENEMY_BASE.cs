@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using Array = UnityScript.Lang.Array;
 
 /// <summary>

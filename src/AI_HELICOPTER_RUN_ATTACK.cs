@@ -1,6 +1,4 @@
-using UnityEngine;
 using System;
-using UnityScript.Lang;
 using Boo.Lang.Runtime;
 
 [Serializable]

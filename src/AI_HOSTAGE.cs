@@ -1,6 +1,4 @@
- using UnityEngine;
 using System;
-using UnityScript.Lang;
 
 [Serializable]
 public class AI_HOSTAGE : AI_HOSTAGE_BASE

@@ -1,5 +1,4 @@
 using System;
-using UnityScript.Lang;
 
 [Serializable]
 public class AI_HOSTAGE_BASE : AI_Base

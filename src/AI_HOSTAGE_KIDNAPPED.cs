@@ -1,6 +1,5 @@
  using UnityEngine;
 using System;
-using UnityScript.Lang;
 
 [Serializable]
 public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE

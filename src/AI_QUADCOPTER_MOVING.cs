@@ -1,4 +1,3 @@
-using UnityEngine;
 
 [System.Serializable]
 public class AI_QUADCOPTER_MOVING : AI_QUADCOPTER_BASE {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class AI_QUADCOPTER_RUN_ATTACK : AI_QUADCOPTER_BASE

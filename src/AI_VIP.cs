@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// The VIP of an escort stage: once started it walks its route (route vipRouteID of the VIP

@@ -35,7 +35,4 @@ public class ChangeUIColor:MonoBehaviour
         // False gives white and true gives blue.
         uiWidget.color = (!isBlue) ? Color.white : Color.blue ;
     }
-    
-    public virtual void Main() {
-    }
 }

@@ -14,7 +14,4 @@ public class ChangeUISprite:MonoBehaviour
     public void changeSprite( string _spriteName ) {
         sprite.spriteName = _spriteName;
     }
-    
-    public virtual void Main() {
-    }
 }

@@ -217,9 +217,4 @@ public class CharacterAnimation:MonoBehaviour
         _go.transform.localPosition = Vector3.zero;
         _go.transform.localScale = Vector3.one;
     }
-    
-    
-    public virtual void Main() {
-
-    }
 }

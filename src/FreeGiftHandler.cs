@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -53,7 +52,7 @@ public class FreeGiftHandler : MonoBehaviour
         icon_gun.MakePixelPerfect();
         icon_mercenary.gameObject.SetActive(false);
         // The amount is passed as text, so 500 becomes "500".
-        textInfo.text = LevelData.getFreeGiftString(3, RuntimeServices.op_Addition(string.Empty, rewardInfo[1]), str);
+        textInfo.text = LevelData.getFreeGiftString(3, rewardInfo[1].ToString(), str);
         icon_flare.SetDimensions(210, 210);
       }
       else if (rewardInfo[2] > 0)
@@ -61,7 +60,7 @@ public class FreeGiftHandler : MonoBehaviour
         icon_gun.spriteName = "gift_cash";
         icon_gun.MakePixelPerfect();
         icon_mercenary.gameObject.SetActive(false);
-        textInfo.text = LevelData.getFreeGiftString(4, RuntimeServices.op_Addition(string.Empty, rewardInfo[2]), str);
+        textInfo.text = LevelData.getFreeGiftString(4, rewardInfo[2].ToString(), str);
         icon_flare.SetDimensions(210, 210);
       }
     }
@@ -74,5 +73,4 @@ public class FreeGiftHandler : MonoBehaviour
     mainMenuHandler.freeGiftPageShow(false);
     NGUITools.SetActive(this.gameObject, false);
   }
-  public virtual void Main() {}
 }

@@ -158,7 +158,7 @@ public partial class GameControl : GameControlBase
 				animatedNGUIObject = headshot_spr.GetComponent(typeof(AnimatedNGUIObject)) as AnimatedNGUIObject;
 				animatedNGUIObject.setPoition(gameObject.transform.position, Vector2.zero);
 				
-				headshot_spr.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][8];
+				headshot_spr.text = LevelData.Item_Text[ConstInstance.buildLocal][8];
 				headshot_spr.color = Color.red;
 			}
 		}
@@ -404,7 +404,7 @@ public partial class GameControl : GameControlBase
 					{
 						// Integer arithmetic: MAX_HP*20/100 truncates before rounding. For
 						// example, 99 gives 19.
-						kill_spr.text = "+" + Mathf.RoundToInt(PlayerInfo.MAX_HP*20/100) + LevelData.Item_Text[(int)ConstInstance.buildLocal][0];
+						kill_spr.text = "+" + Mathf.RoundToInt(PlayerInfo.MAX_HP*20/100) + LevelData.Item_Text[ConstInstance.buildLocal][0];
 						kill_spr.color = Color.red;
 					}
 					
@@ -428,7 +428,7 @@ public partial class GameControl : GameControlBase
 			case DropItem.Ammo : 
 				if (!is_use && kill_spr)
 				{
-					kill_spr.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][1];
+					kill_spr.text = LevelData.Item_Text[ConstInstance.buildLocal][1];
 					kill_spr.color = new Color(1f,0.5f,0f,1);
 				}
 				playerInfo.addSupplyBullet(0);
@@ -440,7 +440,7 @@ public partial class GameControl : GameControlBase
 			case DropItem.Grenade : 
 				if (!is_use && kill_spr)
 				{
-					kill_spr.text = "+" + LevelData.ItemFullData[2][ConstInstance.getLevelDataEquipmentID(2)][LevelData.ITEM_SUBITEM_SUPPLY] + LevelData.Item_Text[(int)ConstInstance.buildLocal][2];
+					kill_spr.text = "+" + LevelData.ItemFullData[2][ConstInstance.getLevelDataEquipmentID(2)][LevelData.ITEM_SUBITEM_SUPPLY] + LevelData.Item_Text[ConstInstance.buildLocal][2];
 					kill_spr.color = new Color(1f,0.5f,0f,1);
 				}
 				playerInfo.addSupplyBullet(2);
@@ -452,7 +452,7 @@ public partial class GameControl : GameControlBase
 				{
 					if (kill_spr)
 					{
-						kill_spr.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][3];
+						kill_spr.text = LevelData.Item_Text[ConstInstance.buildLocal][3];
 						kill_spr.color = Color.blue;
 					}
 					bigHeadTime = LevelData.BIG_HEAD_TIME;
@@ -524,7 +524,7 @@ public partial class GameControl : GameControlBase
 				{
 					if (kill_spr)
 					{
-						kill_spr.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][4];
+						kill_spr.text = LevelData.Item_Text[ConstInstance.buildLocal][4];
 						kill_spr.color = Color.blue;
 					}
 					slowMotionTimeMode = LevelData.SLOW_MOTION_TIME;
@@ -545,7 +545,7 @@ public partial class GameControl : GameControlBase
 				{
 					if (kill_spr)
 					{
-						kill_spr.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][5];
+						kill_spr.text = LevelData.Item_Text[ConstInstance.buildLocal][5];
 						kill_spr.color = Color.blue;
 					}
 					godModeTime = LevelData.I_AM_GOD_TIME;
@@ -568,7 +568,7 @@ public partial class GameControl : GameControlBase
 			case DropItem.WalkieTalkie : 
 				if (!is_use && kill_spr)
 				{
-					kill_spr.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][6];
+					kill_spr.text = LevelData.Item_Text[ConstInstance.buildLocal][6];
 					kill_spr.color = Color.blue;
 				}
 				
@@ -597,7 +597,7 @@ public partial class GameControl : GameControlBase
 				{
 					if (kill_spr)
 					{
-						kill_spr.text = LevelData.Item_Text[(int)ConstInstance.buildLocal][7];
+						kill_spr.text = LevelData.Item_Text[ConstInstance.buildLocal][7];
 						kill_spr.color = Color.blue;
 					}
 					powerUpModeTime = LevelData.ENERGY_TIME;

@@ -2,7 +2,6 @@ using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using Paladin.Util;
-using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 
 public partial class GameControl : GameControlBase

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -13,11 +12,9 @@ public class HelpItemHandler : MonoBehaviour
   public virtual void Start()
   {
     // The name is wrapped in NGUI underline tags, so "Helmet" becomes "[u]Helmet[/u]".
-    item_name.text = RuntimeServices.op_Addition(
-      RuntimeServices.op_Addition("[u]", LevelData.Help_Item_String[(int)ConstInstance.buildLocal][item_id][0]), "[/u]");
-    item_description.text = LevelData.Help_Item_String[(int)ConstInstance.buildLocal][item_id][1];
+    item_name.text = "[u]" + LevelData.Help_Item_String[ConstInstance.buildLocal][item_id][0] + "[/u]";
+    item_description.text = LevelData.Help_Item_String[ConstInstance.buildLocal][item_id][1];
     // item_id must be 0 to 5 to index the six icon names.
     item_icon.spriteName = Icon_Sprite_Name[item_id];
   }
-  public virtual void Main() {}
 }

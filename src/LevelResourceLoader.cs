@@ -1,7 +1,5 @@
 using System;
-using System.Text;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -188,7 +186,7 @@ public class LevelResourceLoader : MonoBehaviour
 		{
 			if (UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.LogWarning((object)"[Warring] GameControl 目前在單獨測試模式!!!");
+				UnityEngine.Debug.LogWarning("[Warring] GameControl 目前在單獨測試模式!!!");
 			}
 		}
 		// The level row must be read before prefabs load, because gameMode comes from it.
@@ -196,13 +194,13 @@ public class LevelResourceLoader : MonoBehaviour
 		gameMode = current_level_data[LEVEL_DATA_COL.GAME_MODE];
 		for (int i = 0; i < prefab_resource[gameMode].Length; i++)
 		{
-			string text = prefab_resource[gameMode][i].Replace("##0", level_name[ConstInstance.mainLevelSelectIndex][ConstInstance.subLevelSelectIndex][0]);
-			text = text.Replace("##1", level_name[ConstInstance.mainLevelSelectIndex][ConstInstance.subLevelSelectIndex][1]);
+			string prefabName = prefab_resource[gameMode][i].Replace("##0", level_name[ConstInstance.mainLevelSelectIndex][ConstInstance.subLevelSelectIndex][0]);
+			prefabName = prefabName.Replace("##1", level_name[ConstInstance.mainLevelSelectIndex][ConstInstance.subLevelSelectIndex][1]);
 			if (UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.Log((object)(new StringBuilder("prefab_resource=").Append(text)));
+				UnityEngine.Debug.Log("prefab_resource=" + prefabName);
 			}
-			UnityEngine.Object.Instantiate(Resources.Load(new StringBuilder().Append(prefab_path).Append(text).ToString()));
+			UnityEngine.Object.Instantiate(Resources.Load(prefab_path + prefabName));
 		}
 		string nameWithLanguage = null;
 		for (int i = 0; i < prefab_common.Length; i++)
@@ -211,9 +209,9 @@ public class LevelResourceLoader : MonoBehaviour
 			nameWithLanguage = ConstInstance.GetResourceName(prefab_common[i]);
 			if (UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.Log((object)(new StringBuilder("prefab_common=").Append(nameWithLanguage)));
+				UnityEngine.Debug.Log("prefab_common=" + nameWithLanguage);
 			}
-			UnityEngine.Object.Instantiate(Resources.Load(new StringBuilder().Append(prefab_path).Append(nameWithLanguage).ToString()));
+			UnityEngine.Object.Instantiate(Resources.Load(prefab_path + nameWithLanguage));
 		}
 	}
 
@@ -232,8 +230,7 @@ public class LevelResourceLoader : MonoBehaviour
 
 	public static string getLevelName(int mainIndex, int subIndex)
 	{
-		return new StringBuilder().Append(level_name_prefix).Append(level_name[mainIndex][subIndex][0])
-			.ToString();
+		return level_name_prefix + level_name[mainIndex][subIndex][0];
 	}
 
 	public static string getLevelMapName()
@@ -243,28 +240,28 @@ public class LevelResourceLoader : MonoBehaviour
 
 	public static string getLevelMapName(int mainIndex, int subIndex)
 	{
-		string text = level_name[mainIndex][subIndex][0];
+		string levelName = level_name[mainIndex][subIndex][0];
 		// IndexOf returns -1 when no "_" is present, and Substring then throws.
-		string text2 = text.Substring(0, text.IndexOf("_"));
+		string levelPrefix = levelName.Substring(0, levelName.IndexOf("_"));
 		if (UnityEngine.Debug.isDebugBuild)
 		{
-			UnityEngine.Debug.LogWarning((object)(new StringBuilder("LevelResourceLoader levelPrefix = ").Append(text2)));
+			UnityEngine.Debug.LogWarning("LevelResourceLoader levelPrefix = " + levelPrefix);
 		}
-		int num = 0;
-		while (num < Level_Map_Prefix.Length && !(text2 == Level_Map_Prefix[num]))
+		int mapIndex = 0;
+		while (mapIndex < Level_Map_Prefix.Length && levelPrefix != Level_Map_Prefix[mapIndex])
 		{
-			num++;
+			mapIndex++;
 		}
 		// An unknown prefix falls back to map 0 instead of failing.
-		if (num == Level_Map_Prefix.Length)
+		if (mapIndex == Level_Map_Prefix.Length)
 		{
 			if (UnityEngine.Debug.isDebugBuild)
 			{
-				UnityEngine.Debug.LogError((object)"LevelResourceLoader getLevelMapName() Error");
+				UnityEngine.Debug.LogError("LevelResourceLoader getLevelMapName() Error");
 			}
-			num = 0;
+			mapIndex = 0;
 		}
-		return Level_Map_Name[(int)ConstInstance.buildLocal][num];
+		return Level_Map_Name[ConstInstance.buildLocal][mapIndex];
 	}
 
 	public static float getStageParameterBoomPosZ()

@@ -1,4 +1,3 @@
-using System;
 
 /// <summary>
 /// The mission events' targets: an event whose counter in missionEventAct (indexed by the event

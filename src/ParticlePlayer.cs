@@ -55,9 +55,4 @@ public class ParticlePlayer : MonoBehaviour
         }
     }
     
-    
-    public virtual void Main() {
-
-    }
-    
 }

@@ -28,11 +28,11 @@ public class SafeHouseHelpInfo : MonoBehaviour
         string rgbColor = HexConverter.RGBToHex(hightlightColor);
         
         // Row is chosen by build locale: index 0 is the title, 1 to 3 are the info lines.
-        title.text = "[" + rgbColor + "]" + LevelData.SafeHouseHelpString[(int)ConstInstance.buildLocal][0] + "[-]";
+        title.text = "[" + rgbColor + "]" + LevelData.SafeHouseHelpString[ConstInstance.buildLocal][0] + "[-]";
         
-        info1.text = LevelData.SafeHouseHelpString[(int)ConstInstance.buildLocal][1];
-        info2.text = LevelData.SafeHouseHelpString[(int)ConstInstance.buildLocal][2];
-        info3.text = LevelData.SafeHouseHelpString[(int)ConstInstance.buildLocal][3];
+        info1.text = LevelData.SafeHouseHelpString[ConstInstance.buildLocal][1];
+        info2.text = LevelData.SafeHouseHelpString[ConstInstance.buildLocal][2];
+        info3.text = LevelData.SafeHouseHelpString[ConstInstance.buildLocal][3];
     }
     
     public void showHelp( ) {
@@ -69,9 +69,5 @@ public class SafeHouseHelpInfo : MonoBehaviour
         if ( otherUI != null ) {
             for( int i=0 ; i<otherUI.Length ; i++ ) if ( otherUI[i] ) otherUI[i].enabled = !onTop;
         }
-    }
-    
-    public virtual void Main() {
-
     }
 }

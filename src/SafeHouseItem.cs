@@ -124,8 +124,4 @@ public class SafeHouseItem:MonoBehaviour
         // Moves the shared focus marker only along x to this item; setFocus must run first.
         uiFocus.gameObject.transform.position = new Vector3( itemPosX, uiFocus.gameObject.transform.position.y, uiFocus.gameObject.transform.position.z);
     }
-    
-    public virtual void Main() {
-
-    }
 }

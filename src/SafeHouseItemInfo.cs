@@ -1,9 +1,7 @@
-using System;
 using System.Linq;
 
 
 using UnityEngine;
-using Paladin;
 
 [System.Serializable]
 public class SafeHouseItemInfo : MonoBehaviour{
@@ -189,6 +187,4 @@ public class SafeHouseItemInfo : MonoBehaviour{
 		if (Debug.isDebugBuild)Debug.Log("SafeHouseItemInfo OnDisable()");
 		setTopUI(false);
 	}
-	
-	public virtual void Main(){}
 }

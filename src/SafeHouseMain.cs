@@ -1,7 +1,5 @@
-using System;
 
 using UnityEngine;
-using Paladin;
 using Paladin.Util;
 
 [System.Serializable]
@@ -75,8 +73,4 @@ public class SafeHouseMain : MonoBehaviour{
 		if (Debug.isDebugBuild) Debug.Log("SafeHouseMain onButtonBack()");
 		ConstInstance.instance.levelLoadFade.FadeAndLoadLevel("MainMenu", true);
 	}
-		
-	
-	
-	public virtual void Main(){}
 }
