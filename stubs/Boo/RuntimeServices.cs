@@ -1,5 +1,5 @@
-// Stand-in for the Boo runtime (Boo.Lang.Runtime.RuntimeServices): the conversions, unboxing,
-// string concatenation and loose equality that compiled UnityScript code calls.
+// Stand-in for the Boo runtime (Boo.Lang.Runtime.RuntimeServices): the conversions, unboxing
+// and loose equality that compiled UnityScript code calls.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -8,10 +8,6 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        public static string op_Addition(string a, string b) { return a + b; }
-
-        public static string op_Addition(string a, object b) { return a + Convert.ToString(b, CultureInfo.InvariantCulture); }
-
         /// <summary>Converts a value to the type asked for: a UnityScript Array to or from a typed array, anything to string.</summary>
         public static object Coerce(object value, Type toType)
         {

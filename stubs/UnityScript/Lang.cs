@@ -34,23 +34,8 @@ namespace UnityScript.Lang
         public override string ToString() { return string.Join(",", items.Select(i => Convert.ToString(i, CultureInfo.InvariantCulture))); }
     }
 
-    public static class Extensions
-    {
-        public static int get_length(System.Array a) { return a.Length; }
-    }
-
-    public static class UnityRuntimeServices
-    {
-        public static IEnumerator GetEnumerator(object o) { return ((IEnumerable)o).GetEnumerator(); }
-
-        /// <summary>Writes a loop variable back into the enumerated collection; for keys and values nothing changes.</summary>
-        public static void Update(IEnumerator e, object value) { }
-    }
-
     public static class UnityBuiltins
     {
-        public static int parseInt(int value) { return value; }
-
         public static int parseInt(string value) { return (int)double.Parse(value, CultureInfo.InvariantCulture); }
 
         public static float parseFloat(string value) { return float.Parse(value, CultureInfo.InvariantCulture); }
