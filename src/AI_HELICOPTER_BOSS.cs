@@ -238,10 +238,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
                     switch (this.action_status)
                     {
                         case 0:
-                            object action = this.AI_Attack_Action[this.action_index];
-                            if (!(action is UnityScript.Lang.Array))
-                                action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
-                            this.tempArray = (UnityScript.Lang.Array)action;
+                            this.tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(this.AI_Attack_Action[this.action_index], typeof(UnityScript.Lang.Array));
                             // Entry layout as used here: [0] = side (0 left, 1 right, other both),
                             // [1] = fire delay, [4] = entry duration.
                             this.temp_attack_action = AI_Base.ArrayConvertToFloat(this.tempArray);

@@ -86,10 +86,7 @@ public class AI_HELICOPTER_MOVING : AI_HELICOPTER_BASE
                     switch (this.action_status)
                     {
                         case 0:
-                            object action = this.AI_Attack_Action[this.action_index];
-                            if (!(action is UnityScript.Lang.Array))
-                                action = RuntimeServices.Coerce(action, typeof(UnityScript.Lang.Array));
-                            this.tempArray = (UnityScript.Lang.Array)action;
+                            this.tempArray = (UnityScript.Lang.Array)RuntimeServices.Coerce(this.AI_Attack_Action[this.action_index], typeof(UnityScript.Lang.Array));
                             this.temp_attack_action = AI_Base.ArrayConvertToFloat(this.tempArray);
                             ++this.action_status;
                             this.aiAnimation.readyFire();

@@ -28,7 +28,7 @@ public class AI_QUADCOPTER_MOVING : AI_QUADCOPTER_BASE {
 		base.do_INIT();
 		// Picks the fly-in path for the side of the origin the drone starts on: x at or below 0
 		// uses variant 0, otherwise variant 1.
-		setPathData( PathType.MOVE_IN, AnimationClipArray[0][((( (this.thisTransform.position.x) <= (0) ) ? (0) : (1)))][0], temp_data[ITEM_ID_FORWARD_SPEED]);
+		setPathData( PathType.MOVE_IN, AnimationClipArray[0][this.thisTransform.position.x <= 0 ? 0 : 1][0], temp_data[ITEM_ID_FORWARD_SPEED]);
 		this.ai_status = STATUS_FORWARD;
 	}
 	

@@ -109,7 +109,7 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 	{
 		checkTarget();
 		SmoothLookAt(target.position);
-		if (!(action_totaltime < temp_data[ITEM_ID_ATTACK_WAIT_TIME]))
+		if (action_totaltime >= temp_data[ITEM_ID_ATTACK_WAIT_TIME])
 		{
 			resetActionData();
 			ai_status = STATUS_ATTACK;
@@ -124,7 +124,7 @@ public class AI_QUADCOPTER_MULTIPLE : AI_QUADCOPTER_BASE
 	{
 		checkTarget();
 		SmoothLookAt(target.position);
-		if (!(attackCount < temp_data[ITEM_ID_ATTACK_COUNT]))
+		if (attackCount >= temp_data[ITEM_ID_ATTACK_COUNT])
 		{
 			goNext();
 			return;

@@ -167,17 +167,17 @@ public partial class GameControl : GameControlBase
 			if (setHostage) generateHostageTime += Time.deltaTime; else generateNpcTime += Time.deltaTime;
 
 			Hashtable waves = (Hashtable) current_level_waves_data[!setHostage ? currentWaveIndex - 1 : currentHostageWaveIndex - 1];
-			UnityScript.Lang.Array tempArray = (UnityScript.Lang.Array) waves[!setHostage ? NpcIndex[currentNpcIndex] : HostageIndex[currentHostageIndex]];
+			UnityScript.Lang.Array tempArray = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
 			
 			float generateTime = RuntimeServices.UnboxSingle(tempArray[0]);
 			
 			// Spawns once the time passed since the last spawn goes above the entry's delay.
-			if (!((!setHostage ? generateNpcTime : generateHostageTime) <= generateTime))
+			if ((setHostage ? generateHostageTime : generateNpcTime) > generateTime)
 			{
 				if (Debug.isDebugBuild) Debug.Log("generateNpc setHostage=" + setHostage + ",tempArray = " + tempArray);
 				
 				int[] currentProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, RuntimeServices.UnboxInt32(tempArray[1])));
-				int specialNpcAIType = currentProfileData[1];
+				int specialNpcAIType = currentProfileData[(int)NPC_PROFILE_POS.AI_TYPE];
 				// The type read now is kept as next, and the earlier one moves to current, so
 				// currentNPCType lags one spawn behind.
 				currentNPCType = nextNPCType;
@@ -194,12 +194,12 @@ public partial class GameControl : GameControlBase
 							// generateNpc moved the current index forward, so the wave entry is
 							// read again to get data for the next linked unit.
 							waves = (Hashtable)current_level_waves_data[(!setHostage ? currentWaveIndex - 1 : currentHostageWaveIndex - 1)];
-							tempArray = (UnityScript.Lang.Array) waves[!setHostage ? NpcIndex[currentNpcIndex] : HostageIndex[currentHostageIndex]];
+							tempArray = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
 							
 							generateNpc(setHostage, pointIdx, tempArray);
 							
 							waves = (Hashtable)current_level_waves_data[(!setHostage ? currentWaveIndex - 1 : currentHostageWaveIndex - 1)];
-							tempArray = (UnityScript.Lang.Array) waves[!setHostage ? NpcIndex[currentNpcIndex] : HostageIndex[currentHostageIndex]];
+							tempArray = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
 							
 							generateNpc(setHostage, pointIdx, tempArray);
 							
@@ -221,7 +221,7 @@ public partial class GameControl : GameControlBase
 						case 4:
 							pointIdx = generateNpc(setHostage, pointIdx, tempArray);
 							waves = (Hashtable)current_level_waves_data[(!setHostage ? currentWaveIndex - 1 : currentHostageWaveIndex - 1)];
-							tempArray = (UnityScript.Lang.Array) waves[!setHostage ? NpcIndex[currentNpcIndex] : HostageIndex[currentHostageIndex]];
+							tempArray = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
 							generateNpc(setHostage, pointIdx, tempArray);
 							
 							if(pointIdx >= 0){
@@ -325,7 +325,7 @@ public partial class GameControl : GameControlBase
 	public override int setNpcAI(GameObject model_go, UnityScript.Lang.Array npcData, int _pointIdx, int waveIndex)
 	{
 		int[] currentProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data,RuntimeServices.UnboxInt32(npcData[1])));
-		int NpcAIType = currentProfileData[1];
+		int NpcAIType = currentProfileData[(int)NPC_PROFILE_POS.AI_TYPE];
 
 		if (Debug.isDebugBuild) Debug.Log("setNpcAI NpcAIType = " + NpcAIType);
 		
@@ -433,8 +433,8 @@ public partial class GameControl : GameControlBase
 		}
 		else if (NpcAIType == 11 || NpcAIType == 16)
 		{
-			int Type = currentProfileData[2]/100;
-			int ID = currentProfileData[2]%100;
+			int Type = currentProfileData[(int)NPC_PROFILE_POS.AI_DATA]/100;
+			int ID = currentProfileData[(int)NPC_PROFILE_POS.AI_DATA]%100;
 			if(LevelData.NPC_AI_DATA[Type][ID].Length == 2)
 			{
 				// 跑攻類型出現機率
@@ -455,7 +455,7 @@ public partial class GameControl : GameControlBase
 		NpcAI = model_go.AddComponent(LevelData.NPC_AI_NAME[NpcAIType][idx * 2]) as AI_Base;
 		if (Debug.isDebugBuild) Debug.Log("setNpcAI NpcAI = " + NpcAI);
 		
-		NpcAI.isflashable = currentProfileData[3]==1? true : false;
+		NpcAI.isflashable = currentProfileData[3] == 1;
 		NpcAI.flashedTimeMin = currentProfileData[4];
 		NpcAI.flashedTimeReduction = currentProfileData[5];
 

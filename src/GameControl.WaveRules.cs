@@ -9,7 +9,7 @@ public partial class GameControl : GameControlBase
 	{
 		int start = LevelData.getNpcWaveStart(current_level_data, newNpcIdx);
 		int[] npc_profile_data = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, newNpcIdx));
-		int AI_TYPE = npc_profile_data[1];		
+		int AI_TYPE = npc_profile_data[(int)NPC_PROFILE_POS.AI_TYPE];		
 		
 		if(AI_TYPE == (int)AI.KILLER || AI_TYPE == (int)AI.KILLER_ELITE)
 		{
