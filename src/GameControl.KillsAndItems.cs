@@ -227,7 +227,7 @@ public partial class GameControl : GameControlBase
 		}
 		else
 		{
-			Transform[] transformArray = itemObject.GetComponentsInChildren<Transform>() as Transform[];
+			Transform[] transformArray = itemObject.GetComponentsInChildren<Transform>();
 			
 			foreach (Transform tmp in transformArray)
 			{
@@ -283,7 +283,7 @@ public partial class GameControl : GameControlBase
 			itemHandler = (ItemHandler)itemObject.AddComponent(typeof(ItemHandler));
 		else
 		{
-			Transform[] transformArray = itemObject.GetComponentsInChildren<Transform>() as Transform[];
+			Transform[] transformArray = itemObject.GetComponentsInChildren<Transform>();
 			
 			foreach (Transform tmp in transformArray)
 			{
@@ -335,7 +335,7 @@ public partial class GameControl : GameControlBase
 			itemHandler = (ItemHandler)itemObject.AddComponent(typeof(ItemHandler));
 		else
 		{
-			Transform[] transformArray = itemObject.GetComponentsInChildren<Transform>() as Transform[];
+			Transform[] transformArray = itemObject.GetComponentsInChildren<Transform>();
 			
 			foreach (Transform tmp in transformArray)
 			{
@@ -349,7 +349,7 @@ public partial class GameControl : GameControlBase
 		
 		// Safe-house item types are consecutive enum values starting at SafeHouse1. SetMoney(1)
 		// means each pickup counts as one collectible.
-		itemHandler.itemType = (DropItem)(DropItem.SafeHouse1 + safeHouseType);
+		itemHandler.itemType = DropItem.SafeHouse1 + safeHouseType;
 		itemHandler.SetMoney(1);
 	}
 	
@@ -394,7 +394,7 @@ public partial class GameControl : GameControlBase
 			animatedNGUIObject.setPoition(gameObject.transform.position, Vector2.zero);
 		}
 		
-		if (Debug.isDebugBuild) Debug.Log(" hitItem : "+(DropItem)_itemType);
+		if (Debug.isDebugBuild) Debug.Log(" hitItem : "+_itemType);
 		switch (_itemType)
 		{
 			case DropItem.Medic : 

@@ -1,4 +1,3 @@
-#pragma warning disable 219, 414
 using System;
 using UnityEngine;
 

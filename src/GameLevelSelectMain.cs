@@ -1,4 +1,3 @@
-#pragma warning disable 219, 414
 using System;
 using Paladin.Util;
 using UnityEngine;
@@ -98,11 +97,11 @@ public class GameLevelSelectMain : MonoBehaviour
 		// is set it stays null and no ad is shown.
 		if (adViewer == null)
 			if (ConstInstance.useAdMob)
-				adViewer = new AdMobViewer((int) ConstInstance.operatorChannel, (int) ConstInstance.buildLocal, false);
+				adViewer = new AdMobViewer(ConstInstance.operatorChannel, ConstInstance.buildLocal, false);
 			else if(ConstInstance.useAdwo)
-			 	adViewer = new AdwoViewer((int) ConstInstance.operatorChannel, (int) ConstInstance.buildLocal, false);
+			 	adViewer = new AdwoViewer(ConstInstance.operatorChannel, ConstInstance.buildLocal, false);
 			else if(ConstInstance.useUmeng)
-					adViewer = new UmengViewer((int) ConstInstance.operatorChannel, (int) ConstInstance.buildLocal, false);
+					adViewer = new UmengViewer(ConstInstance.operatorChannel, ConstInstance.buildLocal, false);
 				else if(ConstInstance.usePaladinJinOfferBanner)
 						adViewer = new PaladinJinViewer();
 		

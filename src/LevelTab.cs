@@ -1,4 +1,3 @@
-#pragma warning disable 219, 414
 using System;
 using UnityEngine;
 
@@ -63,13 +62,13 @@ public class LevelTab : MonoBehaviour
 	public virtual void setViewCamera(UIDraggableCamera viewCamera)
 	{
 		// Requires a UIDragCamera on this object; a missing component makes the next line throw.
-		UIDragCamera tabDragCamera = (UIDragCamera)GetComponent(typeof(UIDragCamera)) as UIDragCamera;
+		UIDragCamera tabDragCamera = GetComponent(typeof(UIDragCamera)) as UIDragCamera;
 		tabDragCamera.draggableCamera = viewCamera;
 	}
 	
 	public virtual void setButtonMessageTarget(GameObject gameObject)
 	{
-		UIButtonMessage BM = (UIButtonMessage) GetComponent(typeof(UIButtonMessage)) as UIButtonMessage;
+		UIButtonMessage BM = GetComponent(typeof(UIButtonMessage)) as UIButtonMessage;
 		BM.target = gameObject;
 	}
 	
@@ -79,7 +78,7 @@ public class LevelTab : MonoBehaviour
 	/// </summary>
 	public virtual void addButtonMessageTarget(GameObject targetGO, string functionName)
 	{
-		UIButtonMessage BM = (UIButtonMessage) gameObject.AddComponent(typeof(UIButtonMessage)) as UIButtonMessage;
+		UIButtonMessage BM = gameObject.AddComponent(typeof(UIButtonMessage)) as UIButtonMessage;
 		BM.target = targetGO;
 		BM.functionName = functionName;
 	}
@@ -87,7 +86,7 @@ public class LevelTab : MonoBehaviour
 	public virtual void setDragTarget(UIDraggableCamera viewCamera, UISprite arrowLeft, UISprite arrowRight)
 	{
 		// Requires a TabArrowHandler already on this object.
-		TabArrowHandler handle = (TabArrowHandler) gameObject.GetComponent(typeof(TabArrowHandler)) as TabArrowHandler;
+		TabArrowHandler handle = gameObject.GetComponent(typeof(TabArrowHandler)) as TabArrowHandler;
 		handle.draggableCamera = viewCamera;
 		handle.arrowLeft = arrowLeft;
 		handle.arrowRight = arrowRight;
