@@ -158,8 +158,7 @@ public class CharacterAnimation:MonoBehaviour
     
     public void setColor( Color _color ) {
         if ( model_go ) {
-            Renderer[] renderers = null;
-            renderers = model_go.GetComponentsInChildren<Renderer>();
+            Renderer[] renderers = model_go.GetComponentsInChildren<Renderer>();
             
             foreach(Renderer renderer in renderers) {
                 if ( Debug.isDebugBuild ) Debug.Log("CharacterAnimation setColor() shader="+renderer.material.shader.name);

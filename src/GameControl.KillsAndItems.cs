@@ -376,7 +376,6 @@ public partial class GameControl : GameControlBase
 		
 		if (!is_use && gameObject)
 		{
-			kill_spr = null;
 			// Money and safe-house pickups take the money label template but are parented and
 			// scaled like the score label.
 			if ((_itemType == DropItem.Cash) || ((_itemType >= DropItem.SafeHouse1) && (_itemType <= DropItem.SafeHouse7)))
