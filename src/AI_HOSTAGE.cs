@@ -27,7 +27,7 @@ public class AI_HOSTAGE : AI_HOSTAGE_BASE
     {
         // Only a hostage not yet leaving waves; the base call then sets isLeaving, so a second
         // stop does not replay the wave.
-        if ((!this.isLeaving)) {
+        if (!this.isLeaving) {
             this.aiAnimation.Play(this.aiAnimation.getState(AIAnimation_Hostage.ANIMATION_WAVE));
             this.ai_status = AI_HOSTAGE_BASE.STATUS_THANKS;
         }
@@ -54,7 +54,7 @@ public class AI_HOSTAGE : AI_HOSTAGE_BASE
     {
         this.RotateTowards(this.target.position);
         // Walking resumes once the wave animation has finished playing.
-        if ((!this.aiAnimation.isPlaying())) {
+        if (!this.aiAnimation.isPlaying()) {
             this.aiAnimation.Play("Walk");
             this.ai_status = AI_HOSTAGE_BASE.STATUS_FORWARD;
         }

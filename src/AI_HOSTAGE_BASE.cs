@@ -63,7 +63,7 @@ public class AI_HOSTAGE_BASE : AI_Base
     public override void start_Attack()
     {
         // A hostage on its way out is never registered again with the game control.
-        if ((!this.isLeaving)) {
+        if (!this.isLeaving) {
             this.targetedStatus = AI_HOSTAGE_BASE.TARGET_AVAILABLE;
             AI_Base.gameControl.updateHostage(true, this);
         }
@@ -71,7 +71,7 @@ public class AI_HOSTAGE_BASE : AI_Base
 
     public override void stop_Attack()
     {
-        if ((!this.isLeaving)) {
+        if (!this.isLeaving) {
             // isLeaving is set before unregistering so start_Attack and repeated stops become
             // no-ops.
             this.isLeaving = true;

@@ -38,7 +38,7 @@ public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE
     {
         base.Start();
         this.savePos = this.transform.position;
-        CharacterController cc = ((this.gameObject.GetComponent(typeof(CharacterController))) as CharacterController);
+        CharacterController cc = this.gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
         // The character controller is removed because the lift sets the transform directly.
         if (cc) {
             UnityEngine.Object.Destroy(cc);
@@ -104,7 +104,7 @@ public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE
     {
         this.RotateTowards(this.target.position);
         // The return trip starts once the wave has finished.
-        if ((!this.aiAnimation.isPlaying())) {
+        if (!this.aiAnimation.isPlaying()) {
             this.setWithdrawStatus();
         }
     }
@@ -121,7 +121,7 @@ public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE
         AI_Base.gameControl.eraseNpc(this.gameObject);
         // Only a hostage whose kidnapper was killed counts as saved; otherwise it leaves without
         // changing the score.
-        if ((!this.isKidnapperAlive)) {
+        if (!this.isKidnapperAlive) {
             AI_Base.gameControl.updateHostageSave();
         }
         if (this.hpScript.deadObject) {
@@ -238,7 +238,7 @@ public class AI_HOSTAGE_KIDNAPPED : AI_HOSTAGE_BASE
         this.isKidnapperAlive = false;
         // Only a hostage between help and withdraw is switched to thanks; an earlier one is
         // handled when its lift finishes, a later one is already leaving.
-        if ((this.ai_status >= AI_HOSTAGE_BASE.STATUS_HELP && this.ai_status < AI_HOSTAGE_BASE.STATUS_WITHDRAW)) {
+        if (this.ai_status >= AI_HOSTAGE_BASE.STATUS_HELP && this.ai_status < AI_HOSTAGE_BASE.STATUS_WITHDRAW) {
         if (UnityEngine.Debug.isDebugBuild) {
                 UnityEngine.Debug.LogWarning(this.name + "->setKidnapperDead");
             }

@@ -162,7 +162,7 @@ public partial class GameControl : GameControlBase
 
 	public override void generateNpcCheck(bool setHostage)
 	{
-		if ((!setHostage ? generateNpcCount : generateHostageCount) > 0)
+		if ((setHostage ? generateHostageCount : generateNpcCount) > 0)
 		{
 			if (setHostage) generateHostageTime += Time.deltaTime; else generateNpcTime += Time.deltaTime;
 
@@ -269,7 +269,7 @@ public partial class GameControl : GameControlBase
 	public override int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array tempArray, bool getHPScript)
 	{
 		// A negative live count is reset to zero before it is incremented.
-		if ((!setHostage ? currentNpcCount : currentHostageCount) < 0)
+		if ((setHostage ? currentHostageCount : currentNpcCount) < 0)
 		if (setHostage) currentHostageCount = 0; else currentNpcCount = 0;
 
 		// Index and count go forward on success and on failure alike, so a failed spawn still uses
