@@ -3,9 +3,9 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
-/// Boss helicopter driven by currentAIStep (health phase 0..2) and currentAIMode (0 = fly in, hover
-/// and fire; 1 = fast passes across the screen). Each finished pass or withdrawal re-enters
-/// resetAIMode, which picks the next mode from the phase.
+/// Boss helicopter driven by currentAIStep (health phase 0..2) and currentAIMode (MOVING: fly in,
+/// hover and fire; RUNNING_ATTACK: fast passes across the screen). Each finished pass or withdrawal
+/// re-enters resetAIMode, which picks the next mode from the phase.
 /// </summary>
 [Serializable]
 public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
@@ -17,7 +17,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
     [NonSerialized]
     private static int ITEM_ID_FORWARD_SPEED;
     private bool isGoRight;
-    private int currentAIMode;
+    private Helicopter_Boss_Mode currentAIMode;
     private int currentAIStep;
     private float timePass;
     /// <summary>
@@ -29,7 +29,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
     public AI_HELICOPTER_BOSS()
     {
         isGoRight = true;
-        currentAIMode = 0;
+        currentAIMode = Helicopter_Boss_Mode.MOVING;
         RunAttackIntervalTime = 1.5f;
     }
 
@@ -97,19 +97,19 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
         switch (this.currentAIStep)
         {
             case 0:
-                this.currentAIMode = 0;
+                this.currentAIMode = Helicopter_Boss_Mode.MOVING;
                 break;
             case 1:
-                this.currentAIMode = UnityEngine.Random.Range(0, 2);
+                this.currentAIMode = (Helicopter_Boss_Mode)UnityEngine.Random.Range(0, 2);
                 break;
             case 2:
-                this.currentAIMode = 1;
+                this.currentAIMode = Helicopter_Boss_Mode.RUNNING_ATTACK;
                 // Starts the RunAttackIntervalTime wait that do_INIT checks before each pass.
                 this.timePass = Time.realtimeSinceStartup;
                 break;
         }
         if (UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.Log("resetAIMode() currentAIMode = " + currentAIMode);
-        this.setAIData(this.currentAIMode);
+        this.setAIData((int)this.currentAIMode);
         this.resetALL();
         this.attack_loop_count = 0;
         this.resetPosition();
@@ -122,7 +122,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
     /// </summary>
     public override void start_Attack()
     {
-        if (this.currentAIMode == 1)
+        if (this.currentAIMode == Helicopter_Boss_Mode.RUNNING_ATTACK)
         {
             if (this.ai_status == AI_HELICOPTER_BASE.STATUS_DIE) return;
             base.start_Attack();
@@ -141,7 +141,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
     /// </summary>
     public override void stop_Attack()
     {
-        if (this.currentAIMode != 1) return;
+        if (this.currentAIMode != Helicopter_Boss_Mode.RUNNING_ATTACK) return;
         if (this.ai_status == AI_HELICOPTER_BASE.STATUS_DIE) return;
         this.resetActionData();
         this.ai_status = AI_HELICOPTER_BASE.STATUS_IDLE;
@@ -151,7 +151,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
     {
         // In pass mode the path advances here, in parallel with the attack states. When the path
         // finishes, the next mode is chosen.
-        if (this.currentAIMode == 1
+        if (this.currentAIMode == Helicopter_Boss_Mode.RUNNING_ATTACK
             && ai_status >= AI_HELICOPTER_BASE.STATUS_FORWARD
             && this.ai_status != AI_HELICOPTER_BASE.STATUS_DIE
             && this.doMove())
@@ -165,7 +165,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
     public override void do_INIT()
     {
         base.do_INIT();
-        if (this.currentAIMode == 0)
+        if (this.currentAIMode == Helicopter_Boss_Mode.MOVING)
         {
             // Clip set 0 is the entry path. Index 1 is used for the left side (x <= 0) and 0 for
             // the right.
@@ -177,7 +177,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
         }
         else
         {
-            if (this.currentAIMode != 1 || Time.realtimeSinceStartup - this.timePass <= this.RunAttackIntervalTime) return;
+            if (this.currentAIMode != Helicopter_Boss_Mode.RUNNING_ATTACK || Time.realtimeSinceStartup - this.timePass <= this.RunAttackIntervalTime) return;
             // Runs toward the opposite side: starting on the right (x > 0) sets isGoRight. do_DEAD
             // relies on this flag.
             this.isGoRight = this.thisTransform.position.x > 0.0;
@@ -192,14 +192,14 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
     public override void do_FORWARD()
     {
         // Only mode 0 waits for the entry path to finish here. In mode 1 the path moves in Update.
-        if (currentAIMode != 0 || doMove() == false) return;
+        if (currentAIMode != Helicopter_Boss_Mode.MOVING || !doMove()) return;
         resetActionData();
         ai_status = AI_HELICOPTER_BASE.STATUS_WAIT_ATTACK;
     }
 
     public override void do_WAIT_ATTACK()
     {
-        if (currentAIMode == 0)
+        if (currentAIMode == Helicopter_Boss_Mode.MOVING)
         {
             SmoothLookAt(target.position);
         }
@@ -217,7 +217,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
 
     public override void do_ATTACK()
     {
-        if (this.currentAIMode == 0)
+        if (this.currentAIMode == Helicopter_Boss_Mode.MOVING)
             SmoothLookAt(target.position);
         // One volley is ATTACK_COUNT periods of ATTACK_PERIOD seconds each. Each period steps
         // through AI_Attack_Action entries.
@@ -293,7 +293,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
         }
         else
         {
-            if (this.currentAIMode == 0)
+            if (this.currentAIMode == Helicopter_Boss_Mode.MOVING)
             {
                 int previousStep = this.currentAIStep;
                 this.checkHP();
@@ -323,7 +323,7 @@ public class AI_HELICOPTER_BOSS : AI_HELICOPTER_BASE
 
     public override void do_DEAD()
     {
-        if (this.currentAIMode == 0)
+        if (this.currentAIMode == Helicopter_Boss_Mode.MOVING)
         {
             // A hit while it is still entering or already leaving removes it at once, with no
             // crash path. The && binds tighter than ||, so any MOVE_OUT path qualifies whatever
