@@ -143,7 +143,7 @@ public class GameLevelSelectMain : MonoBehaviour
 		// In the FENC build the shop and mission page stay closed while hasTeaching is 0.
 		if (ConstInstance.useFENC_IAP && ConstInstance.hasTeaching == 0)
 			return;
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(ConstInstance.Sound.ButtonClick);
 		openStore2();
     }
 
@@ -172,7 +172,7 @@ public class GameLevelSelectMain : MonoBehaviour
 		if (ConstInstance.useFENC_IAP && ConstInstance.hasTeaching == 0)
 			return;
 		
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(ConstInstance.Sound.ButtonClick);
 		if (missionEventHandler)
 		{
 			// Completion is refreshed again just before the page is shown.

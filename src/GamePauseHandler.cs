@@ -25,7 +25,7 @@ public class GamePauseHandler : MonoBehaviour
 
 	public virtual void OnButtonOption(GameObject button)
 	{
-		ConstInstance.PlaySound(0);
+		ConstInstance.PlaySound(ConstInstance.Sound.ButtonClick);
 		showPauseMenu(false);
 		optionHandler.setDisplayMode(OptionMode.GamePage1);
 		optionHandler.showPage(true);

@@ -46,7 +46,7 @@ public class SafeHouseHelpInfo : MonoBehaviour
     }
     
     public virtual void onButtonShow( ) {
-        ConstInstance.PlaySound(0);
+        ConstInstance.PlaySound(ConstInstance.Sound.ButtonClick);
         if ( Debug.isDebugBuild ) Debug.Log("SafeHouseHelpInfo onButtonShow()");
         
         showHelp();

@@ -117,7 +117,7 @@ public class SafeHouseItem:MonoBehaviour
         if ( Debug.isDebugBuild ) Debug.Log("SafeHouseItem OnClick");
         
         // No sound when an owned item of type 1 is clicked; every other click plays sound 0.
-        if ( is_play_sound ) if ( !(itemType == 1 && itemStatus == SH_ItemStatus.Own) ) ConstInstance.PlaySound( 0  );
+        if ( is_play_sound ) if ( !(itemType == 1 && itemStatus == SH_ItemStatus.Own) ) ConstInstance.PlaySound(ConstInstance.Sound.ButtonClick);
         
         float itemPosX = this.gameObject.transform.position.x;
         

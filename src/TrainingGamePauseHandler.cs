@@ -6,7 +6,7 @@ public class TrainingGamePauseHandler : GamePauseHandler
     public TrainingGamePauseHandler() {}
 
     override public void OnButtonOption(GameObject gameObject) {
-        ConstInstance.PlaySound(0);
+        ConstInstance.PlaySound(ConstInstance.Sound.ButtonClick);
         if (Debug.isDebugBuild) Debug.Log("TrainingGamePauseHandler OnButtonOption()");
         showPauseMenu(false);
         optionHandler.setDisplayMode(OptionMode.SmallGamePage1);
