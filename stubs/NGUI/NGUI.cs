@@ -1,7 +1,6 @@
 // Stand-in for the NGUI interface library: the widgets' state that the game's scripts set and
 // read, the button message, the colour tween, the wrap content and the NGUITools helpers. Nothing is
 // drawn. Written from the game's calls; not NGUI's code.
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
