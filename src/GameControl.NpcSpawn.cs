@@ -62,8 +62,8 @@ public partial class GameControl : GameControlBase
 	{
 		// Wave indexes start at 1, while the wave data list starts at 0.
 		Hashtable waves = (Hashtable) current_level_waves_data[(!setHostage ? currentWaveIndex : currentHostageWaveIndex) - 1];
-		UnityScript.Lang.Array tempArray = (UnityScript.Lang.Array) waves[index];
-		int npcID = RuntimeServices.UnboxInt32(tempArray[1]);
+		UnityScript.Lang.Array npcEntry = (UnityScript.Lang.Array) waves[index];
+		int npcID = RuntimeServices.UnboxInt32(npcEntry[1]);
 		
 		if (Debug.isDebugBuild)	Debug.Log("preGenerateNpc index = " + index + ", modelIdx = " + NpcModelIdx[npcID]);
 		if (Debug.isDebugBuild)	Debug.Log("preGenerateNpc NpcID = " + npcID);
@@ -167,16 +167,16 @@ public partial class GameControl : GameControlBase
 			if (setHostage) generateHostageTime += Time.deltaTime; else generateNpcTime += Time.deltaTime;
 
 			Hashtable waves = (Hashtable) current_level_waves_data[!setHostage ? currentWaveIndex - 1 : currentHostageWaveIndex - 1];
-			UnityScript.Lang.Array tempArray = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
+			UnityScript.Lang.Array npcEntry = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
 			
-			float generateTime = RuntimeServices.UnboxSingle(tempArray[0]);
+			float generateTime = RuntimeServices.UnboxSingle(npcEntry[0]);
 			
 			// Spawns once the time passed since the last spawn goes above the entry's delay.
 			if ((setHostage ? generateHostageTime : generateNpcTime) > generateTime)
 			{
-				if (Debug.isDebugBuild) Debug.Log("generateNpc setHostage=" + setHostage + ",tempArray = " + tempArray);
+				if (Debug.isDebugBuild) Debug.Log("generateNpc setHostage=" + setHostage + ",npcEntry = " + npcEntry);
 				
-				int[] currentProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, RuntimeServices.UnboxInt32(tempArray[1])));
+				int[] currentProfileData = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, RuntimeServices.UnboxInt32(npcEntry[1])));
 				int specialNpcAIType = currentProfileData[(int)NPC_PROFILE_POS.AI_TYPE];
 				// The type read now is kept as next, and the earlier one moves to current, so
 				// currentNPCType lags one spawn behind.
@@ -190,18 +190,18 @@ public partial class GameControl : GameControlBase
 					if (Debug.isDebugBuild)	Debug.LogWarning("generateNpcCheck specialNpcAIType = " + specialNpcAIType);
 					switch(specialNpcAIType){
 						case 1:
-							pointIdx = generateNpc(setHostage, pointIdx, tempArray);
+							pointIdx = generateNpc(setHostage, pointIdx, npcEntry);
 							// generateNpc moved the current index forward, so the wave entry is
 							// read again to get data for the next linked unit.
 							waves = (Hashtable)current_level_waves_data[(!setHostage ? currentWaveIndex - 1 : currentHostageWaveIndex - 1)];
-							tempArray = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
+							npcEntry = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
 							
-							generateNpc(setHostage, pointIdx, tempArray);
+							generateNpc(setHostage, pointIdx, npcEntry);
 							
 							waves = (Hashtable)current_level_waves_data[(!setHostage ? currentWaveIndex - 1 : currentHostageWaveIndex - 1)];
-							tempArray = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
+							npcEntry = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
 							
-							generateNpc(setHostage, pointIdx, tempArray);
+							generateNpc(setHostage, pointIdx, npcEntry);
 							
 							// A failed first spawn returns a negative point, and then none of the
 							// three units is linked. The three spawns fill the three slots before
@@ -219,10 +219,10 @@ public partial class GameControl : GameControlBase
 							}
 							break;
 						case 4:
-							pointIdx = generateNpc(setHostage, pointIdx, tempArray);
+							pointIdx = generateNpc(setHostage, pointIdx, npcEntry);
 							waves = (Hashtable)current_level_waves_data[(!setHostage ? currentWaveIndex - 1 : currentHostageWaveIndex - 1)];
-							tempArray = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
-							generateNpc(setHostage, pointIdx, tempArray);
+							npcEntry = (UnityScript.Lang.Array) waves[setHostage ? HostageIndex[currentHostageIndex] : NpcIndex[currentNpcIndex]];
+							generateNpc(setHostage, pointIdx, npcEntry);
 							
 							if(pointIdx >= 0){
 								AI_KIDNAPPER_LIFT kidnapperAI = ((AI_KIDNAPPER_LIFT)NpcObject[currentNpcIndex-2].GetComponent(typeof(AI_KIDNAPPER_LIFT)));
@@ -236,7 +236,7 @@ public partial class GameControl : GameControlBase
 							}
 							break;
 						case 7:
-							generateNpc(setHostage, pointIdx, tempArray);
+							generateNpc(setHostage, pointIdx, npcEntry);
 							break;
 						case 12:
 						case 13:
@@ -244,7 +244,7 @@ public partial class GameControl : GameControlBase
 						case 15:
 							// Boss spawns pass true so HP_Boss points at this model's ModelHP for
 							// the boss display.
-							generateNpc(setHostage, pointIdx, tempArray, true);
+							generateNpc(setHostage, pointIdx, npcEntry, true);
 							showBossWarring = true;
 							BossWarringPass = 0;
 							BossWarringCount = 0;
@@ -255,18 +255,18 @@ public partial class GameControl : GameControlBase
 							break;
 					}
 				}else{
-					generateNpc(setHostage, pointIdx, tempArray);
+					generateNpc(setHostage, pointIdx, npcEntry);
 				}
 			}
 		}
 	}
 
-	public override int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array tempArray)
+	public override int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array npcEntry)
 	{
-		return generateNpc(setHostage, _pointIdx, tempArray, false);
+		return generateNpc(setHostage, _pointIdx, npcEntry, false);
 	}
 
-	public override int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array tempArray, bool getHPScript)
+	public override int generateNpc(bool setHostage, int _pointIdx, UnityScript.Lang.Array npcEntry, bool getHPScript)
 	{
 		// A negative live count is reset to zero before it is incremented.
 		if ((setHostage ? currentHostageCount : currentNpcCount) < 0)
@@ -287,7 +287,7 @@ public partial class GameControl : GameControlBase
 				modelHP.setBigHeadMode(bigHeadTime - bigHeadTimeCnt);
 		}
 
-		int pointIdx = setNpcAI(model_go, tempArray, _pointIdx, !setHostage ? currentWaveIndex : currentHostageWaveIndex);
+		int pointIdx = setNpcAI(model_go, npcEntry, _pointIdx, !setHostage ? currentWaveIndex : currentHostageWaveIndex);
 		if (pointIdx >= 0)
 		{
 			Animator anim = model_go.GetComponent<Animator>();
