@@ -134,7 +134,7 @@ public partial class GameControl : GameControlBase
 		// The wave order is shuffled so the unit lands in a random wave that passes both limits.
 		// If no wave passes, the loop ends with i equal to the wave count and nothing is placed.
 		waveIdArray = Utility.Shuffle(waveIdArray);
-		Array tempArrayID = null;
+		Array waveNpcIDs = null;
 		int partnerIdx;
 		i = 0;
 		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
@@ -142,8 +142,8 @@ public partial class GameControl : GameControlBase
 			if(chectWaveLimit(waveIdArray[i], NpcIdx) && checkModelLimit(waveIdArray[i], NpcIdx))
 			{
 				(usedModel[waveIdArray[i]] as int[])[NpcIdx] = 1;
-				tempArrayID = (current_level_waves_id[waveIdArray[i]] as Array);
-				tempArrayID.Add(NpcIdx);//主體
+				waveNpcIDs = (current_level_waves_id[waveIdArray[i]] as Array);
+				waveNpcIDs.Add(NpcIdx);//主體
 				
 				partnerIdx = LevelData.getNpcEquipment1(current_level_data, NpcIdx);
 				// The rider from Equipment1 and the shooter from Equipment2 are placed in the same
@@ -152,7 +152,7 @@ public partial class GameControl : GameControlBase
 				if(LevelData.getNpcCount(current_level_data, partnerIdx) > 0)
 				{
 					(usedModel[waveIdArray[i]] as int[])[partnerIdx] = 1;
-					tempArrayID.Add(partnerIdx);
+					waveNpcIDs.Add(partnerIdx);
 					LevelData.decreaseNpcCount(current_level_data, partnerIdx);
 					if(Debug.isDebugBuild) 
 						Debug.LogWarning("setMotorcycle Equipment1 extraIdx Count="+LevelData.getNpcCount(current_level_data, partnerIdx));
@@ -165,7 +165,7 @@ public partial class GameControl : GameControlBase
 				if(LevelData.getNpcCount(current_level_data, partnerIdx) > 0)
 				{
 					(usedModel[waveIdArray[i]] as int[])[partnerIdx] = 1;
-					tempArrayID.Add(partnerIdx);
+					waveNpcIDs.Add(partnerIdx);
 					LevelData.decreaseNpcCount(current_level_data, partnerIdx);
 					if(Debug.isDebugBuild) 
 						Debug.LogWarning("setMotorcycle Equipment2 Count="+LevelData.getNpcCount(current_level_data, partnerIdx));
@@ -194,7 +194,7 @@ public partial class GameControl : GameControlBase
 			waveIdArray[i] = i;
 		}
 		waveIdArray = Utility.Shuffle(waveIdArray);
-		Array tempArrayID = null;
+		Array waveNpcIDs = null;
 		int partnerIdx;
 		i = 0;
 		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
@@ -202,14 +202,14 @@ public partial class GameControl : GameControlBase
 			if(chectWaveLimit(waveIdArray[i], NpcIdx) && checkModelLimit(waveIdArray[i], NpcIdx))
 			{
 				(usedModel[waveIdArray[i]] as int[])[NpcIdx] = 1;
-				tempArrayID = (current_level_waves_id[waveIdArray[i]] as Array);
-				tempArrayID.Add(NpcIdx);//主體
+				waveNpcIDs = (current_level_waves_id[waveIdArray[i]] as Array);
+				waveNpcIDs.Add(NpcIdx);//主體
 				
 				partnerIdx = LevelData.getNpcEquipment2(current_level_data, NpcIdx);
 				if(LevelData.getNpcCount(current_level_data, partnerIdx) > 0)
 				{
 					(usedModel[waveIdArray[i]] as int[])[partnerIdx] = 1;
-					tempArrayID.Add(partnerIdx);
+					waveNpcIDs.Add(partnerIdx);
 					LevelData.decreaseNpcCount(current_level_data, partnerIdx);
 					if(Debug.isDebugBuild) 
 						Debug.LogWarning("setKidnappertoWave extraIdx Count="+LevelData.getNpcCount(current_level_data, partnerIdx));
@@ -226,19 +226,19 @@ public partial class GameControl : GameControlBase
 	
 	public override void setHostagetoWave(int NpcIdx, int NpcCount)
 	{
-		Array tempArrayID = null;
+		Array waveNpcIDs = null;
 		int count = 0;
-		int tempWaveID = LevelData.getNpcWaveStart(current_level_data, NpcIdx);
+		int waveStart = LevelData.getNpcWaveStart(current_level_data, NpcIdx);
 		for (int i = 0; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			// Copies go into consecutive waves, one per wave, starting at the hostage's start
 			// wave. Whatever does not fit before the last wave is placed at random by the
 			// single-copy overload.
-			if(count < NpcCount && i >= tempWaveID)
+			if(count < NpcCount && i >= waveStart)
 			{
 				(usedModel[i] as int[])[NpcIdx] = 1;
-				tempArrayID = (current_level_waves_id[i] as Array);
-				tempArrayID.Add(NpcIdx);//主體
+				waveNpcIDs = (current_level_waves_id[i] as Array);
+				waveNpcIDs.Add(NpcIdx);//主體
 				count++;
 			}
 		}
@@ -254,15 +254,15 @@ public partial class GameControl : GameControlBase
 			waveIdArray[i] = i;
 		}
 		waveIdArray = Utility.Shuffle(waveIdArray);
-		Array tempArrayID = null;
+		Array waveNpcIDs = null;
 		i = 0;
 		for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
 		{
 			if(chectWaveLimit(waveIdArray[i], NpcIdx) && checkModelLimit(waveIdArray[i], NpcIdx))
 			{
 				(usedModel[waveIdArray[i]] as int[])[NpcIdx] = 1;
-				tempArrayID = (current_level_waves_id[waveIdArray[i]] as Array);
-				tempArrayID.Add(NpcIdx);//主體
+				waveNpcIDs = (current_level_waves_id[waveIdArray[i]] as Array);
+				waveNpcIDs.Add(NpcIdx);//主體
 				break;
 			}
 		}
@@ -271,11 +271,11 @@ public partial class GameControl : GameControlBase
 	}
 	public override void setBosstoWave(int NpcIdx)
 	{
-		Array tempArrayID = null;
+		Array waveNpcIDs = null;
 		// A boss is always placed in its start wave, with no wave or model limit check. It is also
 		// not marked in usedModel.
-		tempArrayID = (current_level_waves_id[LevelData.getNpcWaveStart(current_level_data, NpcIdx)] as Array);
-		tempArrayID.Add(NpcIdx);//主體
+		waveNpcIDs = (current_level_waves_id[LevelData.getNpcWaveStart(current_level_data, NpcIdx)] as Array);
+		waveNpcIDs.Add(NpcIdx);//主體
 		if(Debug.isDebugBuild) Debug.LogWarning("setBosstoWave "+LevelData.getNpcWaveStart(current_level_data, NpcIdx));
 	}
 	//可能套用在任何AI
@@ -343,20 +343,20 @@ public partial class GameControl : GameControlBase
 		waveIntervalPass = 0;
 		// The wave counters were already incremented above, so index minus one selects the wave
 		// that is starting now. This read must stay after the increments.
-		Array tempArrayID = (current_level_waves_id[(setHostage)?currentHostageWaveIndex -1:currentWaveIndex-1] as Array);
+		Array waveNpcIDs = (current_level_waves_id[(setHostage)?currentHostageWaveIndex -1:currentWaveIndex-1] as Array);
 		if(setHostage)
 		{
-			generateHostageCount = getHostageCount(tempArrayID, true);
+			generateHostageCount = getHostageCount(waveNpcIDs, true);
 			if(Debug.isDebugBuild) 
-				Debug.Log(tempArrayID+", generateHostageCount = "+generateHostageCount);
+				Debug.Log(waveNpcIDs+", generateHostageCount = "+generateHostageCount);
 		}
 		else
 		{
 			// In hostage mode, only units that are not hostages count as enemies. Otherwise, every
 			// id in the wave counts.
-			generateNpcCount = (isHostageMode)?getHostageCount(tempArrayID, false):tempArrayID.length;
+			generateNpcCount = (isHostageMode)?getHostageCount(waveNpcIDs, false):waveNpcIDs.length;
 			if(Debug.isDebugBuild) 
-				Debug.Log(tempArrayID+", generateNpcCount = "+generateNpcCount);
+				Debug.Log(waveNpcIDs+", generateNpcCount = "+generateNpcCount);
 		}
 		// Example: with generateNpcCount 7 and current_level_data[9] at 30, integer math gives
 		// 7*30/100 = 2. The multiply runs before the divide, so small percentages are not lost to
@@ -387,7 +387,7 @@ public partial class GameControl : GameControlBase
 		if(setHostage)//產生Hostage
 		{
 			for (int i = 0; i < generateHostageCount; i++) {	
-				tempNpcIdx = getHostageIndex(tempArrayID, i, setHostage);
+				tempNpcIdx = getHostageIndex(waveNpcIDs, i, setHostage);
 				HostageObject[i] = preGenerateNpc(tempNpcIdx, setHostage);
 				HostageIndex[i] = tempNpcIdx;
 				
@@ -398,7 +398,7 @@ public partial class GameControl : GameControlBase
 		{
 			for (int i = 0; i < generateNpcCount; i++) {	
 				if(isHostageMode)
-					tempNpcIdx = getHostageIndex(tempArrayID, i, setHostage);
+					tempNpcIdx = getHostageIndex(waveNpcIDs, i, setHostage);
 				else tempNpcIdx = i;
 				if(Debug.isDebugBuild) 
 					Debug.Log(" i : "+i+" , NpcObject.length: "+NpcObject.Length+" , generateNpcCount:"+generateNpcCount);
@@ -420,13 +420,13 @@ public partial class GameControl : GameControlBase
 			break;
 		}
 	}
-	public override int getHostageCount(Array tempArrayID, bool setHostage)
+	public override int getHostageCount(Array waveNpcIDs, bool setHostage)
 	{
 		int c = 0;
 		int[] status = null;
 		int AI_TYPE;
-		for (int i = 0; i < tempArrayID.length; i++) {	
-			status = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, (int)tempArrayID[i]));
+		for (int i = 0; i < waveNpcIDs.length; i++) {	
+			status = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, (int)waveNpcIDs[i]));
 			AI_TYPE = status[AIStatus.Type];
 			if(setHostage)
 			{
@@ -441,21 +441,21 @@ public partial class GameControl : GameControlBase
 			Debug.LogWarning("getHostageCount setHostage="+setHostage+",count="+c);
 		return c;
 	}
-	public override int getHostageIndex(Array tempArrayID, int index, bool setHostage)
+	public override int getHostageIndex(Array waveNpcIDs, int index, bool setHostage)
 	{
 		int c = 0;
 		int[] status = null;
 		int AI_TYPE;
 		int i;
-		for (i = 0; i < tempArrayID.length; i++) {	
-			status = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, (int)tempArrayID[i]));
+		for (i = 0; i < waveNpcIDs.length; i++) {	
+			status = LevelData.getNpcProfileData(LevelData.getNpcProfile(current_level_data, (int)waveNpcIDs[i]));
 			AI_TYPE = status[AIStatus.Type];
 			if(setHostage)
 			{
 				if(AI_TYPE == (int)AI.HOSTAGE) 
 				{
 					// This returns the position in the list of the index-th matching unit, not its
-					// NPC index. If there is no such unit, it returns tempArrayID.length.
+					// NPC index. If there is no such unit, it returns waveNpcIDs.length.
 					if(c == index) break;
 					c++;
 				}
