@@ -695,20 +695,20 @@ public partial class GameControl : GameControlBase
 
     public override void setNpctoWave(int NpcIdx)
     {
-        int[] tempWaveID = new int[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
+        int[] waveIdArray = new int[current_level_data[LEVEL_DATA_COL.WAVE_COUNT]];
         int i = 0;
         for (; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
-            tempWaveID[i] = i;
+            waveIdArray[i] = i;
 
         // Waves are tried in random order, and the NPC goes to the first one that passes both the
         // wave and model limits.
-        tempWaveID = Utility.Shuffle(tempWaveID);
+        waveIdArray = Utility.Shuffle(waveIdArray);
         for (i = 0; i < current_level_data[LEVEL_DATA_COL.WAVE_COUNT]; i++)
         {
-            if (chectWaveLimit(tempWaveID[i], NpcIdx) && checkModelLimit(tempWaveID[i], NpcIdx))
+            if (chectWaveLimit(waveIdArray[i], NpcIdx) && checkModelLimit(waveIdArray[i], NpcIdx))
             {
-                (usedModel[tempWaveID[i]] as int[])[NpcIdx] = 1;
-                Array NpcIDArray = (Array)RuntimeServices.Coerce(current_level_waves_id[tempWaveID[i]], typeof(Array));
+                (usedModel[waveIdArray[i]] as int[])[NpcIdx] = 1;
+                Array NpcIDArray = (Array)RuntimeServices.Coerce(current_level_waves_id[waveIdArray[i]], typeof(Array));
                 NpcIDArray.Add(NpcIdx);
                 break;
             }
