@@ -468,7 +468,7 @@ public partial class GameControl : GameControlBase
 				
 				int i = 0;
 				ModelHP targetModelHP = null;
-				bool tempValue = false;
+				bool wasActive = false;
 				
 				if (isHostageMode)
 				{
@@ -479,12 +479,12 @@ public partial class GameControl : GameControlBase
 							// An inactive hostage is briefly activated so that its ModelHP accepts
 							// the mode, then deactivated again. The NPC and wave loops only
 							// restore the inactive state; they do not activate first.
-							tempValue = HostageObject[i].activeInHierarchy;
+							wasActive = HostageObject[i].activeInHierarchy;
 							HostageObject[i].SetActive(true);
 							
 							targetModelHP = HostageObject[i].GetComponent<ModelHP>();
 							if (targetModelHP) targetModelHP.setBigHeadMode(bigHeadTime);
-							if (!tempValue) HostageObject[i].SetActive(tempValue);
+							if (!wasActive) HostageObject[i].SetActive(wasActive);
 						}
 					}
 				}
@@ -493,10 +493,10 @@ public partial class GameControl : GameControlBase
 				{
 					if (NpcObject[i])
 					{
-						tempValue = NpcObject[i].activeInHierarchy;
+						wasActive = NpcObject[i].activeInHierarchy;
 						targetModelHP = NpcObject[i].GetComponent<ModelHP>();
 						if (targetModelHP) targetModelHP.setBigHeadMode(bigHeadTime);
-						if (!tempValue) NpcObject[i].SetActive(tempValue);
+						if (!wasActive) NpcObject[i].SetActive(wasActive);
 					}
 				}
 				
@@ -504,11 +504,11 @@ public partial class GameControl : GameControlBase
 				{
 					if (saveUpWaveEnemyGameObject[i])
 					{
-						tempValue = saveUpWaveEnemyGameObject[i].activeInHierarchy;
+						wasActive = saveUpWaveEnemyGameObject[i].activeInHierarchy;
 						
 						targetModelHP = saveUpWaveEnemyGameObject[i].GetComponent<ModelHP>();
 						if (targetModelHP) targetModelHP.setBigHeadMode(bigHeadTime);
-						if (!tempValue) saveUpWaveEnemyGameObject[i].SetActive(tempValue);
+						if (!wasActive) saveUpWaveEnemyGameObject[i].SetActive(wasActive);
 					}
 				}
 				
