@@ -545,18 +545,6 @@ public partial class GameControl : GameControlBase
             }
             current_level_waves_data.Add(i, WaveIdData);
         }
-
-        //Debug 檢查所存入的每波資料
-        if (Debug.isDebugBuild)
-        {
-            foreach (object waveKey in current_level_waves_data.Keys)
-            {
-                WaveIdData = (System.Collections.Hashtable)current_level_waves_data[waveKey];
-                foreach (object WaveIdIndex in WaveIdData.Keys)
-                {
-                }
-            }
-        }
     }
 
     /// <summary>
